@@ -1,0 +1,10 @@
+namespace SydaBex.Models
+{
+    /// <summary>
+    /// Balance held as a whole number.
+    /// </summary>
+    public class CashbackAccount
+    {
+        public int AvailableBalance { get; set; }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using Microsoft.Extensions.Configuration;
+using SydaBex;
+using DevExpress.Xpo;
+using ZalleVel.MELRATRA;
+
+namespace SydaBex
+{
+    class Program
+    {
+        public static IConfigurationRoot Config;
+
+        static void Main(string[] args)
+        {
+            try
+            {
+                Console.WriteLine("Starting process");
+
+                // Both a partner and an operation argument are required; the exception is caught
+                // below, logged and the process still ends normally.
+                if (args.Length < 2)
+                {
+                    throw new Exception("Missing OperationType argument. Call this program with in the following format: IposCoreApi.exe <Partner> <Operation>. Example: IposCoreApi.exe JALMEMEX EXPORT-MOVEMENTS");
+                }
+                var environmentName = Environment.GetEnvironmentVariable("NETCORE_ENVIRONMENT");
+
+                // Sources added later override earlier ones: environment variables override the
+                // environment file, which overrides appsettings.json. Both files are optional.
+                Config = new ConfigurationBuilder()
+                    .SetBasePath(System.IO.Directory.GetCurrentDirectory())
+                    .AddJsonFile("appsettings.json", true, true)
+                    .AddJsonFile($"appsettings.{environmentName}.json", true)
+                    .AddEnvironmentVariables()
+                    .Build();
+
+                LogHelper.LogInfo("");
+                LogHelper.LogInfo("STARTING PROCESS v23.03.31.0");
+
+                var connectionString = Config.GetConnectionString("MELRATRAConnectionString");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                LogHelper.LogError(ex.Message);
+                if (ex.InnerException != null)
+                {
+                    LogHelper.LogError(ex.InnerException.Message);
+                }
+            }
+            finally
+            {
+                // Runs on success and failure, so every run logs a finish line.
+                Console.WriteLine("FINISHED PROCESS");
+                LogHelper.LogInfo("FINISHED PROCESS");
+                LogHelper.LogInfo("");
+            }
+        }
+    }
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.Xpo;
+using ZalleVel.MELRATRA;
+using SydaBex.Models;
+
+namespace SydaBex.Services
+{
+    public class AccountantRegistrationService : BaseService
+    {
+        public AccountantRegistrationService(UnitOfWork unitOfWork) : base(unitOfWork)
+        {
+        }
+
+        public AccountantRegistrationDto GetById(Guid id)
+        {
+            // Throws instead of returning null when the key has no match, so callers never get an
+            // empty DTO.
+            var accountantRegistration = unitOfWork.GetObjectByKey<AccountantRegistrations>(id);
+
+            if (accountantRegistration == null)
+            {
+                throw new Exception($"Accountat registration with id {id} not found");
+            }
+
+            return MapXpoToDto(accountantRegistration);
+        }
+
+        public List<AccountantRegistrationDto> List(DateTime fromDate, DateTime toDate, string storeCode = null)
+        {
+            var result = new List<AccountantRegistrationDto>();
+
+            // The range is half-open: fromDate is included and toDate is excluded, so consecutive
+            // ranges never return the same entry twice. Only company 1 is ever listed, whatever
+            // the store.
+            var accountantRegistrations = new XPQuery<AccountantRegistrations>(unitOfWork)
+                .Where(x => x.DocumentDate >= fromDate
+                            && x.DocumentDate < toDate
+                            && x.CompanyId.CompanyId == 1);
+
+            // A null storeCode lists every store, while an empty string filters on an empty code
+            // and normally returns nothing.
+            if (storeCode != null)
+            {
+                accountantRegistrations = accountantRegistrations.Where(x => x.StoreId.Code == storeCode);
+            }
+
+            // Rows come out grouped by document date, then store, then registration and row
+            // number, so the lines of one registration stay together and in row order.
+            accountantRegistrations =
+                accountantRegistrations.OrderBy(x => x.DocumentDate)
+                    .ThenBy(x => x.StoreId)
+                    .ThenBy(x => x.RegistrationNumber)
+                    .ThenBy(x => x.RowNumber);
+
+            foreach (AccountantRegistrations acRg in accountantRegistrations)
+            {
+                AccountantRegistrationDto accountantRegistrationDto = MapXpoToDto(acRg);
+                result.Add(accountantRegistrationDto);
+            }
+
+            return result;
+        }
+
+        private AccountantRegistrationDto MapXpoToDto(AccountantRegistrations acRg)
+        {
+            var accountantRegistrationDto = new AccountantRegistrationDto()
+            {
+                InternalId = acRg.AccountantRegistrationGuid,
+                AccountantRegistrationId = acRg.AccountantRegistrationId,
+                CompanyId = acRg.CompanyId.CompanyId,
+                CompanyCode = acRg.CompanyId.Code,
+                StoreId = acRg.StoreId.StoreId,
+                StoreCode = acRg.StoreId.Code,
+                RegistrationNumber = acRg.RegistrationNumber,
+                RowNumber = acRg.RowNumber,
+                RegistrationDate = acRg.Date,
+                AccountantCause = acRg.AccountantCause,
+                AccountantCode = acRg.AccountantCode,
+                DocumentNumber = acRg.DocumentNumber,
+                DocumentDate = acRg.DocumentDate,
+                Debit = acRg.Debit,
+                Credit = acRg.Credit,
+                DebitCreditSign = acRg.DebitCreditSign,
+                ValueVatExcluded = acRg.ValueVatExcluded,
+                VatCode = acRg.VatCode,
+                VatRate = acRg.VatRate,
+                VatValue = acRg.VatValue,
+                Notes = acRg.Notes,
+                CreateTime = acRg.CreateTime,
+                RegistrationType = acRg.RegistrationType,
+                TotalDocumentValue = acRg.TotalDocumentValue,
+                TotalDocumentVatValue = acRg.TotalDocumentVatValue,
+                CurrencyId = acRg.StoreId.CountryId.CurrencyId.CurrencyId,
+                StoreExternalCode = acRg.StoreId.ExternalCode,
+                CountryVatCode = acRg.VatCode,
+            };
+            // ContactId is optional on an entry; without this check a missing contact would throw
+            // when the DTO is built.
+            if (acRg.ContactId != null)
+            {
+                accountantRegistrationDto.ContactId = acRg.ContactId.ContactId;
+            }
+
+            return accountantRegistrationDto;
+        }
+    }
+}
