@@ -14,9 +14,9 @@ namespace PrineTec
         {
             get
             {
-                // Reads the "MELRATRA" entry under ConnectionStrings; Initialize must have run first so
-                // Config is set.
-                return Config.GetConnectionString("MELRATRA");
+                // Reads the "MELRATRAConnectionString" entry under ConnectionStrings, as the console and
+                // the data model do; Initialize must have run first so Config is set.
+                return Config.GetConnectionString(ZalleVel.MELRATRA.ConnectionHelper.ConnectionStringName);
             }
         }
 

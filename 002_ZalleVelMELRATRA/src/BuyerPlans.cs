@@ -186,8 +186,8 @@ public class BuyerPlans : XPLiteObject {
     [NonPersistent]
     public decimal DefaultVatRate { get; set; }
 
-    [Association("BuyerPlansReferencesSecuritySystemUser2")]
     SecuritySystemUser fDesigner;
+    [Association("BuyerPlansReferencesSecuritySystemUser2")]
     public SecuritySystemUser Designer {
         get { return fDesigner; }
         set { SetPropertyValue(nameof(Designer), ref fDesigner, value); }

@@ -358,6 +358,22 @@ namespace ZalleVel.MELRATRA
             set { SetPropertyValue("DestinationContactId", ref fDestinationContactId, value); }
         }
 
+        bool? fTaxableDestination;
+        public bool? TaxableDestination
+        {
+            get { return fTaxableDestination; }
+            set { SetPropertyValue("TaxableDestination", ref fTaxableDestination, value); }
+        }
+
+        /// <summary>
+        /// The sending store: StoreId under the name the exports use.
+        /// </summary>
+        [PersistentAlias("StoreId")]
+        public Stores SourceStoreId
+        {
+            get { return StoreId; }
+        }
+
         /// <summary>
         /// Back end of the association on DeliveryDocumentDetails; the name must match the
         /// attribute on that class exactly or XPO fails to pair the two ends.

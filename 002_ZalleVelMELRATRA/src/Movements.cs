@@ -517,13 +517,13 @@ namespace ZalleVel.MELRATRA
         }
 
         /// <summary>
-        /// No setter, so nothing in this class ever assigns fMovementDate.
+        /// The calendar day of MovementTime, read from it rather than stored.
         /// </summary>
-        private DateTime fMovementDate;
         [Indexed(Name = "IDX_MovementsDate", Unique = false)]
+        [PersistentAlias("GetDate(MovementTime)")]
         public DateTime MovementDate
         {
-            get { return fMovementDate; }
+            get { return MovementTime.Date; }
         }
 
         private DateTime fModifyTime;
@@ -610,6 +610,13 @@ namespace ZalleVel.MELRATRA
         public Decimal NetRowCostVatExcluded
         {
             get { return fNetRowCostVatExcluded; }
+        }
+
+        private Decimal fMovementValueVatExcluded;
+        public Decimal MovementValueVatExcluded
+        {
+            get { return fMovementValueVatExcluded; }
+            set { SetPropertyValue<Decimal>("MovementValueVatExcluded", ref fMovementValueVatExcluded, value); }
         }
 
         private StoreOrderDetails fStoreOrderDetailId;

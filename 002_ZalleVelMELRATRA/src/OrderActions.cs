@@ -118,6 +118,12 @@ namespace ZalleVel.MELRATRA
             get { return fDeliveryDocumentId; }
             set { SetPropertyValue<Guid?>(nameof(DeliveryDocumentId), ref fDeliveryDocumentId, value); }
         }
+        bool fExported;
+        public bool Exported
+        {
+            get { return fExported; }
+            set { SetPropertyValue<bool>(nameof(Exported), ref fExported, value); }
+        }
         /// <summary>
         /// Computed label for display, never stored; it may query the session for a receipt on
         /// every read.

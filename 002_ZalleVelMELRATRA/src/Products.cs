@@ -79,6 +79,8 @@ public class Products : XPLiteObject
     private bool fExcludeFromSellOutStatistics;
     private System.Nullable<int> fCreateCompanyId;
     private StoreBrands fStoreBrandId;
+    private Divisions fDivision;
+    private VatCodes fVatCodeId;
 
     public Products(DevExpress.Xpo.Session session) : 
             base(session)
@@ -240,6 +242,30 @@ public class Products : XPLiteObject
         set
         {
             base.SetPropertyValue<Vats>("VatId", ref this.fVatId, value);
+        }
+    }
+
+    public Divisions Division
+    {
+        get
+        {
+            return this.fDivision;
+        }
+        set
+        {
+            base.SetPropertyValue<Divisions>("Division", ref this.fDivision, value);
+        }
+    }
+
+    public VatCodes VatCodeId
+    {
+        get
+        {
+            return this.fVatCodeId;
+        }
+        set
+        {
+            base.SetPropertyValue<VatCodes>("VatCodeId", ref this.fVatCodeId, value);
         }
     }
 

@@ -1,5 +1,6 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo.DB;
+using SprocResult = DevExpress.Xpo.DB.SelectedData;
 using ZalleVel.MELRATRA;
 
 namespace SydaBex

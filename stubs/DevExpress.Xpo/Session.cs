@@ -48,7 +48,12 @@ namespace DevExpress.Xpo
 
         XPLiteObject Materialize(Table table, object key, Dictionary<string, object> row)
         {
-            if (map.TryGetValue((table.Info.TableName, key), out var obj)) return obj;
+            if (map.TryGetValue((table.Info.TableName, key), out var obj))
+            {
+                // A row changed in the database since it was read is read again, unless the object has unsaved changes.
+                if (!obj.isNew && !ReferenceEquals(obj.snapshot, row) && Same(Row(obj), obj.snapshot)) Fill(obj, row);
+                return obj;
+            }
             materializing = true;
             try { obj = (XPLiteObject)Activator.CreateInstance(table.Info.Type, this); }
             finally { materializing = false; }

@@ -55,7 +55,7 @@ namespace DevExpress.Xpo
         sealed class RootReplacer : ExpressionVisitor
         {
             protected override Expression VisitConstant(ConstantExpression node) =>
-                node.Value is IQueryRoot root ? Expression.Constant(root.Objects(), node.Type) : node;
+                node.Value is IQueryRoot root ? Expression.Constant(root.Objects()) : node;
         }
 
         sealed class NullSafe : ExpressionVisitor

@@ -1,0 +1,10 @@
+namespace SydaBex.SyncModels
+{
+    /// <summary>
+    /// Row of B2BPriceListDetails as served by the sync endpoint; references are given by their key.
+    /// </summary>
+    public class SyncB2BPriceListDetailDto
+    {
+        public int B2BPriceListDetailId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace SydaBex.SyncModels
+{
+    /// <summary>
+    /// Row of ColorGroups as served by the sync endpoint; references are given by their key.
+    /// </summary>
+    public class SyncColorGroupDto
+    {
+        public int ColorGroupId { get; set; }
+        public string Code { get; set; }
+    }
+}

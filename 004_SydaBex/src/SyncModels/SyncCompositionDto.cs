@@ -1,0 +1,12 @@
+namespace SydaBex.SyncModels
+{
+    /// <summary>
+    /// Row of Compositions as served by the sync endpoint; references are given by their key.
+    /// </summary>
+    public class SyncCompositionDto
+    {
+        public int CompositionId { get; set; }
+        public string Name { get; set; }
+        public string EnglishName { get; set; }
+    }
+}
