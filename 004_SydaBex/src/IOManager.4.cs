@@ -695,33 +695,5 @@ namespace SydaBex
             LogHelper.LogInfo($"Finished saving contacts (Error Count {subTot})");
             return apiCustomer;
         }
-
-        /// <summary>
-        /// Builds a virtual loyalty card in the given unit of work. It is persisted when that unit
-        /// of work is committed.
-        /// </summary>
-        private async Task<FidelityCards> CreateVirtualFidelityCard(UnitOfWork uow, Contacts contact, FidelityCardTypes fidelityCardType, Stores activationStore, DateTime activationTime)
-        {
-            var generatedNumber = await GetNewVirtualCardNumber(uow, fidelityCardType);
-
-
-            FidelityCards newCard = new FidelityCards(uow);
-            newCard.FidelityCardTypesId = fidelityCardType;
-            // The printed number and the virtual card number hold the same generated value.
-            newCard.Number = generatedNumber;
-            newCard.VirtualCardNumber = generatedNumber;
-            newCard.ContactId = contact;
-            newCard.IsVirtual = true;
-            newCard.ActivationTime = activationTime;
-            newCard.ModifyTime = DateTime.Now;
-            // The card starts active, with no deactivation time.
-            newCard.DeactivationTime = null;
-            newCard.ActivationStoreId = activationStore;
-            newCard.EmissionReasonId = 2;
-            newCard.FidelityCardStateId = 1;
-            newCard.Save();
-
-            return newCard;
-        }
     }
 }

@@ -185,7 +185,7 @@ namespace SydaBex
                     GrossUnitValueVatIncluded = (decimal)orderDetail.GrossUnitValueVatIncluded,
                     NetRowValueVatIncluded = (decimal)orderDetail.NetRowValueVatIncluded,
                     HasGiftCard = orderDetail.RowType == "GFT" ? true : false,
-                    RowNumber = (int)orderDetail.OrderDetailRowNumber,
+                    RowNumber = (short)orderDetail.OrderDetailRowNumber,
                     Notes = orderDetail.Notes,
                     ProductCode = orderDetail.StyleId.ProductId.Code,
                     ProductName = orderDetail.StyleId.ProductId.Name,

@@ -13,6 +13,7 @@ namespace SydaBex.Models
         public DateTime CreateTime { get; set; }
         public int ReceiptNumber { get; set; }
         public decimal AmountVatIncluded { get; set; }
+        public bool ApplyVat { get; set; }
         public decimal? DiscountValue { get; set; }
         /// <summary>
         /// Nullable sign of the receipt, where -1 marks a return as in the loyalty mapping.

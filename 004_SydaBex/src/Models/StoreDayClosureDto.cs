@@ -55,5 +55,6 @@ namespace SydaBex.Models
         public List<StoreDayClosureVats> Vats { get; set; }
         public List<MoneyMovementsDto> MoneyMovements { get; set; }
         public List<ReceiptDto> Receipts { get; set; }
+        public List<AccountantRegistrationDto> AccountantRegistrations { get; set; } = new();
     }
 }

@@ -33,7 +33,7 @@ namespace SydaBex.Models
         public bool IsWarehouse { get; set; }
         public string Notes { get; set; }
         public string BrandCode { get; set; }
-        public decimal LocationLat { get; set; }
-        public decimal LocationLong { get; set; }
+        public decimal? LocationLat { get; set; }
+        public decimal? LocationLong { get; set; }
     }
 }

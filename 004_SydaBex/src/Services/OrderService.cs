@@ -1243,7 +1243,6 @@ namespace SydaBex.Services
 
         public void Dispose()
         {
-            base.Dispose();
         }
     }
 }

@@ -142,7 +142,7 @@ namespace SydaBex.Services
             // earliest closure overall therefore always maps with an empty Receipts list.
             if (GetPreviousStoreDayClose(sdc) != null)
             {
-                receipts = unitOfWork.Query<Receipts>().Where(x => x.StoreDayCloseId == sdc.StoreDayCloseId).ToList();
+                receipts = unitOfWork.Query<Receipts>().Where(x => x.StoreDayCloseId.StoreDayCloseId == sdc.StoreDayCloseId).ToList();
             }
 
             foreach (var receipt in receipts)
