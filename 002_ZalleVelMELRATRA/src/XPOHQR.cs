@@ -232,6 +232,10 @@ namespace ZalleVel.MELRATRA {
         public XPCollection<StoreDayCloseVats> StoreDayCloseVatsCollection { get { return GetCollection<StoreDayCloseVats>(nameof(StoreDayCloseVatsCollection)); } }
         [Association(@"AccountantRegistrationsReferencesStoreDayCloses")]
         public XPCollection<AccountantRegistrations> AccountantRegistrationsCollection { get { return GetCollection<AccountantRegistrations>(nameof(AccountantRegistrationsCollection)); } }
+        /// <summary>
+        /// The receipts of this close, those whose StoreDayCloseId is this close; read on each access.
+        /// </summary>
+        public XPCollection<Receipts> ReceiptIds { get { return new XPCollection<Receipts>(Session, CriteriaOperator.Parse("StoreDayCloseId = ?", this)); } }
 
         public StoreDayCloses(Session session) : base(session) { }
         public override void AfterConstruction() { base.AfterConstruction(); }

@@ -47,7 +47,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var res = await _producerLineService.GetListAsync();
+                var res = await _producerLineService.GetListAsync(null);
                 if (res == null)
                 {
                     return this.NotFound();

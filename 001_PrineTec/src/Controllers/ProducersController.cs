@@ -45,7 +45,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var res = await _producerService.GetListAsync();
+                var res = await _producerService.GetListAsync(null);
                 if (res == null)
                 {
                     return NotFound();

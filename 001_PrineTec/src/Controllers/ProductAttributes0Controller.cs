@@ -47,7 +47,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var res = await _productAttribute0Service.GetListAsync();
+                var res = await _productAttribute0Service.GetListAsync(null);
                 if (res == null)
                 {
                     return this.NotFound();

@@ -54,7 +54,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var productAttributeDto = await _productAttribute4Service.GetListAsync();
+                var productAttributeDto = await _productAttribute4Service.GetListAsync(null);
                 if (productAttributeDto == null)
                 {
                     return NotFound();

@@ -54,7 +54,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var productAttributeDto = await _productAttribute6Service.GetListAsync();
+                var productAttributeDto = await _productAttribute6Service.GetListAsync(null);
                 if (productAttributeDto == null)
                 {
                     return NotFound();

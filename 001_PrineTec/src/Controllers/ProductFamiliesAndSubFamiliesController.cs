@@ -55,7 +55,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var productFamilyDto = await _productFamilyAndSubFamilyService.GetListAsync();
+                var productFamilyDto = await _productFamilyAndSubFamilyService.GetListAsync(null);
                 if (productFamilyDto == null)
                 {
                     return NotFound();

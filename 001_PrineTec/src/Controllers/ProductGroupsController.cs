@@ -52,7 +52,7 @@ namespace PrineTec.Controllers
             try
             {
 
-                var result = await _productGroupService.GetListAsync();
+                var result = await _productGroupService.GetListAsync(null);
                 if (result == null)
                 {
                     return NotFound();

@@ -51,7 +51,7 @@ namespace PrineTec.Controllers
             try
             {
 
-                var result = await _productTypeService.GetListAsync();
+                var result = await _productTypeService.GetListAsync(null);
 
 
                 return Ok(result);

@@ -61,7 +61,7 @@ namespace PrineTec.Controllers
             try
             {
 
-                var result = await _seasonService.GetListAsync();
+                var result = await _seasonService.GetListAsync(null);
                 if (result == null)
                 {
                     return NotFound();

@@ -61,7 +61,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var result = await _sizeClassService.GetListAsync();
+                var result = await _sizeClassService.GetListAsync(null);
                 return Ok(result);
             }
             catch (Exception ex)

@@ -51,7 +51,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                var list = await _sizeService.GetListAsync();
+                var list = await _sizeService.GetListAsync(null);
                 return Ok(list);
             }
             catch (Exception e)

@@ -50,7 +50,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                List<SupplierDto> supplier = await _supplierService.GetListAsync();
+                List<SupplierDto> supplier = await _supplierService.GetListAsync(null);
                 return Ok(supplier);
             }
             catch (Exception lc)

@@ -56,7 +56,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                List<UnitOfMeasureDto> uomList = await _unitOfMeasureService.GetListAsync();
+                List<UnitOfMeasureDto> uomList = await _unitOfMeasureService.GetListAsync(null);
                 if (uomList == null)
                 {
                     return NotFound();

@@ -56,7 +56,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                List<VatDto> vatList = await _vatService.GetListAsync();
+                List<VatDto> vatList = await _vatService.GetListAsync(null);
                 if (vatList == null)
                 {
                     return NotFound();
