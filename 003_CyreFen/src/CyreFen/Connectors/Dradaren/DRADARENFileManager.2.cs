@@ -344,7 +344,7 @@ public partial class DRADARENFileManager : BravadorConnector
         }
     }
 
-    public async Task ExtractSellOuts(DateTime startTime, DateTime endTime, bool exportOnDemand = false, int errorCount = 0)
+    public async Task ExtractSellOutsCertified(DateTime startTime, DateTime endTime, bool exportOnDemand = false, int errorCount = 0)
     {
         CheckDirExists(_onDemandConfigFilePath);
         CheckDirExists(_onDemandExportFilePath);
@@ -551,7 +551,7 @@ public partial class DRADARENFileManager : BravadorConnector
                     await Task.Delay(5000);
                     // Each retry rebuilds and rewrites the CSV files and marks documents again,
                     // then sends the email once more.
-                    await ExtractSellOuts(startTime, endTime, exportOnDemand, errorCount + 1);
+                    await ExtractSellOutsCertified(startTime, endTime, exportOnDemand, errorCount + 1);
                 }
             }
         }
@@ -564,7 +564,7 @@ public partial class DRADARENFileManager : BravadorConnector
         List<Guid> listGuids = new List<Guid>();
         // The file holds one GUID per line; blank lines are skipped and unparsable lines are
         // logged and left out.
-        string filePath = _onDemandConfigFilePath + "\\ReceiptIDs.txt";
+        string filePath = Path.Combine(_onDemandConfigFilePath, "ReceiptIDs.txt");
         if (File.Exists(filePath))
         {
             try
