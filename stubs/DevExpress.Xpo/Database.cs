@@ -21,9 +21,13 @@ namespace DevExpress.Xpo
         static readonly ConcurrentDictionary<string, Database> databases = new(StringComparer.OrdinalIgnoreCase);
         internal static readonly JsonSerializerOptions Json = new() { IncludeFields = true, WriteIndented = true };
 
+        static Database() => Handlers.Register();
+
         readonly string file;
         readonly Dictionary<string, List<JsonElement>> raw = new();
         readonly Dictionary<string, Table> tables = new();
+        /// <summary>The time of the last write to each table, as the database's TableUpdates table keeps it.</summary>
+        internal readonly Dictionary<string, DateTime> TableUpdates = new(StringComparer.OrdinalIgnoreCase);
         internal List<(Table table, object key, Dictionary<string, object> row)> undo;
 
         Database(string file)
@@ -34,6 +38,8 @@ namespace DevExpress.Xpo
                 using var doc = JsonDocument.Parse(File.ReadAllText(file));
                 foreach (var t in doc.RootElement.EnumerateObject())
                     raw[t.Name] = t.Value.EnumerateArray().Select(e => e.Clone()).ToList();
+                if (raw.Remove("TableUpdates", out var updates))
+                    foreach (var u in updates) TableUpdates[u.GetProperty("TableName").GetString()] = u.GetProperty("LastUpdateTime").GetDateTime();
             }
         }
 
@@ -87,6 +93,22 @@ namespace DevExpress.Xpo
         {
             undo?.Add((table, key, table.Rows.GetValueOrDefault(key)));
             if (row == null) table.Rows.Remove(key); else table.Rows[key] = row;
+            TableUpdates[table.Info.TableName] = DateTime.Now;
+        }
+
+        /// <summary>Adds a row, numbering an auto-generated int key.</summary>
+        internal void Insert(Table table, Dictionary<string, object> row)
+        {
+            var key = table.Info.Key;
+            if (table.Info.AutoKey && key.Type == typeof(int)) row[key.Column] = (int)++table.LastKey;
+            else if (table.Info.AutoKey && key.Type == typeof(Guid)) row[key.Column] = Guid.NewGuid();
+            Write(table, row[key.Column], row);
+        }
+
+        /// <summary>A statement outside an explicit transaction takes effect at once.</summary>
+        internal void AutoCommit()
+        {
+            if (undo == null) Save();
         }
 
         internal void Rollback()
@@ -111,6 +133,7 @@ namespace DevExpress.Xpo
                 var all = new SortedDictionary<string, object>(StringComparer.Ordinal);
                 foreach (var r in raw) all[r.Key] = r.Value;
                 foreach (var t in tables) all[t.Key] = t.Value.Rows.Values;
+                all["TableUpdates"] = TableUpdates.Select(u => new { TableName = u.Key, LastUpdateTime = u.Value });
                 Directory.CreateDirectory(Path.GetDirectoryName(file));
                 File.WriteAllText(file + ".tmp", JsonSerializer.Serialize(all, Json));
                 File.Move(file + ".tmp", file, true);

@@ -1295,7 +1295,7 @@ namespace SydaBex.Services
                         var cashRegister = (byte)0;
                         // Without a generator prefix the voucher barcode uses the prefix "04".
                         var prefix = voucherGenerator.Prefix ?? "04";
-                        string newIdentificationCode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(saveUow, "Vouchers", prefix);
+                        string newIdentificationCode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(saveUow, "Voucher", prefix);
                         Vouchers voucherXpo = new Vouchers(unitOfWork)
                         {
                             VoucherGeneratorId = voucherGenerator,

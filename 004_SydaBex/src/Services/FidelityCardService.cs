@@ -395,10 +395,10 @@ namespace SydaBex.Services
 
                 // Generate the XPO new voucher entity to persist
                 string prefix = voucherGenerator.Prefix ?? "05";  // This prefix makes sense a Voucher
-                // The voucher code goes through the same EAN-13 generator as card barcodes,
-                // counted separately under "Vouchers"; the "05" prefix is used only when the
-                // generator has none.
-                string voucherCode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(tempUnitOfWork, "Vouchers", prefix);
+                // The voucher code goes through the same EAN-13 generator as card barcodes, on
+                // the "Voucher" counter that every voucher shares; the "05" prefix is used only
+                // when the generator has none.
+                string voucherCode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(tempUnitOfWork, "Voucher", prefix);
 
                 Vouchers newVoucher = new Vouchers(unitOfWork)
                 {

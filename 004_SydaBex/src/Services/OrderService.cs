@@ -18,7 +18,7 @@ namespace SydaBex.Services
 
         public OrderService(UnitOfWork unitOfWork) : base(unitOfWork)
         {
-            storesXpo = new XPCollection<ZalleVel.MELRATRA.Stores>();
+            storesXpo = new XPCollection<ZalleVel.MELRATRA.Stores>(unitOfWork);
         }
 
         #region CRU SERVICE METHODS

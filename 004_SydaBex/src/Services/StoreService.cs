@@ -280,8 +280,8 @@ namespace SydaBex.Services
                 this.utilityService.RaiseEntityNotExists("Store.Code", storeId.ToString());
             }
 
-            // No commit is made here, so the deletion is only pending in the unit of work.
             await unitOfWork.DeleteAsync(storeXpo);
+            await unitOfWork.CommitChangesAsync();
         }
         //MASSIVE CREATION AND UPDATE OPERATIONS 
         public async Task CreateOrUpdateListAsync(List<StoreDto> storesDto)

@@ -1,7 +1,7 @@
 namespace SydaBex.SyncModels
 {
     /// <summary>
-    /// Row of B2BPriceListDetails as served by the sync endpoint; references are given by their key.
+    /// Row of B2BPriceListDetails as served by the sync endpoint.
     /// </summary>
     public class SyncB2BPriceListDetailDto
     {

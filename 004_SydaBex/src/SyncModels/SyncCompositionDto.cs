@@ -1,7 +1,7 @@
 namespace SydaBex.SyncModels
 {
     /// <summary>
-    /// Row of Compositions as served by the sync endpoint; references are given by their key.
+    /// Row of Compositions as served by the sync endpoint.
     /// </summary>
     public class SyncCompositionDto
     {

@@ -1,7 +1,7 @@
 namespace SydaBex.SyncModels
 {
     /// <summary>
-    /// Row of CurrencyDivisions as served by the sync endpoint; references are given by their key.
+    /// Row of CurrencyDivisions as served by the sync endpoint.
     /// </summary>
     public class SyncCurrencyDivisionDto
     {

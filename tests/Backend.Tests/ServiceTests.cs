@@ -1,0 +1,51 @@
+using DevExpress.Xpo;
+using SydaBex;
+using SydaBex.Services;
+using Xunit;
+using ZalleVel.MELRATRA;
+
+namespace Backend.Tests;
+
+public class ServiceTests
+{
+    readonly string db = TestDatabase.NewConnectionString();
+
+    [Fact]
+    public void CardAndVoucherBarcodesCountUpOnOneCounterAndEndWithTheEan13CheckDigit()
+    {
+        using var uow = TestDatabase.Open(db);
+        string first = ProgressivesHelper.GenerateNewCardBarcodeEAN13(uow, "Voucher", "04");
+        uow.CommitChanges();
+        string second = ProgressivesHelper.GenerateNewCardBarcodeEAN13(uow, "Voucher", "04");
+        uow.CommitChanges();
+
+        Assert.Equal(2, uow.Query<Progressives>().Single(p => p.KeyTable == "Voucher").Counter);
+        Assert.StartsWith("04", first);
+        Assert.Equal(13, second.Length);
+        Assert.Equal(ProgressivesHelper.CalculateEan13(second[..12]), second);
+        Assert.Equal("4006381333931", ProgressivesHelper.CalculateEan13("400638133393"));
+        Assert.Throws<Exception>(() => ProgressivesHelper.GenerateNewCardBarcodeEAN13(uow, "Voucher", "0A"));
+    }
+
+    [Fact]
+    public void ProgressivesCountSeparatelyPerTableStoreAndYear()
+    {
+        using var uow = TestDatabase.Open(db);
+        var orders = new OrderService(uow);
+        Assert.Equal(1, orders.GetNextProgressiveAndIncrement("Orders", 2026, 1, 0));
+        Assert.Equal(2, orders.GetNextProgressiveAndIncrement("Orders", 2026, 1, 0));
+        Assert.Equal(1, orders.GetNextProgressiveAndIncrement("Orders", 2026, 2, 0));
+        Assert.Equal(1, orders.GetNextProgressiveAndIncrement("Orders", 2027, 1, 0));
+    }
+
+    [Fact]
+    public void GeneratedProductIdsFollowTheHighestOneInUse()
+    {
+        using var uow = TestDatabase.Open(db);
+        var products = new ProductService(uow);
+        Assert.Equal("0001", products.GenerateProductId());
+        new Products(uow) { ProductId = "00Z9", Code = "P1" };
+        uow.CommitChanges();
+        Assert.Equal("00ZA", products.GenerateProductId());
+    }
+}
