@@ -190,12 +190,12 @@ namespace SydaBex
         public List<PriceDto> GetPrices(string storeCode, DateTime updatedBefore, DateTime updatedAfter)
         {
 
-            // The WHERE clause compares b2cp.StoreId with the storeCode argument bound as @p0; a
+            // The WHERE clause compares the store code with the storeCode argument bound as @p0; a
             // null storeCode drops the store filter and returns prices for every store. Rows are
             // kept only when ModifyTime lies between @p1 (updatedBefore) and @p2 (updatedAfter),
             // so the caller must pass the earlier bound first or BETWEEN matches nothing.
             string exec = @"
-                    select s.Code,P.Code,pld.NetPrice,pld.ModifyTime
+                    select s.Code,P.Code,pld.Price,pld.ModifyTime
                     from B2CPriceLists b2cp
                         join Stores S 
                     on b2cp.StoreId = s.StoreId
@@ -206,7 +206,7 @@ namespace SydaBex
                         on P.ProductId = PLD.ProductId
                     on pl.PriceListId = pld.PriceListId
                         where
-                            ((b2cp.StoreId = @p0 AND @p0 is not null) OR @p0 is null)
+                            ((s.Code = @p0 AND @p0 is not null) OR @p0 is null)
                             and PLD.ModifyTime between @p1 and @p2";
             // Each row is mapped to PricesOut by position, so the column order in the SELECT must
             // stay in step with that type's members: store code, product code, net price, modify

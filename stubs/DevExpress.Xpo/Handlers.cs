@@ -100,6 +100,50 @@ namespace DevExpress.Xpo
                 return Result(Array.Empty<object[]>());
             };
 
+            // Records, for a document delivered to another company's store, a purchase from the sending company
+            // at the destination store for each of its lines.
+            Database.Procedures["DeliveryDocumentsCreateFictiveSupplierPurchaseMovements"] = (session, db, parameters) =>
+            {
+                var id = (Guid)Parameter(parameters, "@DeliveryDocumentId");
+                if (!db.Table("DeliveryDocuments").Rows.TryGetValue(id, out var document)) return Result(Array.Empty<object[]>());
+                var sender = document.GetValueOrDefault("StoreId") is object store && db.Table("Stores").Rows.TryGetValue(store, out var s) ? s.GetValueOrDefault("CompanyId") : null;
+                var movements = db.Table("Movements");
+                foreach (var line in db.Table("DeliveryDocumentDetails").Rows.Values.Where(r => Equals(r.GetValueOrDefault("DeliveryDocumentId"), id)))
+                    db.Insert(movements, new Dictionary<string, object>
+                    {
+                        ["StoreId"] = document.GetValueOrDefault("DestinationStoreId"),
+                        ["RelatedSupplierId"] = sender,
+                        ["StyleId"] = line.GetValueOrDefault("StyleId"),
+                        ["Quantity"] = line.GetValueOrDefault("Quantity"),
+                        ["DocumentNumber"] = document.GetValueOrDefault("DocumentNumber"),
+                        ["DocumentDate"] = document.GetValueOrDefault("CertifyTime"),
+                        ["DeliveryDocumentDetailsId"] = line["DeliveryDocumentDetailsId"],
+                        ["MovementTime"] = DateTime.Now,
+                        ["ModifyTime"] = DateTime.Now,
+                    });
+                db.AutoCommit();
+                return Result(Array.Empty<object[]>());
+            };
+
+            // The B2C prices of each store: the details of the price list assigned to the store, changed in a period.
+            Database.Statements.Add((new Regex(@"^select s\.Code,P\.Code,pld\.Price,pld\.ModifyTime from B2CPriceLists b2cp join Stores S on b2cp\.StoreId = s\.StoreId join PriceLists pl on pl\.PriceListId = b2cp\.PriceListId join PriceListsDetails pld join Products P on P\.ProductId = PLD\.ProductId on pl\.PriceListId = pld\.PriceListId where \(\(s\.Code = @p0 AND @p0 is not null\) OR @p0 is null\) and PLD\.ModifyTime between @p1 and @p2$", RegexOptions.IgnoreCase),
+                (session, db, match, args) =>
+                {
+                    var stores = db.Table("Stores").Rows;
+                    var products = db.Table("Products").Rows;
+                    var details = db.Table("PriceListsDetails").Rows.Values;
+                    return Result(
+                        from b2c in db.Table("B2CPriceLists").Rows.Values
+                        where b2c.GetValueOrDefault("StoreId") is object storeId && stores.ContainsKey(storeId) && b2c.GetValueOrDefault("PriceListId") != null
+                        let code = (string)stores[b2c["StoreId"]].GetValueOrDefault("Code")
+                        where args[0] == null || Equals(code, args[0])
+                        from detail in details
+                        where Equals(detail.GetValueOrDefault("PriceListId"), b2c["PriceListId"]) && detail.GetValueOrDefault("ProductId") is object productId && products.ContainsKey(productId)
+                        let modified = (DateTime)detail["ModifyTime"]
+                        where modified >= (DateTime)args[1] && modified <= (DateTime)args[2]
+                        select new object[] { code, products[detail["ProductId"]].GetValueOrDefault("Code"), detail.GetValueOrDefault("Price"), modified });
+                }));
+
             // The stock of each style in each store for the current year, from the movement aggregates
             // (quantity times the available-stock sign of the cause group), as the view StyleStockView gives it.
             IEnumerable<(int style, int store, string code, decimal quantity, DateTime modified)> StyleStock(Database db)
