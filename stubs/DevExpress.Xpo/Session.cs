@@ -155,6 +155,7 @@ namespace DevExpress.Xpo
                     var row = Row(obj);
                     var key = obj.KeyValue;
                     if (!obj.isNew && Equals(key, obj.storedKey) && Same(row, obj.snapshot)) continue;
+                    Stamp(obj, row);
                     if (!obj.isNew && !Equals(key, obj.storedKey))
                     {
                         Db.Write(table, obj.storedKey, null);
@@ -172,6 +173,19 @@ namespace DevExpress.Xpo
         }
 
         public Task CommitTransactionAsync(CancellationToken cancellationToken = default) { CommitTransaction(); return Task.CompletedTask; }
+
+        /// <summary>
+        /// The database stamps a row's ModifyTime with the time of each insert or update, unless the statement sets it.
+        /// </summary>
+        static void Stamp(XPLiteObject obj, Dictionary<string, object> row)
+        {
+            var member = obj.ClassInfo.Members.FirstOrDefault(m => m.Column == "ModifyTime" && (m.Type == typeof(DateTime) || m.Type == typeof(DateTime?)) && !m.FetchOnly);
+            if (member == null || row["ModifyTime"] is DateTime set && set != DateTime.MinValue && (obj.isNew || !Equals(set, obj.snapshot?.GetValueOrDefault("ModifyTime")))) return;
+            row["ModifyTime"] = DateTime.Now;
+            obj.IsLoading = true;
+            try { member.SetValue(obj, row["ModifyTime"]); }
+            finally { obj.IsLoading = false; }
+        }
 
         static Dictionary<string, object> Row(XPLiteObject obj)
         {

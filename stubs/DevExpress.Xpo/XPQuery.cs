@@ -73,6 +73,17 @@ namespace DevExpress.Xpo
                 return Guarded(target) ? Guard(target, access) : access;
             }
 
+            // A value read through a null link and converted to a nullable type is null, as in SQL.
+            protected override Expression VisitUnary(UnaryExpression node)
+            {
+                if (node.NodeType == ExpressionType.Convert && Nullable.GetUnderlyingType(node.Type) != null && node.Operand is MemberExpression member)
+                {
+                    var target = Visit(member.Expression);
+                    if (Guarded(target)) return Guard(target, Expression.Convert(member.Update(target), node.Type));
+                }
+                return base.VisitUnary(node);
+            }
+
             protected override Expression VisitMethodCall(MethodCallExpression node)
             {
                 var target = Visit(node.Object);

@@ -26,7 +26,7 @@ namespace PrineTec.Controllers
         {
             try
             {
-                BuyerPlanProductDto? dto = await _buyerPlanService.GetAsync(buyerPlanProductId);
+                BuyerPlanProductDto? dto = await _buyerPlanService.GetBuyerPlanProductAsync(buyerPlanProductId);
 
                 return dto is null ? NotFound() : Ok(dto);
             }

@@ -70,7 +70,7 @@ namespace PrineTec.Controllers
                 {
                     FromDate = fromDate ?? new DateTime(1900, 01, 01),
                     ToDate = toDate ?? new DateTime(2100, 1, 1),
-                    SourceStoreCode = storeCode
+                    DestinationStoreCode = storeCode
                 };
                 var res = await _orderStatusService.GetListAsync(listfilter);
 

@@ -22,7 +22,7 @@ namespace PrineTec.Controllers
             _productGroupService = productGroupService;
         }
 
-        [HttpGet("productGroupId")]
+        [HttpGet("{productGroupId}")]
         [ProducesResponseType(200)]
         [ProducesResponseType(404)]
         [ProducesResponseType(400, Type = typeof(ErrorResult))]

@@ -22,7 +22,7 @@ namespace PrineTec.Controllers
         }
 
 
-        [HttpGet("productTypeId")]
+        [HttpGet("{productTypeId}")]
         [ProducesResponseType(200)]
         [ProducesResponseType(404)]
         [ProducesResponseType(400, Type = typeof(ErrorResult))]

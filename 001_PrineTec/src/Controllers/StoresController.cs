@@ -23,17 +23,17 @@ namespace PrineTec.Controllers
         /// <summary>
         /// Select store by StoreId
         /// </summary>
-        /// <param name="storeCode">Store ID</param>
+        /// <param name="storeId">Store ID</param>
         /// <returns>Store</returns>
         [HttpGet("{storeId}")]
         [ProducesResponseType(StatusCodes.Status200OK)]
         [ProducesResponseType(StatusCodes.Status404NotFound)]
         [ProducesResponseType(StatusCodes.Status400BadRequest, Type = typeof(ErrorResult))]
-        public async Task<ActionResult<StoreDto>> GetAsync(int storeCode)
+        public async Task<ActionResult<StoreDto>> GetAsync(int storeId)
         {
             try
             {
-                StoreDto store = await _storeService.GetAsync(storeCode);
+                StoreDto store = await _storeService.GetAsync(storeId);
                 if (store == null)
                 {
                     return NotFound();

@@ -206,7 +206,7 @@ namespace SydaBex.Services
 
             if (entity == null)
             {
-                entity = new BuyerPlans(unitOfWork);
+                entity = new BuyerPlans(unitOfWork) { CreateTime = DateTime.Now };
             }
 
 
@@ -352,12 +352,12 @@ namespace SydaBex.Services
             foreach (var img in imagesToSave.Where(x => x != null))
             {
 
-                // The stored full image is built from ProductImageIcon passed through
-                // FixOrientation, and the icon is stored unchanged beside it.
+                // The stored full image is the incoming Image passed through FixOrientation, and
+                // the icon is stored unchanged beside it.
                 var ent = new BuyerPlanImages(unitOfWork)
                 {
                     BuyerPlanProductId = entity,
-                    ProductImage = Images.FixOrientation(img.ProductImageIcon),
+                    ProductImage = Images.FixOrientation(img.Image),
                     ProductImageIcon = img.ProductImageIcon,
                     IsDefault = img.IsDefault
                 };
@@ -597,6 +597,22 @@ namespace SydaBex.Services
             }
             var filterd =await query.OrderBy(x=>x.CreateTime).ToListAsync();
             return filterd.Select(x=>MapBuyerPlanXpoToDto(x)).ToList();
+        }
+
+        /// <summary>
+        /// The products of one plan, or of every plan when no id is given.
+        /// </summary>
+        public async Task<List<BuyerPlanProductDto>> GetListAsync(int? buyerPlanId)
+        {
+            var query = unitOfWork.Query<BuyerPlanProducts>()
+                .AsQueryable();
+
+            if (buyerPlanId.HasValue)
+            {
+                query = query.Where(x => x.BuyerPlanId.BuyerPlanId == buyerPlanId);
+            }
+            var products = await query.ToListAsync();
+            return products.Select(MapProductXpoToDto).ToList();
         }
         private BuyerPlanProductDto MapProductXpoToDto(BuyerPlanProducts x)
         {

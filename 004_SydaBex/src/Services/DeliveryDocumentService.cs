@@ -252,7 +252,7 @@ namespace SydaBex.Services
                 // Search by Store, Destination and DocumentNumber
                 deliveryDocument = await unitOfWork.Query<DeliveryDocuments>().FirstOrDefaultAsync(x => x.StoreId.StoreId == sourceStore.StoreId
      && x.DestinationStoreId.StoreId == destStore.StoreId
-     && x.ExternalCode == deliveryDocumentDto.DocumentNumber);
+     && x.DocumentNumber == deliveryDocumentDto.DocumentNumber);
             }
 
             // A match with DeleteTime set counts as deleted, so the document can be imported

@@ -21,7 +21,7 @@ namespace SydaBex.Services
         {
             // The store collection is loaded once per service instance and searched in memory, so
             // stores added after construction are not seen.
-            storesXpo = new XPCollection<Stores>();
+            storesXpo = new XPCollection<Stores>(unitOfWork);
         }
 
         public async Task<MovementDto> CreateUpdateAsync(MovementDto movementDto)

@@ -14,8 +14,8 @@ using SydaBex.Models.InterfaceModels;
 namespace SydaBex.Services
 {
     /// <summary>
-    /// Price list details are identified by product, price list and start date on save, but by
-    /// PriceListDetailId on read and delete.
+    /// Price list details are identified by product, price list and start date on save, and by
+    /// price list and product on read and delete.
     /// </summary>
     public class PriceListDetailService : BaseService, ICruService<PriceListDetailDto, int, PriceListFilter>
     {
@@ -38,12 +38,10 @@ namespace SydaBex.Services
 
         public async Task<PriceListDetailDto> GetAsync(int priceListId, string productId)
         {
-            // Both the detail id and the product must match; a right id with another product
-            // throws.
-            var priceListDetailXpo = await unitOfWork.Query<ZalleVel.MELRATRA.PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListDetailId == priceListId && x.ProductId.ProductId == productId);
+            var priceListDetailXpo = await unitOfWork.Query<ZalleVel.MELRATRA.PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListId.PriceListId == priceListId && x.ProductId.ProductId == productId);
             if (priceListDetailXpo == null)
             {
-                throw new Exception("The PriceListDetail with the specified PriceListDetailId or ProductId does not exist");
+                throw new Exception("The PriceListDetail with the specified PriceListId or ProductId does not exist");
             }
             var priceListDetailDto = MapXpoToDto(priceListDetailXpo);
             return priceListDetailDto;
@@ -200,7 +198,7 @@ namespace SydaBex.Services
 
         public async Task DeleteAsync(int priceListId, string productId)
         {
-            var priceListDetail = await unitOfWork.Query<PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListDetailId == priceListId && x.ProductId.ProductId == productId);
+            var priceListDetail = await unitOfWork.Query<PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListId.PriceListId == priceListId && x.ProductId.ProductId == productId);
             // Deleting an absent detail is a silent no-op, so repeat calls succeed.
             if (priceListDetail != null)
             {

@@ -67,10 +67,9 @@ namespace SydaBex.Services
                 throw new ArgumentException("ProducerLineDto cannot be null");
             }
 
-            // This checks ProducerId, even though the message mentions Name.
             if (producerLineDto.ProducerId == null)
             {
-                throw new ArgumentException("Name cannot be null or empty.");
+                throw new ArgumentException("ProducerId cannot be null.");
             }
 
             var producerXpo = await unitOfWork.Query<Producers>()

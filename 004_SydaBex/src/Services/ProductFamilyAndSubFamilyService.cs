@@ -149,15 +149,14 @@ namespace SydaBex.Services
             {
                 foreach (var subfamilyDto in productFamilyDto.ProductSubfamilies)
                 {
-                    // Subfamilies here are matched and coded by ExternalFamilyCode, not Code, and
-                    // only among this family's own subfamilies.
-                    var existingSubfamily = subfamilies.FirstOrDefault(sf => sf.Code == subfamilyDto.ExternalFamilyCode);
+                    // Subfamilies here are matched only among this family's own subfamilies.
+                    var existingSubfamily = subfamilies.FirstOrDefault(sf => sf.Code == subfamilyDto.Code);
 
                     if (existingSubfamily == null)
                     {
                         var newSubfamily = new ProductSubfamilies(unitOfWork)
                         {
-                            Code = subfamilyDto.ExternalFamilyCode,
+                            Code = subfamilyDto.Code,
                             Name = subfamilyDto.Name,
                             ProductFamilyId = productFamily
                         };
@@ -182,7 +181,7 @@ namespace SydaBex.Services
                 ProductSubfamilies = productFamily.ProductSubfamiliesCollection.Select(sf => new ProductSubfamilyDto
                 {
                     ProductSubfamilyId = sf.ProductSubfamilyId,
-                    ExternalFamilyCode = sf.Code,
+                    Code = sf.Code,
                     Name = sf.Name
                 }).ToList()
             };

@@ -86,7 +86,7 @@ namespace SydaBex.Services
                 VatCode = storeXPO.VatCode,
                 Email = storeXPO.Email,
                 PhoneNumber = storeXPO.Tel,
-                CountryCode = storeXPO.CountryId == null ? "" : storeXPO.CountryId.Code,
+                CountryCode = storeXPO.CountryId == null ? "" : storeXPO.CountryId.CodeISO2,
                 RegionCode = storeXPO.RegionCode,
                 City = storeXPO.City,
                 Address = storeXPO.Address,

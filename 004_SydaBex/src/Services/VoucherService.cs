@@ -39,10 +39,9 @@ namespace SydaBex.Services
         {
             var query = unitOfWork.Query<Vouchers>().AsQueryable();
 
-            // Only one date bound applies: when FromDate is set, ToDate is ignored.
             if (filter.FromDate.HasValue)
                 query = query.Where(x => x.ExpireDate >= filter.FromDate.Value);
-            else if (filter.ToDate.HasValue)
+            if (filter.ToDate.HasValue)
                 query = query.Where(x => x.ExpireDate <= filter.ToDate.Value);
 
             // An empty or null store code means no store filter.

@@ -6,7 +6,7 @@ using ZalleVel.MELRATRA;
 
 namespace CyreFen.Connectors.Dradaren
 {
-    public partial class DRADARENFileManager : IposConnector
+    public partial class DRADARENFileManager : BravadorConnector
     {
         #region EXPORT
 

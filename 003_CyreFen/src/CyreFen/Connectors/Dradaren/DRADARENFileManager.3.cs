@@ -19,7 +19,7 @@ using System.Threading.Tasks;
 
 namespace CyreFen.Connectors.Dradaren
 {
-    public partial class DRADARENFileManager : IposConnector
+    public partial class DRADARENFileManager : BravadorConnector
     {
         /// <summary>
         /// Export SellOut

@@ -9,7 +9,7 @@ using ZalleVel.MELRATRA;
 
 namespace CyreFen.Connectors.Dradaren;
 
-public partial class DRADARENFileManager : IposConnector
+public partial class DRADARENFileManager : BravadorConnector
 {
     public async Task ExportContabilita()
     {

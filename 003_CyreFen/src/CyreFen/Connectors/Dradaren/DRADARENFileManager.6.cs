@@ -25,7 +25,7 @@ using System.Threading.Tasks;
 
 namespace CyreFen.Connectors.Dradaren
 {
-    public partial class DRADARENFileManager : IposConnector
+    public partial class DRADARENFileManager : BravadorConnector
     {
         /// <summary>
         /// Builds one export row set per selected store-day close, marks the closes as exported

@@ -21,7 +21,7 @@ using ZalleVel.Enums;
 
 namespace CyreFen.Connectors.Dradaren
 {
-    public partial class DRADARENFileManager : IposConnector
+    public partial class DRADARENFileManager : BravadorConnector
     {
 
         public async Task ExportCorrispFattCliente()

@@ -5,7 +5,7 @@ using ZalleVel.MELRATRA;
 
 namespace CyreFen.Connectors.Dradaren
 {
-    public partial class DRADARENFileManager : IposConnector
+    public partial class DRADARENFileManager : BravadorConnector
     {
         /// <summary>
         /// Exceptions are caught and logged here, so callers never see a failure.

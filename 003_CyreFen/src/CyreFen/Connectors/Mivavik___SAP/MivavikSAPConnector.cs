@@ -13,7 +13,7 @@ using Microsoft.VisualBasic;
 
 namespace CyreFen.Connectors.Mivavik___SAP;
 
-public partial class MivavikSAPConnector : IposConnector
+public partial class MivavikSAPConnector : BravadorConnector
 {
     private void CreateTenderLineItems(Receipts receiptProducts, Receipts receiptStoreCreditVoucher, RetailTransactionType retailTransaction)
     {
