@@ -120,22 +120,22 @@ namespace SydaBex
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.PostalCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_POSTALCODE_MANDATORY!",
+                    throw new AppException("ERR_DELIVERYADDRESS_POSTALCODE_MANDATORY",
                           "DeliveryAddressDTO.PostalCode is mandatory!");
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.City))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_CITY_MANDATORY !",
+                    throw new AppException("ERR_DELIVERYADDRESS_CITY_MANDATORY",
                           "DeliveryAddressDTO.City is mandatory!");
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.RegionCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_REGIONCODE_MANDATORY ",
+                    throw new AppException("ERR_DELIVERYADDRESS_REGIONCODE_MANDATORY",
                           "DeliveryAddressDTO.RegionCode is mandatory!");
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.CountryCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_COUNTRY_MANDATORYY ",
+                    throw new AppException("ERR_DELIVERYADDRESS_COUNTRY_MANDATORY",
                           "DeliveryAddressDTO.CountryCode is mandatory!");
                 }
                 deliveryCountry = unitOfWork.FindObject<Countries>(
@@ -147,7 +147,7 @@ namespace SydaBex
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.Phone))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_PHONE_MANDATORY ",
+                    throw new AppException("ERR_DELIVERYADDRESS_PHONE_MANDATORY",
                           "DeliveryAddress.Phone is mandatory!");
                 }
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.ContactEmail))
@@ -175,7 +175,7 @@ namespace SydaBex
                     CriteriaOperator.Parse("CurrencyId = ?", orderDto.CurrencyCode.Trim()));
                 if (currency1 == null)
                 {
-                    throw new AppException("RR_ORD_CURRENCYCODE_NOTFOUND",
+                    throw new AppException("ERR_ORD_CURRENCYCODE_NOTFOUND",
                           "Orders.CurrencyCode: '" + orderDto.CurrencyCode + "' not found in IPOS");
                 }
             }

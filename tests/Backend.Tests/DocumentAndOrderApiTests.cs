@@ -1,3 +1,4 @@
+using DevExpress.Xpo;
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json.Nodes;
@@ -125,14 +126,13 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         var id = Id((await created.Content.ReadFromJsonAsync<JsonNode>())["orderId"]);
 
         var one = await api.Get<JsonNode>($"api/Orders/{id}");
-        Assert.Equal(1, (int)one["orderNumber"]);
+        Assert.Equal(number, (int)one["orderNumber"]);
         Assert.Equal("S1", (string)one["deliveryStoreCode"]);
         var lines = one["orderDetailsDto"].AsArray();
         Assert.Equal(new[] { 90m, 50m }, lines.Select(l => (decimal)l["netRowValueVatIncluded"]));
         Assert.All(lines, l => Assert.Equal(0.22m, (decimal)l["vatRate"]));
         Assert.Equal(140m, (decimal)one["orderPaymentsDto"][0]["amount"]);
-        // The order's ModifyTime is left to the database, so the list starts at the earliest time.
-        var list = await api.Get<JsonArray>("api/Orders/filter?storeCode=S1&fromDate=0001-01-01");
+        var list = await api.Get<JsonArray>("api/Orders/filter?storeCode=S1");
         Assert.Equal(id, Id(Assert.Single(list)["orderId"]));
 
         await Refused(api.Post("api/Orders", Order(0, "S1", 140m)), "Orders.OrderNumber is mandatory!");
@@ -148,8 +148,8 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         using (var uow = api.Open())
         {
             var shop = uow.Query<Stores>().Single(s => s.Code == "S1");
-            var delivered = new Orders(uow) { ExternalCode = "EXT-1", DestinationStoreId = shop, ModifyTime = DateTime.Now };
-            new Orders(uow) { ExternalCode = "EXT-2", DestinationStoreId = uow.Query<Stores>().Single(s => s.Code == "WH"), ModifyTime = DateTime.Now };
+            var delivered = new Orders(uow) { ExternalCode = "EXT-1", DestinationStoreId = shop };
+            new Orders(uow) { ExternalCode = "EXT-2", DestinationStoreId = uow.Query<Stores>().Single(s => s.Code == "WH") };
             uow.CommitChanges();
             new Receipts(uow) { OrderId = delivered.OrderId, StoreId = shop };
             uow.CommitChanges();
@@ -170,9 +170,9 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         using (var uow = api.Open())
         {
             var shop = uow.Query<Stores>().Single(s => s.Code == "S1");
-            var pick = new ProductContainers(uow) { ProductContainerName = "PL-1", StoreId = shop, ModifyTime = DateTime.Now, ProductContainerTypeId = new ProductContainerTypes(uow) { Code = "pil" } };
+            var pick = new ProductContainers(uow) { ProductContainerName = "PL-1", StoreId = shop, ProductContainerTypeId = new ProductContainerTypes(uow) { Code = "pil" } };
             new ProductContainerDetails(uow) { ProductContainerId = pick, StyleId = uow.Query<Styles>().Single(), Quantity = 3, RowId = 1 };
-            var other = new ProductContainers(uow) { ProductContainerName = "BX-1", StoreId = shop, ModifyTime = DateTime.Now, ProductContainerTypeId = new ProductContainerTypes(uow) { Code = "BOX" } };
+            var other = new ProductContainers(uow) { ProductContainerName = "BX-1", StoreId = shop, ProductContainerTypeId = new ProductContainerTypes(uow) { Code = "BOX" } };
             uow.CommitChanges();
             (picking, box) = (pick.ProductContainerId, other.ProductContainerId);
         }
@@ -196,7 +196,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
             var order = new PurchaseOrders(uow)
             {
                 PurchaseOrderId = 7, SupplierId = new Companies(uow) { Code = "SUP1" }, StoreId = uow.Query<Stores>().Single(s => s.Code == "S1"),
-                DeliveryStartDate = new DateTime(2026, 4, 1), ModifyTime = DateTime.Now
+                DeliveryStartDate = new DateTime(2026, 4, 1)
             };
             new PurchaseOrderProducts(uow) { PurchaseOrderGuid = order, PurchaseOrderProductId = 1, ProductId = uow.Query<Products>().Single(), Quantity = 12 };
             uow.CommitChanges();
@@ -247,7 +247,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
             var outbound = new CauseGroups(uow) { Code = "OUT", AvailableStockSign = -1 };
             short year = (short)DateTime.Now.Year;
             foreach (var (store, group, quantity) in new[] { ("WH", inbound, 10), ("S1", inbound, 5), ("S1", outbound, 2) })
-                new MovementAggregates(uow) { StoreId = uow.Query<Stores>().Single(s => s.Code == store), Year = year, StyleId = style, CauseGroupId = group, Quantity = quantity, ModifyTime = DateTime.Now };
+                new MovementAggregates(uow) { StoreId = uow.Query<Stores>().Single(s => s.Code == store), Year = year, StyleId = style, CauseGroupId = group, Quantity = quantity };
             uow.CommitChanges();
         }
         Assert.Equal(13, (int)(await api.Get<JsonNode>($"api/Stocks/{Barcode}"))["availableQuantity"]);

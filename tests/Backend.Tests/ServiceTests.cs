@@ -48,4 +48,15 @@ public class ServiceTests
         uow.CommitChanges();
         Assert.Equal("00ZA", products.GenerateProductId());
     }
+
+    [Fact]
+    public async Task OrderValidationFailuresCarryTheirErrorCodes()
+    {
+        using var uow = TestDatabase.Open(db);
+        var orders = new OrderService(uow);
+        async Task<string> Code(SydaBex.Models.OrderDto order) => (await Assert.ThrowsAsync<AppException>(() => orders.CreateUpdateAsync(order))).ErrorCode;
+        Assert.Equal("ERR_ORD_NUMBER_MANDATORY", await Code(new() { OrderNumber = 0, CreateStoreCode = "S1" }));
+        Assert.Equal("ERR_ORD_CODE_MANDATORY", await Code(new() { OrderNumber = 7 }));
+        Assert.Equal("ERR_ORD_STORECODE_NOTFOUND", await Code(new() { OrderNumber = 7, CreateStoreCode = "NONE" }));
+    }
 }

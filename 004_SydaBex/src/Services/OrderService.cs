@@ -440,22 +440,22 @@ namespace SydaBex.Services
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.PostalCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_POSTALCODE_MANDATORY!", $"{nameof(DeliveryAddressDTO)}.PostalCode is mandatory!");
+                    throw new AppException("ERR_DELIVERYADDRESS_POSTALCODE_MANDATORY", $"{nameof(DeliveryAddressDTO)}.PostalCode is mandatory!");
                 }
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.City))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_CITY_MANDATORY !", $"{nameof(DeliveryAddressDTO)}.City is mandatory!");
+                    throw new AppException("ERR_DELIVERYADDRESS_CITY_MANDATORY", $"{nameof(DeliveryAddressDTO)}.City is mandatory!");
                 }
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.RegionCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_REGIONCODE_MANDATORY ", $"{nameof(DeliveryAddressDTO)}.RegionCode is mandatory!");
+                    throw new AppException("ERR_DELIVERYADDRESS_REGIONCODE_MANDATORY", $"{nameof(DeliveryAddressDTO)}.RegionCode is mandatory!");
                 }
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.CountryCode))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_COUNTRY_MANDATORYY ", $"{nameof(DeliveryAddressDTO)}.CountryCode is mandatory!");
+                    throw new AppException("ERR_DELIVERYADDRESS_COUNTRY_MANDATORY", $"{nameof(DeliveryAddressDTO)}.CountryCode is mandatory!");
                 }
 
                 deliveryCountryXpo = await unitOfWork.Query<ZalleVel.MELRATRA.Countries>().FirstOrDefaultAsync(x => x.CodeISO2 == orderDto.DeliveryAddressDto.CountryCode);
@@ -466,7 +466,7 @@ namespace SydaBex.Services
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.Phone))
                 {
-                    throw new AppException("ERR_DELIVERYADDRESS_PHONE_MANDATORY ", "DeliveryAddress.Phone is mandatory!");
+                    throw new AppException("ERR_DELIVERYADDRESS_PHONE_MANDATORY", "DeliveryAddress.Phone is mandatory!");
                 }
 
                 if (string.IsNullOrEmpty(orderDto.DeliveryAddressDto.ContactEmail))
@@ -494,7 +494,7 @@ namespace SydaBex.Services
                 .FirstOrDefaultAsync(x => x.CurrencyId == orderDto.CurrencyCode.Trim());
                 if (curr == null)
                 {
-                    throw new AppException("RR_ORD_CURRENCYCODE_NOTFOUND", $"Orders.CurrencyCode: '{orderDto.CurrencyCode}' not found in IPOS");
+                    throw new AppException("ERR_ORD_CURRENCYCODE_NOTFOUND", $"Orders.CurrencyCode: '{orderDto.CurrencyCode}' not found in IPOS");
                 }
             }
             else
