@@ -33,7 +33,7 @@ namespace PrineTec.Controllers
 
             lock (mylock)
             {
-                var shopifyIOManager = new ShopifyIOManager(this.uow);
+                var shopifyIOManager = new ShopifyIOManager(this.uow, "SHPAP");
                 shopifyIOManager.ImportCustomer(shopifyCustomer.id).Wait();
             }
         }

@@ -338,7 +338,7 @@ namespace CyreFen
                     LogHelper.LogDebug($"CardBarcode '{cardBarcode}' update ");
                 }
 
-                var fcService = new FidelityCardService(unitOfWork);
+                var fcService = new IOManager(null, Partner, unitOfWork);
                 int pointsBalance = fcService.GetFidelityCardPoints(cardBarcode);
                 // This cast assumes a points metafield value is a number. A value stored as text
                 // would fail the unboxing cast and throw.
@@ -973,7 +973,7 @@ namespace CyreFen
             var startOfImport = DateTime.Now;
 
             var myMetaFieldService = new MetaFieldService(_shpapURL, _shpapApiKey);
-            var myFidelityCardService = new FidelityCardService(unitOfWork);
+            var myFidelityCardService = new IOManager(null, Partner, unitOfWork);
             var fidelityCardsToExport = myFidelityCardService.GetFidelityCards(ts);
             LogHelper.LogDebug($"Fidelity points to export '{fidelityCardsToExport.Count}'");
             foreach (var fc in fidelityCardsToExport)
@@ -1130,13 +1130,13 @@ namespace CyreFen
         public async Task ExportPhotos()
         {
             long productId = 8376231493950;
-            var productImageService = new ProductImageService(_shpapURL, _shpapApiKey);
+            var productImageService = new ShopifySharp.ProductImageService(_shpapURL, _shpapApiKey);
             string imageFolderPath = @"C:\Users\PC\Pictures\Saved Pictures";
 
             foreach (string filePath in Directory.GetFiles(imageFolderPath, $"{productId}.jpeg"))
             {
                 int position = 1;
-                var myImage = new ProductImage
+                var myImage = new ShopifySharp.ProductImage
                 {
                     Position = position,
                     Src = "https://www.google.com/images/branding/googlelogo/2x/googlelogo_light_color_92x30dp.png",

@@ -1,4 +1,5 @@
 using CsvHelper.Configuration.Attributes;
+using System;
 
 namespace CyreFen.Connectors.Dradaren.Models
 {
@@ -97,11 +98,12 @@ namespace CyreFen.Connectors.Dradaren.Models
         [Index(37)]
         public decimal? QUARTERLY_VOUCHER_AMOUNT { get; set; }
         /// <summary>
-        /// Already formatted by the export as "yyyy-MM-dd 00:00:00.000"; empty when there is no
-        /// voucher.
+        /// Written as the date with a zero time, e.g. 2024-03-07 00:00:00.000; empty when there
+        /// is no voucher.
         /// </summary>
         [Index(38)]
-        public string QUARTERLY_VOUCHER_DATE { get; set; }
+        [Format("yyyy-MM-dd 00:00:00.000")]
+        public DateTime? QUARTERLY_VOUCHER_DATE { get; set; }
         [Index(39)]
         public string JOINT_VENTURE_MAIN_MONOBRAND_PIVA { get; set; }
         [Index(40)]

@@ -1,4 +1,5 @@
 using CsvHelper.Configuration.Attributes;
+using System;
 
 namespace CyreFen.Connectors.Dradaren.Models
 {
@@ -62,10 +63,11 @@ namespace CyreFen.Connectors.Dradaren.Models
         [Index(21)]
         public decimal? DOC_EXCH_RATE { get; set; }
         /// <summary>
-        /// Already formatted by the export as "yyyy-MM-dd 00:00:00.000".
+        /// Written as the date with a zero time, e.g. 2024-03-07 00:00:00.000.
         /// </summary>
         [Index(22)]
-        public string DOC_EXCH_RATE_VAL_DATE { get; set; }
+        [Format("yyyy-MM-dd 00:00:00.000")]
+        public DateTime? DOC_EXCH_RATE_VAL_DATE { get; set; }
         [Index(23)]
         public string DOC_TIME { get; set; }
         [Index(24)]
@@ -132,5 +134,14 @@ namespace CyreFen.Connectors.Dradaren.Models
         public string DETRACT_SR_POTEN_EXEMPT_CODE { get; set; }
         [Index(55)]
         public string CN_TYPE_USE_APPROVATION { get; set; }
+
+        /// <summary>
+        /// Customer last name and first name as the stored procedure returns them; the export
+        /// copies them into CUST_RAGIONE_SOCIALE_COGNOME and CUST_RAGIONE_SOCIALE_NOME.
+        /// </summary>
+        [Ignore]
+        public string CUST_LAST_NAME { get; set; }
+        [Ignore]
+        public string CUST_NAME { get; set; }
     }
 }

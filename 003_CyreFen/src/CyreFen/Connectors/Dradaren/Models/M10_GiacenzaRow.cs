@@ -1,4 +1,5 @@
 using CsvHelper.Configuration.Attributes;
+using System;
 
 namespace CyreFen.Connectors.Dradaren.Models
 {
@@ -22,10 +23,11 @@ namespace CyreFen.Connectors.Dradaren.Models
         }
 
         /// <summary>
-        /// Already formatted by the export as "yyyy-MM-dd 00:00:00.000".
+        /// Written as the date with a zero time, e.g. 2024-03-07 00:00:00.000.
         /// </summary>
         [Index(0)]
-        public string DATE { get; set; }
+        [Format("yyyy-MM-dd 00:00:00.000")]
+        public DateTime? DATE { get; set; }
         [Index(1)]
         public string COMPANY_CODE { get; set; }
         [Index(2)]
