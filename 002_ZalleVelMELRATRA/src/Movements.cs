@@ -696,6 +696,58 @@ namespace ZalleVel.MELRATRA
             set { SetPropertyValue<WarehouseTypes>("WarehouseTypeId", ref fWarehouseTypeId, value); }
         }
 
+        private Single? fReceiptVatRate;
+        public Single? ReceiptVatRate
+        {
+            get { return fReceiptVatRate; }
+            set { SetPropertyValue<Single?>("ReceiptVatRate", ref fReceiptVatRate, value); }
+        }
+
+        private Int32? fRowID;
+        public Int32? RowID
+        {
+            get { return fRowID; }
+            set { SetPropertyValue<Int32?>("RowID", ref fRowID, value); }
+        }
+
+        private Decimal fMovementValueIncludingRowDiscounts;
+        public Decimal MovementValueIncludingRowDiscounts
+        {
+            get { return fMovementValueIncludingRowDiscounts; }
+            set { SetPropertyValue<Decimal>("MovementValueIncludingRowDiscounts", ref fMovementValueIncludingRowDiscounts, value); }
+        }
+
+        private Int32? fOriginalReceiptNumber;
+        public Int32? OriginalReceiptNumber
+        {
+            get { return fOriginalReceiptNumber; }
+            set { SetPropertyValue<Int32?>("OriginalReceiptNumber", ref fOriginalReceiptNumber, value); }
+        }
+
+        private DateTime? fOriginalReceiptDate;
+        public DateTime? OriginalReceiptDate
+        {
+            get { return fOriginalReceiptDate; }
+            set { SetPropertyValue<DateTime?>("OriginalReceiptDate", ref fOriginalReceiptDate, value); }
+        }
+
+        private DateTime? fOriginalReceiptTime;
+        public DateTime? OriginalReceiptTime
+        {
+            get { return fOriginalReceiptTime; }
+            set { SetPropertyValue<DateTime?>("OriginalReceiptTime", ref fOriginalReceiptTime, value); }
+        }
+
+        /// <summary>
+        /// Plain reference with no Association attribute, like RelatedClientId.
+        /// </summary>
+        private Receipts fGlobalOriginDocumentId;
+        public Receipts GlobalOriginDocumentId
+        {
+            get { return fGlobalOriginDocumentId; }
+            set { SetPropertyValue<Receipts>("GlobalOriginDocumentId", ref fGlobalOriginDocumentId, value); }
+        }
+
         /// <summary>
         /// Owning side of the discount rows. GetCollection loads them lazily through the matching
         /// association on MovementDiscounts.

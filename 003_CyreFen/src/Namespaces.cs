@@ -10,3 +10,9 @@ namespace CyreFen.ConnectorsServices.Models { internal static class NamespaceAnc
 namespace CyreFen.ConnectorsServices.Models.account { internal static class NamespaceAnchor { } }
 namespace CyreFen.ConnectorsServices.Models.hq { internal static class NamespaceAnchor { } }
 namespace CyreFen.ConnectorsServices.Models.pos { internal static class NamespaceAnchor { } }
+namespace DX_Entities { internal static class NamespaceAnchor { } }
+namespace IposConnectors { internal static class NamespaceAnchor { } }
+namespace IposModels.Login { internal static class NamespaceAnchor { } }
+namespace IposConnectorsScheduler.Types { internal static class NamespaceAnchor { } }
+namespace Microsoft.OData.Client { internal static class NamespaceAnchor { } }
+namespace Org.OpenAPITools.Model { internal static class NamespaceAnchor { } }

@@ -37,6 +37,25 @@ namespace SydaBex
                 LogHelper.LogInfo("STARTING PROCESS v23.03.31.0");
 
                 var connectionString = Config.GetConnectionString("MELRATRAConnectionString");
+                XpoDefault.DataLayer = XpoDefault.GetDataLayer(connectionString, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists);
+                using var unitOfWork = new UnitOfWork();
+
+                // The partner picks the connector; the operation goes to the connector's own switch.
+                string partner = args[0].ToUpperInvariant(), operation = args[1];
+                switch (partner)
+                {
+                    case "PBLSF": new CyreFen.SalesforceIOManager(unitOfWork).Run(operation); break;
+                    case "SHPAP": new CyreFen.ShopifyIOManager(unitOfWork, partner).Run(operation); break;
+                    case "ENG": new CyreFen.EngineMilano(unitOfWork, partner).Run(operation); break;
+                    case "SAPFILEMANAGER": new CyreFen.SAPFileManager(unitOfWork, partner).Run(operation).GetAwaiter().GetResult(); break;
+                    case "CLICKANDCOLLECTIOMANAGER": new CyreFen.ClickAndCollectIOManager(unitOfWork, partner).Run(operation).GetAwaiter().GetResult(); break;
+                    case "WEB": new CyreFen.Connectors.Dalmevia_WebNetCRM.WebNetCRMConnector(unitOfWork).Run(operation).GetAwaiter().GetResult(); break;
+                    case "RESALLE": new CyreFen.Connectors.ReSellers.ReSellersConnector(unitOfWork).Run(operation).GetAwaiter().GetResult(); break;
+                    case "MIVAVIKSALESFORCECONNECTOR": new CyreFen.Connectors.Mivavik___SalesForce.MivavikSalesForceConnector(unitOfWork, partner).Run(operation).GetAwaiter().GetResult(); break;
+                    case "MIVAVIKSAPCONNECTOR": new CyreFen.Connectors.Mivavik___SAP.MivavikSAPConnector().Run().GetAwaiter().GetResult(); break;
+                    case "DRADARENFILEMANAGER": new CyreFen.Connectors.Dradaren.DRADARENFileManager().Run().GetAwaiter().GetResult(); break;
+                    default: throw new Exception($"Unknown Partner {args[0]}. Call this program with in the following format: IposCoreApi.exe <Partner> <Operation>. Partners: PBLSF, SHPAP, ENG, SAPFILEMANAGER, CLICKANDCOLLECTIOMANAGER, WEB, RESALLE, MIVAVIKSALESFORCECONNECTOR, MIVAVIKSAPCONNECTOR, DRADARENFILEMANAGER");
+                }
             }
             catch (Exception ex)
             {

@@ -80,6 +80,9 @@ namespace DevExpress.Xpo
             return !Equals(old, value);
         }
 
+        /// <summary>Loads a delayed property; the stand-in reads every column of a row when it loads the object.</summary>
+        public void LoadLazyProperty(string propertyName) => GetType().GetProperty(propertyName)?.GetValue(this);
+
         public void Save() => Session.Save(this);
 
         public void Delete() => Session.Delete(this);

@@ -25,11 +25,19 @@ public class ConsoleStartTests
     }
 
     [Fact]
-    public void TwoArgumentsStartNormally()
+    public void AnUnknownPartnerIsReportedAndTheRunStillFinishes()
     {
-        var output = RunConsole("JALMEMEX", "EXPORT-MOVEMENTS");
-        Assert.StartsWith("Starting process", output);
-        Assert.DoesNotContain("Missing OperationType argument", output);
+        var output = RunConsole("NOBODY", "EXPORT-ALL");
+        Assert.Contains("Unknown Partner NOBODY", output);
+        Assert.Contains("FINISHED PROCESS", output.Split('\n').Select(l => l.TrimEnd()));
+    }
+
+    [Fact]
+    public void AKnownPartnerHandsTheOperationToItsConnectorsOwnSwitch()
+    {
+        var output = RunConsole("web", "EXPORT-NOTHING");
+        Assert.DoesNotContain("Unknown Partner", output);
+        Assert.Contains("No operation type set.", output);
         Assert.Contains("FINISHED PROCESS", output.Split('\n').Select(l => l.TrimEnd()));
     }
 }

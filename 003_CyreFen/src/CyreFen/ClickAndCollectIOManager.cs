@@ -259,13 +259,7 @@ namespace CyreFen
                 if (orderActions.Any())
                 {
 
-                    var orderStatuses = orderActions.Select(o => new EShopOrderStatus
-                    {
-                        DataEOra = (o.ModifyTime ?? DateTime.Now).ToString("yyyy/MM/dd HH:mm:ss"),
-                        IdCliente = o.OrderId.CreateContactId.ContactId.ToString(),
-                        RiferimentoOrdine = o.OrderId.ExternalCode ?? "",
-                        Status = GetOrderStatusName((OrderSaleState)o.OrderId.SaleState).ToString().ToUpper()
-                    }).ToList();
+                    var orderStatuses = orderActions.Select(o => new EShopOrderStatus(o)).ToList();
 
                     // Milliseconds in the name keep two exports in the same second from
                     // overwriting each other, since the writer below replaces an existing file.

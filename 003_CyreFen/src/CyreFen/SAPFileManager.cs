@@ -10,6 +10,7 @@ namespace CyreFen
     using SydaBex.Interfaces;
     using SydaBex.Models;
     using SydaBex.Services;
+    using ProductService = SydaBex.Services.ProductService;
     using Microsoft.Extensions.Configuration;
     using Microsoft.VisualBasic.FileIO;
     using System;

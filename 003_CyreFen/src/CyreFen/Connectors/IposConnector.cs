@@ -81,6 +81,7 @@ namespace CyreFen.Connectors
             Dispoportale = 62,
             ExportReceiptsRecovery = 63,
             UnitOfMeasure=64,
+            AllTransactionsExport = 65,
         }
         public UnitOfWork unitOfWork;
         public string Partner;

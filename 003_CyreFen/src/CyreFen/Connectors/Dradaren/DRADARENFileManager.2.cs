@@ -73,7 +73,7 @@ public partial class DRADARENFileManager : BravadorConnector
                         && m.WarehouseTypeId != null && m.WarehouseTypeId.Code == "W"
                         && (m.StyleId.ProductId.Attribute4Id != null && m.StyleId.ProductId.Attribute4Id.Code != "NE" || m.StyleId.ProductId.Attribute4Id == null)
                         && (
-                            (m.ReceiptId != null && m.ReceiptId.StoreDayCloseId == storeDayClose.StoreDayCloseId)
+                            (m.ReceiptId != null && m.ReceiptId.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId)
                             ||
                             (m.MovementType == "MAN" && m.CauseId.CauseGroupId.Code.Trim() == "MO" && m.MovementTime.Date >= openDate && m.StoreId == storeDayClose.StoreId)
                         )
@@ -388,7 +388,7 @@ public partial class DRADARENFileManager : BravadorConnector
                      m.ReceiptId != null && m.ReceiptId == receiptId
             );
             var resultCount = await query1.CountAsync();
-            query1.ForEach(rec => LogHelper.LogInfo($@"Receipt whose movements are exported: 
+            query1.ToList().ForEach(rec => LogHelper.LogInfo($@"Receipt whose movements are exported: 
                    ReceiptId: {rec.ReceiptId},
                    StoreDayCloseId: {rec.StoreDayCloseId.StoreDayCloseId},
                    ReceiptDate: {rec.ReceiptDate},
@@ -486,7 +486,7 @@ public partial class DRADARENFileManager : BravadorConnector
             exportedSaleDocuments = (await query2.ToListAsync()).Select(document =>
                 FileNameBuilder.Base.Add($"{(document.StoreId.IsMultiBrand ? "C" : "")}8_")
                 .Add(document.StoreId.ExternalCode ?? document.StoreId.Code)
-                .Add(document.TransmissionTime.Value.Year.ToString().Substring(2))
+                .Add(document.TransmissionTime.Year.ToString().Substring(2))
                 .Add(document.DocumentNumber.ToString().PadLeft(6, '0'))
                 .Add($"{document.CertifyTime:HHmmss}")
                 .Add("1").Add("6300")
@@ -654,7 +654,7 @@ public partial class DRADARENFileManager : BravadorConnector
                      m.DeliveryDocumentDetailsId.DeliveryDocumentId.TaxableDestination == false &&
                      m.DeliveryDocumentDetailsId.DeliveryDocumentId.SourceStoreId.StoreId == 9)))
             ).AsEnumerable().GroupBy(x => x.MovementId).Select(v => v.First());
-        Movements lastMovement = new Movements();
+        Movements lastMovement = null;
         decimal totalValue = 0;
         try
         {

@@ -48,7 +48,7 @@ namespace CyreFen.Connectors.Dradaren
                     // Attribute4 are kept.
                     var query = await unitOfWork.Query<Movements>()
                         .Where(m => m.ReceiptId != null &&
-                                    m.ReceiptId.StoreDayCloseId == storeDayClose.StoreDayCloseId &&
+                                    m.ReceiptId.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId &&
                                     m.CauseId.CauseGroupId.Code == "BC" &&
                                     m.StyleId.ProductId.ProductSubfamilyId.Code != "GNR" &&
                                     ((m.StyleId.ProductId.Attribute4Id != null && m.StyleId.ProductId.Attribute4Id.Code != "NE") || m.StyleId.ProductId.Attribute4Id == null))
@@ -157,16 +157,16 @@ namespace CyreFen.Connectors.Dradaren
                                 DataOra = r.MovementTime.ToString("dd/MM/yyyy HH:mm:ss"),
                                 OperatorId = r.UserEmployee == null ? "" : r.UserEmployee.UserEmploeeCode,
                                 ClienteCodice = r.Header?.StoreId == null ? "" : r.Header.StoreId.Code,
-                                IntestatarioCodice = r.Header?.DocumentCustomer?.ContactId == null ? "" : r.Header.DocumentCustomer.ContactId.Code ?? "",
+                                IntestatarioCodice = r.Header?.DocumentCustomer?.ContactId == null ? "" : r.Header.DocumentCustomer.ContactId.ExternalCode ?? "",
                                 CodiceFiscaleCliente = financialIdentificationTaxpayer == null ? "" : financialIdentificationTaxpayer.FinancialTaxIdentificationNumber + financialIdentificationTaxpayer.FinancialTaxIdentificationCode,
                                 TipoCliente = clientType == null ? "" : GetCustomerType(clientType),
                                 Tipo = r.Type == null ? "" : r.Type.Codice,
-                                CodiceArticolo = r.Movement.Style.ProductId.Code,
+                                CodiceArticolo = r.Movement.StyleId.ProductId.Code,
                                 quantità = (int)r.Movement.Quantity,
-                                PrezzoIvato = r.Movement.NetValueVatIncluded,
-                                Aliquota = r.Movement.Style.ProductId.VatCodeId.VatValue,
-                                Sconto = r.Movement.NetRowDiscountValue,
-                                TotaleIvato = r.Movement.NetValueVatIncluded,
+                                PrezzoIvato = r.Movement.NetRowValueVatIncluded,
+                                Aliquota = r.Movement.StyleId.ProductId.VatCodeId.VatValue,
+                                Sconto = r.Movement.RowDiscountValue,
+                                TotaleIvato = r.Movement.NetRowValueVatIncluded,
                                 IsEliminato = 0,
                                 IsPagamento = 0,
                                 CodiceSocio = r.Header?.FidelityCardId == null ? "" : r.Header.FidelityCardId.CardBarcode,
@@ -191,7 +191,7 @@ namespace CyreFen.Connectors.Dradaren
                     // no Division or no Attribute4 are kept by the filter.
                     var foodRecordsMovements = foodCategOption.Any() ? await unitOfWork.Query<Movements>().Where(m =>
                     m.ReceiptId != null &&
-                    m.ReceiptId.StoreDayCloseId == storeDayClose.StoreDayCloseId &&
+                    m.ReceiptId.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId &&
                     m.CauseId.CauseGroupId.Code == "BC" &&
                     m.StyleId.ProductId.ProductSubfamilyId.Code != "GNR" &&
                     ((m.StyleId.ProductId.Division != null && m.StyleId.ProductId.Division.Code == "N") || m.StyleId.ProductId.Division == null) &&
@@ -208,16 +208,16 @@ namespace CyreFen.Connectors.Dradaren
                             DataOra = m.MovementTime.ToString("dd/MM/yyyy HH:mm:ss"),
                             OperatorId = m.ReceiptId.UserEmployee == null ? "" : m.ReceiptId.UserEmployee.UserEmploeeCode,
                             ClienteCodice = m.ReceiptId.Header?.StoreId == null ? "" : m.ReceiptId.Header.StoreId.Code,
-                            IntestatarioCodice = m.ReceiptId.Header?.DocumentCustomer?.ContactId == null ? "" : m.ReceiptId.Header.DocumentCustomer.ContactId.Code ?? "",
+                            IntestatarioCodice = m.ReceiptId.Header?.DocumentCustomer?.ContactId == null ? "" : m.ReceiptId.Header.DocumentCustomer.ContactId.ExternalCode ?? "",
                             CodiceFiscaleCliente = m.ReceiptId.Header?.DocumentCustomer?.FinancialIdentificationTaxpayer == null ? "" : m.ReceiptId.Header.DocumentCustomer.FinancialIdentificationTaxpayer.FinancialTaxIdentificationNumber + m.ReceiptId.Header.DocumentCustomer.FinancialIdentificationTaxpayer.FinancialTaxIdentificationCode,
                             TipoCliente = m.ReceiptId.Header?.StoreClientTypologyId?.StoreClientTypologyId == null ? "" : GetCustomerType(m.ReceiptId.Header.StoreClientTypologyId.StoreClientTypologyId.ToString()),
                             Tipo = m.ReceiptId.Type == null ? "" : m.ReceiptId.Type.Codice,
                             CodiceArticolo = m.StyleId.ProductId.Code,
                             quantità = (int)m.Quantity,
-                            PrezzoIvato = m.NetValueVatIncluded,
+                            PrezzoIvato = m.NetRowValueVatIncluded,
                             Aliquota = m.StyleId.ProductId.VatCodeId.VatValue,
-                            Sconto = m.NetRowDiscountValue,
-                            TotaleIvato = m.NetValueVatIncluded,
+                            Sconto = m.RowDiscountValue,
+                            TotaleIvato = m.NetRowValueVatIncluded,
                             IsEliminato = 0,
                             IsPagamento = 0,
                             CodiceSocio = m.ReceiptId.Header?.FidelityCardId == null ? "" : m.ReceiptId.Header.FidelityCardId.CardBarcode,
@@ -608,8 +608,8 @@ namespace CyreFen.Connectors.Dradaren
             var result = orderService.GetNextProgressiveAndIncrement(
                 tableName: "Orders",
                 year: DateTime.Now.Year,
-                initValue: 0,
-                counterType: 0 // Può essere null se non usato
+                storeId: 0,
+                cashRegister: 0 // Può essere null se non usato
             );
 
             // The progressive is negated before use, so every order number produced here is zero
@@ -642,21 +642,21 @@ namespace CyreFen.Connectors.Dradaren
                         var orderDetails = order.OrderDetailsCollection.ToDictionary(d => d.OrderDetailRowNumber, d => d);
                         // Only actions not yet exported are read. Each action emits one row per
                         // action detail.
-                        var orderActions = unitOfWork.Query<OrderActions>().Where(a => a.OrderId == order.OrderId && !a.Exported).ToList();
+                        var orderActions = unitOfWork.Query<OrderActions>().Where(a => a.OrderId.OrderId == order.OrderId && !a.Exported).ToList();
                         foreach (var orderAction in orderActions)
                         {
                             exportRows.AddRange(orderAction.OrderActionDetailsCollection.Select(detail => new OrderStatusExportRow()
                             {
-                                RowNumber = detail.OrderDetailRowNumber.ToString(),
+                                RowNumber = detail.OrderDetailId.OrderDetailRowNumber.ToString(),
                                 OrderId = order.ExternalCode,
                                 OrderDate = order.CreateTime.ToString("dd/MM/yyyy HH:mm:ss"),
                                 OrderStatus = GetOrderSaleStateDescription(order.SaleState),
-                                Qty = orderDetails[detail.OrderDetailRowNumber].OrderedQuantity.ToString(),
-                                ConsegnaOrdinata = orderDetails[detail.OrderDetailRowNumber].OrderedQuantity.ToString(),
-                                ConsegnaPrevista = orderDetails[detail.OrderDetailRowNumber].ApprovedQuantity.ToString(),
+                                Qty = orderDetails[detail.OrderDetailId.OrderDetailRowNumber].OrderedQuantity.ToString(),
+                                ConsegnaOrdinata = orderDetails[detail.OrderDetailId.OrderDetailRowNumber].OrderedQuantity.ToString(),
+                                ConsegnaPrevista = orderDetails[detail.OrderDetailId.OrderDetailRowNumber].ApprovedQuantity.ToString(),
                                 EXT_ORD_ID = order.OrderNumber.ToString(),
                                 EXT_ORD_STATUS = GetOrderActionTypeDescription(orderAction.ActionType),
-                                EXT_ORD_STATUS_DATE = orderAction.CreateTime.ToString("dd/MM/yyyy HH:mm:ss"),
+                                EXT_ORD_STATUS_DATE = orderAction.CreateTime?.ToString("dd/MM/yyyy HH:mm:ss"),
                             }));
                         }
                     }

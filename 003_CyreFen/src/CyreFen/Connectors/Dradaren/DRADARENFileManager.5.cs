@@ -42,7 +42,7 @@ public partial class DRADARENFileManager : BravadorConnector
                 string sap_commitente = await GetSapCommitente(storeDayClose.StoreId.StoreId);
                 // Store days without receipts are skipped for export but still get marked later,
                 // because the marking loop walks every selected close.
-                if (!unitOfWork.Query<Receipts>().Any(r => r.StoreDayCloseId == storeDayClose.StoreDayCloseId))
+                if (!unitOfWork.Query<Receipts>().Any(r => r.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId))
                 {
                     continue;
                 }
@@ -52,7 +52,7 @@ public partial class DRADARENFileManager : BravadorConnector
                 DateTime day = (storeDayClose.OpenDayTime ?? storeDayClose.CertifyTime).Date;
 
                 var invoicedReceiptsL = await unitOfWork.Query<ReceiptPayments>()
-                    .Where(rp => rp.ReceiptId.StoreDayCloseId == storeDayClose.StoreDayCloseId
+                    .Where(rp => rp.ReceiptId.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId
                                  && rp.Amount != 0
                                  && rp.PosPaymentTypeId.ExternalCode != "Z"
                                  && !rp.ReceiptId.MovementsCollection.Any(c =>
@@ -73,7 +73,7 @@ public partial class DRADARENFileManager : BravadorConnector
                 invoicedReceipts.AddRange(invoicedReceiptsL);
 
                 var notInvoicedReceipt = await unitOfWork.Query<ReceiptPayments>()
-                    .Where(rp => rp.ReceiptId.StoreDayCloseId == storeDayClose.StoreDayCloseId
+                    .Where(rp => rp.ReceiptId.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId
                                  && rp.Amount != 0
                                  && rp.PosPaymentTypeId.CategoryCode != "VOUCHER"
                                  && rp.PosPaymentTypeId.CategoryCode != "NOT_PAID"

@@ -55,7 +55,7 @@ namespace CyreFen.Connectors.Dradaren
                     // Receipts that carry an invoice number are left out, as is any receipt with
                     // at least one movement whose product attribute 4 has code "NE".
                     List<Receipts> receipts = await unitOfWork.Query<Receipts>()
-                        .Where(r => r.StoreDayCloseId == storeDayClose.StoreDayCloseId && r.InvoiceNumber == null && !r.MovementsCollection.Any(mc => mc.StyleId.ProductId.Attribute4Id != null && mc.StyleId.ProductId.Attribute4Id.Code == "NE"))
+                        .Where(r => r.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId && r.InvoiceNumber == null && !r.MovementsCollection.Any(mc => mc.StyleId.ProductId.Attribute4Id != null && mc.StyleId.ProductId.Attribute4Id.Code == "NE"))
                         .ToListAsync();
 
                     // The export day is the open-day time when present, else the certify time,

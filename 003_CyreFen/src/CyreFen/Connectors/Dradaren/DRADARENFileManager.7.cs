@@ -67,7 +67,7 @@ namespace CyreFen.Connectors.Dradaren
                     // Receipts without an invoice number are skipped. So is any receipt with at
                     // least one product whose Attribute4 code is "NE", which drops the whole
                     // receipt, not just that row.
-                    var receipts = await unitOfWork.Query<Receipts>().Where(r => r.StoreDayCloseId == storeDayClose.StoreDayCloseId && r.InvoiceNumber != null && !r.MovementsCollection.Any(mc => mc.StyleId.ProductId.Attribute4Id != null && mc.StyleId.ProductId.Attribute4Id.Code == "NE")).ToListAsync();
+                    var receipts = await unitOfWork.Query<Receipts>().Where(r => r.StoreDayCloseId.StoreDayCloseId == storeDayClose.StoreDayCloseId && r.InvoiceNumber != null && !r.MovementsCollection.Any(mc => mc.StyleId.ProductId.Attribute4Id != null && mc.StyleId.ProductId.Attribute4Id.Code == "NE")).ToListAsync();
 
                     foreach (var receipt in receipts)
                     {

@@ -49,7 +49,7 @@ namespace CyreFen.Connectors.Dradaren
                     LogHelper.LogInfo("Exporting Inventario for store " + inventory.StoreId.Code + " and inventoryId: " + inventory.InventoryId + " day " + inventory.StartTime.Date);
                     string? SAP_ContoDeposito = await GetSapParameter(inventory.StoreId.StoreId, "SAP_ContoDeposito");
                     // The export timestamp is the last minute of the count day, e.g. a count
-                    // started 05/03 at 09:10 is dated 05/03/yyyy 23:59:00.
+                    // started 05/03 at 09:10 is dated 05/03/yyyy 23:59.
                     DateTime date = inventory.StartTime.Date.AddDays(1).AddMinutes(-1);
 
                     // Details whose product Attribute4 code is "NE" are dropped; products with no
@@ -59,12 +59,12 @@ namespace CyreFen.Connectors.Dradaren
                      || (x.StyleId.ProductId.Attribute4Id == null)).Select(x =>
                     new InventarioExportRow
                     {
-                        articolo = x.StyleId.ProductId.Code,
+                        Material = x.StyleId.ProductId.Code,
                         codEan = x.StyleId.StyleId.ToString(),
-                        conto = SAP_ContoDeposito,
-                        qtaContata = x.Quantity.ToString(),
+                        Client = SAP_ContoDeposito,
+                        Qty = x.Quantity,
                         tc = "511",
-                        data = date.ToString("dd/MM/yyyy HH:mm:ss"),
+                        Date = date,
                         progressivo = x.InventoryDetailsId.ToString()
                     }).ToList();
 

@@ -481,7 +481,7 @@ namespace CyreFen.Connectors.Dradaren
 
                 var giacenzaRows = _giacenzaRows.Select(row => new M10_GiacenzaRow(row.COMPANY_CODE, row.STORE, row.PRODUCT, row.QUANTITY, row.UNIT_OF_MEASURE, row.IS_ERASED)
                 {
-                    DATE = row.DATE.Value.ToString("yyyy-MM-dd 00:00:00.000")
+                    DATE = row.DATE
                 }).ToList();
 
                 await CreateCsv<M10_GiacenzaRow>(giacenzaRows, "M10_giacenza_");
@@ -562,7 +562,7 @@ namespace CyreFen.Connectors.Dradaren
                     QUARTERLY_VOUCHER_JEWEL_CODE = row.QUARTERLY_VOUCHER_JEWEL_CODE,
                     QUARTERLY_VOUCHER_NUMBER = row.QUARTERLY_VOUCHER_NUMBER,
                     QUARTERLY_VOUCHER_AMOUNT = row.QUARTERLY_VOUCHER_AMOUNT,
-                    QUARTERLY_VOUCHER_DATE = row.QUARTERLY_VOUCHER_DATE?.ToString("yyyy-MM-dd 00:00:00.000"),
+                    QUARTERLY_VOUCHER_DATE = row.QUARTERLY_VOUCHER_DATE,
                     JOINT_VENTURE_MAIN_MONOBRAND_PIVA = row.JOINT_VENTURE_MAIN_MONOBRAND_PIVA,
                     JOINT_VENTURE_MAIN_MONOBRAND_CODE = row.JOINT_VENTURE_MAIN_MONOBRAND_CODE
                 }).ToList();
@@ -936,7 +936,7 @@ namespace CyreFen.Connectors.Dradaren
                     DOC_STORE_CODE = row.DOC_STORE_CODE,
                     DOC_REVENUE_UNIT_CODE = row.DOC_REVENUE_UNIT_CODE,
                     DOC_EXCH_RATE = row.DOC_EXCH_RATE,
-                    DOC_EXCH_RATE_VAL_DATE = row.DOC_EXCH_RATE_VAL_DATE?.ToString("yyyy-MM-dd 00:00:00.000"),
+                    DOC_EXCH_RATE_VAL_DATE = row.DOC_EXCH_RATE_VAL_DATE,
                     DOC_TIME = row.DOC_TIME,
                     DOC_POTENTIAL_EXEMPTION_CODE = row.DOC_POTENTIAL_EXEMPTION_CODE,
                     DOC_EUR_ROUNDING_VALUE = row.DOC_EUR_ROUNDING_VALUE,

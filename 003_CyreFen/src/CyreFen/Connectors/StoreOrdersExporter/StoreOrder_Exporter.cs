@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using DevExpress.Data.Filtering;
+using ProductService = SydaBex.Services.ProductService;
 
 namespace CyreFen.Connectors.StoreOrdersExporter
 {

@@ -5,6 +5,7 @@ using SydaBex.Models;
 using SydaBex.Models.InterfaceModels;
 using SydaBex.Queries.Maps.InterfaceExport;
 using SydaBex.Services;
+using ProductService = SydaBex.Services.ProductService;
 
 namespace CyreFen.Connectors.CalteRix___BusinessCentral.Models
 {

@@ -1,6 +1,7 @@
 using CsvHelper.Configuration;
 using CsvHelper.Configuration.Attributes;
 using System;
+using ZalleVel.MELRATRA;
 
 namespace CyreFen.Connectors.Dradaren.Models {
   /// <summary>
@@ -19,5 +20,14 @@ namespace CyreFen.Connectors.Dradaren.Models {
     public string RiferimentoOrdine { get; set; }
     [Index(3)]
     public string Status { get; set; }
+
+    public EShopOrderStatus() { }
+
+    public EShopOrderStatus(OrderActions o) {
+      DataEOra = (o.ModifyTime ?? DateTime.Now).ToString("yyyy/MM/dd HH:mm:ss");
+      IdCliente = o.OrderId.CreateContactId.ContactId.ToString();
+      RiferimentoOrdine = o.OrderId.ExternalCode ?? "";
+      Status = ClickAndCollectIOManager.GetOrderStatusName((OrderSaleState)o.OrderId.SaleState).ToString().ToUpper();
+    }
   }
 }

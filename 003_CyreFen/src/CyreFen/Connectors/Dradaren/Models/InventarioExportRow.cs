@@ -26,5 +26,11 @@ namespace CyreFen.Connectors.Dradaren.Models {
     [Index(3)]
     [Format("dd/MM/yyyy HH:mm")]
     public DateTime? Date { get; set; }
+    [Index(4)]
+    public string codEan { get; set; }
+    [Index(5)]
+    public string tc { get; set; }
+    [Index(6)]
+    public string progressivo { get; set; }
   }
 }
