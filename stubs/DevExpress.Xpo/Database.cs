@@ -74,7 +74,7 @@ namespace DevExpress.Xpo
                     {
                         var row = new Dictionary<string, object>();
                         foreach (var m in info.Members)
-                            if (element.TryGetProperty(m.Column, out var v)) row[m.Column] = v.Deserialize(ColumnType(m), Json);
+                            if (element.TryGetProperty(m.Column, out var v)) row[m.Column] = v.ValueKind == JsonValueKind.Null ? null : v.Deserialize(ColumnType(m), Json);
                         var key = row.GetValueOrDefault(info.Key.Column);
                         table.Rows[key] = row;
                         if (key is int or long or short) table.LastKey = Math.Max(table.LastKey, Convert.ToInt64(key));
