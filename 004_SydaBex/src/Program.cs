@@ -37,7 +37,7 @@ namespace SydaBex
                 LogHelper.LogInfo("STARTING PROCESS v23.03.31.0");
 
                 var connectionString = Config.GetConnectionString("MELRATRAConnectionString");
-                XpoDefault.DataLayer = XpoDefault.GetDataLayer(connectionString, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists);
+                ConnectionHelper.Connect(Config, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists);
                 using var unitOfWork = new UnitOfWork();
 
                 // The partner picks the connector; the operation goes to the connector's own switch.
