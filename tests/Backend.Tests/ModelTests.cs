@@ -4,6 +4,8 @@ using ZalleVel.MELRATRA;
 
 namespace Backend.Tests;
 
+// Products.B2CPriceList is process-wide, and the connectors set it too: these tests run apart from theirs.
+[Collection("Console")]
 public class ModelTests
 {
     readonly string db = TestDatabase.NewConnectionString();
