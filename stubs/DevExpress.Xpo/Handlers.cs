@@ -6,7 +6,7 @@ using DevExpress.Xpo.DB;
 
 namespace DevExpress.Xpo
 {
-    internal static class Handlers
+    internal static partial class Handlers
     {
         static SelectedData Result(params IEnumerable<object[]>[] sets) => new SelectedData(sets.Select(s => new SelectStatementResult(s)).ToArray());
 

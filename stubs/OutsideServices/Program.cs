@@ -3,7 +3,20 @@
 // from what it was sent.
 using OutsideServices;
 
-var app = WebApplication.CreateBuilder(args).Build();
-Salesforce.Map(app);
-Virgo.Map(app);
-app.Run();
+Server.Build(args).Run();
+
+namespace OutsideServices
+{
+    public static class Server
+    {
+        /// <summary>The stand-in's web application; its settings are read from the content root's appsettings.json.</summary>
+        public static WebApplication Build(string[] args, string contentRoot = null)
+        {
+            var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = contentRoot });
+            var app = builder.Build();
+            Salesforce.Map(app);
+            Virgo.Map(app);
+            return app;
+        }
+    }
+}
