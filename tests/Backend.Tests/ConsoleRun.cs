@@ -40,11 +40,12 @@ public sealed class ConsoleRun
 
     public UnitOfWork Open() => new UnitOfWork(XpoDefault.GetDataLayer(ConnectionString, AutoCreateOption.SchemaAlreadyExists));
 
-    /// <summary>Sets (or adds) the `StoreSetup` row of that name, as a user would before a run.</summary>
-    public void SetParameter(string name, string value)
+    /// <summary>Sets (or adds) the `StoreSetup` row of that name (and attribute), as a user would before a run.</summary>
+    public void SetParameter(string name, string value, string attribute = null)
     {
         using var unitOfWork = Open();
-        var row = unitOfWork.Query<StoreSetup>().FirstOrDefault(s => s.ParameterName == name) ?? new StoreSetup(unitOfWork) { ParameterName = name };
+        var row = unitOfWork.Query<StoreSetup>().FirstOrDefault(s => s.ParameterName == name && (attribute == null || s.ParameterAttribute == attribute))
+            ?? new StoreSetup(unitOfWork) { ParameterName = name, ParameterAttribute = attribute };
         row.ParameterValue = value;
         unitOfWork.CommitChanges();
     }
