@@ -7,9 +7,11 @@ namespace SydaBex.ObnoFen_Selnovan.Models
         /// <summary>
         /// Not nullable, so it holds DateTime.MinValue unless assigned.
         /// </summary>
-        public DateTime elaboratedOn { get; set; }
-        public string selnovanOrderNumber { get; set; }
-        public string status { get; set; }
-        public string error { get; set; }
+        public DateTime ElaboratedOn { get; set; }
+        public string SelnovanOrderNumber { get; set; }
+        public string Status { get; set; }
+        public string Error { get; set; }
+        public Guid? ExternalSystemJobId { get; set; }
+        public string ReceiptHandle { get; set; }
     }
 }
