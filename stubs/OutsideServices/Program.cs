@@ -19,6 +19,7 @@ namespace OutsideServices
             Mail.Map(app);
             Salesforce.Map(app);
             Virgo.Map(app);
+            Selnovan.Map(app);
             return app;
         }
     }
