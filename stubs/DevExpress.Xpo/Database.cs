@@ -140,6 +140,9 @@ namespace DevExpress.Xpo
             }
         }
 
+        /// <summary>Computed columns: each value is worked out from the rest of the row at every insert or update.</summary>
+        internal static readonly List<(string table, string column, Func<Dictionary<string, object>, object> value)> Computed = new();
+
         /// <summary>Stored procedures, by name: each answers from the stored rows.</summary>
         internal static readonly Dictionary<string, Func<Session, Database, OperandValue[], SelectedData>> Procedures = new(StringComparer.OrdinalIgnoreCase);
 

@@ -199,6 +199,7 @@ namespace DevExpress.Xpo
                     var value = m.GetValue(obj);
                     row[m.Column] = value is XPLiteObject o ? o.KeyValue : value;
                 }
+                foreach (var c in Database.Computed.Where(c => c.table == obj.ClassInfo.TableName)) row[c.column] = c.value(row);
             }
             finally { obj.IsSaving = false; }
             return row;
