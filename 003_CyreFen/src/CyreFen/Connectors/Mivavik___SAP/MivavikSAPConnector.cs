@@ -363,7 +363,7 @@ public partial class MivavikSAPConnector : BravadorConnector
             PercentSpecified = true,
             Percent = (decimal)m.VatRate / 100,
             TaxLocationId = "IT",
-            TaxGroupId = "S",
+            TaxGroupId = m.VatId.Code,
             VoidFlagSpecified = true,
             VoidFlag = false
         });
