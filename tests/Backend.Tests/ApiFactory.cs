@@ -12,6 +12,9 @@ public class ApiFactory : WebApplicationFactory<ErrorResult>
 {
     public readonly string ConnectionString = TestDatabase.NewConnectionString();
 
+    /// <summary>The Web API's folder as its content root, which the factory otherwise finds from the working folder that console runs change.</summary>
+    static ApiFactory() => Environment.SetEnvironmentVariable("ASPNETCORE_TEST_CONTENTROOT_PRINETEC", Path.Combine(Repo.Root, "001_PrineTec"));
+
     protected override void ConfigureWebHost(IWebHostBuilder builder) =>
         builder.UseSetting("ConnectionStrings:MELRATRAConnectionString", ConnectionString);
 
