@@ -20,6 +20,7 @@ namespace OutsideServices
             Salesforce.Map(app);
             Virgo.Map(app);
             Selnovan.Map(app);
+            SapPosLog.Map(app);
             return app;
         }
     }
