@@ -42,7 +42,7 @@ public class SalesforceTests
         return uow.Query<IntegrationTimestamps>().FirstOrDefault(t => t.Partner == partner && t.EntityName == entity)?.Timestamp;
     }
 
-    static (ConsoleRun run, DateTime start) Prepare(Action<UnitOfWork> rows)
+    internal static (ConsoleRun run, DateTime start) Prepare(Action<UnitOfWork> rows)
     {
         var run = new ConsoleRun();
         using (var uow = run.Open())
@@ -54,11 +54,11 @@ public class SalesforceTests
         return (run, DateTime.Now);
     }
 
-    static Contacts Contact(UnitOfWork uow, string first, string last) =>
+    internal static Contacts Contact(UnitOfWork uow, string first, string last) =>
         new(uow) { FirstName = first, LastName = last, CountryId = uow.Query<Countries>().Single(), LastUpdateTime = DateTime.Now };
 
     /// <summary>The row, committed so that it has its key.</summary>
-    static T Saved<T>(UnitOfWork uow, T row)
+    internal static T Saved<T>(UnitOfWork uow, T row)
     {
         uow.CommitChanges();
         return row;

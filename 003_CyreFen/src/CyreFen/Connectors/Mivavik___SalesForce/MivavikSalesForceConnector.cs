@@ -71,6 +71,10 @@ public class MivavikSalesForceConnector : BravadorConnector
         grant_type = GetOrCreateStoreSetupParameter(
             "MivavikSalesForceGrantType",
             "client_credentials");
+
+        SalesforceCsvBuilder.ExportFolder = GetOrCreateStoreSetupParameter(
+            "MivavikSalesForceExportFolder",
+            @"C:\EVLEDEX\MivavikSalesForceExport");
     }
 
 
@@ -267,7 +271,7 @@ public class MivavikSalesForceConnector : BravadorConnector
                 documentServices,
                 Partner,
                 "Transactions",
-                "Salesforce");
+                "SalesForce");
             
             
         }
@@ -398,9 +402,6 @@ public class MivavikSalesForceConnector : BravadorConnector
             };
             using (var csv = new CsvReader(reader, config))
             {
-                // For order items and adjustments, the column used here holds the movement or
-                // discount id rather than the receipt id. Such a failure is therefore keyed by
-                // that id and will not match any receipt when queue items are marked failed below.
                 string receiptColumn = GetReceiptColumnName(objectType);
 
                 var records = csv.GetRecords<dynamic>();
@@ -415,6 +416,10 @@ public class MivavikSalesForceConnector : BravadorConnector
 
                     if (Guid.TryParse(salesforceRecordId, out var receiptId))
                     {
+                        // An adjustment names its receipt line; the receipt is that line's.
+                        if (objectType == SalesforceObjectType.Order_Item_Adjustment__c)
+                            receiptId = unitOfWork.GetObjectByKey<Movements>(receiptId)?.ReceiptId.ReceiptId ?? receiptId;
+
                         if (!failedReceiptErrors.ContainsKey(receiptId))
                             failedReceiptErrors[receiptId] = new List<string>();
 
@@ -432,9 +437,9 @@ public class MivavikSalesForceConnector : BravadorConnector
         return objectType switch
         {
             SalesforceObjectType.Order__c => "External_Order_ID__c",
-            SalesforceObjectType.Order_Item__c => "External_Order_ID__c",
-            SalesforceObjectType.Order_Item_Adjustment__c => "External_Order_ID__c",
-            SalesforceObjectType.Payment__c => "External_Id__c",
+            SalesforceObjectType.Order_Item__c => "Order__r.External_Order_ID__c",
+            SalesforceObjectType.Order_Item_Adjustment__c => "Order_Item__r.External_Order_ID__c",
+            SalesforceObjectType.Payment__c => "Order__r.External_Order_ID__c",
             SalesforceObjectType.Coupon__c => "External_Id__c",
             _ => throw new Exception($"Unsupported object type: {objectType}")
         };
@@ -1074,6 +1079,11 @@ public class MivavikSalesForceConnector : BravadorConnector
     
     public static class SalesforceCsvBuilder
     {
+        /// <summary>
+        /// The folder of the CSV copies, set by the connector from its settings.
+        /// </summary>
+        public static string ExportFolder;
+
         public static string BuildCsv<T>(IEnumerable<T> records)
         {
             try
@@ -1089,7 +1099,7 @@ public class MivavikSalesForceConnector : BravadorConnector
                 // Two builds of the same type within one second, such as the sale and return jobs,
                 // write to the same file and the later one overwrites it.
                 string objectName = typeof(T).Name;
-                string exportFolder = @"C:\EVLEDEX\MivavikSalesForceExport";
+                string exportFolder = ExportFolder;
 
                 if (!Directory.Exists(exportFolder))
                 {
