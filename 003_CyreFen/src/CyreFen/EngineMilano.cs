@@ -678,7 +678,7 @@ namespace CyreFen
         }
         
         /// <summary>
-        /// All suppliers are sent each run. IdConto is the supplier's CompanyId as text.
+        /// All suppliers are sent each run. IdConto is the supplier's code, which purchase orders name.
         /// </summary>
         public async Task ExportSuppliers()
         {
@@ -697,7 +697,7 @@ namespace CyreFen
                 
                 var fornitori = new Fornitori
                 {
-                    IdConto = supplier.CompanyId.ToString(), 
+                    IdConto = supplier.Code, 
                     RagioneSociale = supplier.Name,
                     Indirizzo = supplier.Address,
                     Localita = supplier.City,

@@ -1,0 +1,83 @@
+using DevExpress.Xpo;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
+using SydaBex.Models;
+using SydaBex.Services;
+using Xunit;
+using ZalleVel.MELRATRA;
+
+namespace Backend.Tests;
+
+/// <summary>Partner ENG against the Virgo stand-in: the exports send what the records hold, the imports bring back what it holds.</summary>
+[Collection("Console")]
+public class EngineMilanoTests
+{
+    readonly ConsoleRun run = new();
+    /// <summary>The order's number and the codes of this test's records: the stand-in is shared by every test.</summary>
+    readonly int number = Random.Shared.Next(100000, 999999);
+    string Code(string prefix) => prefix + number;
+
+    /// <summary>Shop S{n}, product P{n} with one style and barcode, a contact with an order of 3 P{n} delivered at another
+    /// address, a picking list of 4 for the shop, supplier F{n} with a purchase order of 12, and a purchase order of 5 from
+    /// company X{n}, which is no supplier, so the service doesn't know it. Store 1 is the warehouse.</summary>
+    async Task<Guid> Records()
+    {
+        using var uow = run.Open();
+        var warehouse = uow.GetObjectByKey<Stores>(1);
+        warehouse.IsWarehouse = true;
+        var shop = new Stores(uow) { Code = Code("S"), Name = "Shop", CompanyId = warehouse.CompanyId, CountryId = warehouse.CountryId };
+        var product = new Products(uow) { ProductId = Code("P"), Code = Code("P"), Name = "Shirt", VatId = uow.GetObjectByKey<Vats>(1), ProductSubfamilyId = uow.GetObjectByKey<ProductSubfamilies>(1) };
+        var style = new Styles(uow) { Code = Code("P") + "-M", ProductId = product, ColorId = uow.GetObjectByKey<Colors>(1), SizeId = uow.GetObjectByKey<Sizes>(1) };
+        new StyleBarcodes(uow) { Barcode = "80" + number, StyleId = style, IsEnabled = true, IsDefault = true };
+        new Contacts(uow) { ExternalCode = Code("K"), Email = Code("k") + "@example.com", FirstName = "Ada", LastName = "Rossi", CountryId = warehouse.CountryId };
+        new PosPaymentTypes(uow) { Code = "CC", Name = "Card" };
+        var picking = new ProductContainers(uow) { ProductContainerName = Code("PL"), CreateTime = DateTime.Now, StoreId = warehouse, DeliveryStoreId = shop, ProductContainerTypeId = new ProductContainerTypes(uow) { Code = "PIL" } };
+        new ProductContainerDetails(uow) { ProductContainerId = picking, StyleId = style, Quantity = 4, RowId = 1 };
+        var supplier = new Companies(uow) { Code = Code("F"), Name = "Supplier", Type = uow.GetObjectByKey<CompanyTypes>(1) };
+        foreach (var (company, quantity) in new[] { (supplier, 12), (new Companies(uow) { Code = Code("X"), Name = "Not a supplier" }, 5) })
+        {
+            var order = new PurchaseOrders(uow) { PurchaseOrderId = quantity, SupplierId = company, StoreId = warehouse, DeliveryStartDate = DateTime.Today };
+            new PurchaseOrderProducts(uow) { PurchaseOrderGuid = order, PurchaseOrderProductId = 1, ProductId = product, Quantity = quantity };
+        }
+        uow.CommitChanges();
+        var created = await new OrderService(uow).CreateUpdateAsync(new OrderDto
+        {
+            OrderNumber = number, CreateStoreCode = "001", InvoiceContactEmail = Code("k") + "@example.com", CreateTime = DateTime.Now,
+            GrossValueVatIncluded = 30m, NetValueVatIncluded = 30m,
+            DeliveryAddressDto = new DeliveryAddressDTO { ExternalId = Code("A"), Name = "Ada at work", StreetName = "Via Roma", StreetNumber = "1", PostalCode = "20100", City = "Milano", RegionCode = "MI", CountryCode = "IT", Phone = "02", ContactEmail = "ada@example.com" },
+            OrderDetailsDto = new() { new OrderDetailDTO { RowNumber = 1, StyleCode = style.Code, Quantity = 3m, GrossUnitValueVatIncluded = 10m, NetRowValueVatIncluded = 30m, VatCode = "22", VatRate = 22m } },
+            OrderPaymentsDto = new() { new PaymentDTO { PaymentTypeCode = "CC", Amount = 30m } },
+        });
+        return created.OrderId;
+    }
+
+    /// <summary>A call to the stand-in as the connector makes it: logged in, the token in the cookie.</summary>
+    static async Task<JsonNode> Virgo(string call, object body)
+    {
+        using var client = new HttpClient();
+        var login = await client.PostAsync(StandIn.Url + "/virgo/token", new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = "test", ["password"] = "test", ["dbname"] = "test" }));
+        client.DefaultRequestHeaders.Add("Cookie", "access_token=" + (await login.Content.ReadFromJsonAsync<JsonNode>())["token"]);
+        return await (await client.PostAsJsonAsync(StandIn.Url + "/virgo/" + call, body)).Content.ReadFromJsonAsync<JsonNode>();
+    }
+
+    static async Task<List<JsonNode>> Documents(int type, string customer) =>
+        (await Virgo("exportdati/documenti", new { FlTipoDocumento = type, DataDa = DateTime.Today, DataA = DateTime.Today, IdCliente = customer })).AsArray().ToList();
+
+    [Fact]
+    public async Task ExportSendsProductsStoresOrdersSuppliersPickingListsAndPurchaseOrders()
+    {
+        StandIn.Start();
+        var orderId = await Records();
+
+        var output = run.Run("ENG", "EXPORT");
+
+        Assert.Contains($"Could not send purchase orders. Error message: Fornitore inesistente: {Code("X")}.", output);
+        var order = Assert.Single(await Documents(2, "C" + Code("K")));
+        Assert.Equal((number, orderId.ToString()), ((int)order["Numero"], (string)order["KeyDocT"]));
+        Assert.Equal((Code("P"), 3m, "1"), ((string)order["Righe"][0]["IdProdotto"], (decimal)order["Righe"][0]["Quantita"], (string)order["Righe"][0]["KeyDocR"]));
+        var picking = Assert.Single(await Documents(2, "S" + Code("S")));
+        Assert.Equal((Code("PL"), 4m), ((string)picking["RifOrdine"], (decimal)picking["Righe"][0]["Quantita"]));
+        var purchase = Assert.Single(await Documents(12, null), d => (string)d["IdFornitore"] == Code("F"));
+        Assert.Equal((Code("P"), 12m), ((string)purchase["Righe"][0]["IdProdotto"], (decimal)purchase["Righe"][0]["Quantita"]));
+    }
+}
