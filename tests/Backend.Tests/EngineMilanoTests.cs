@@ -80,4 +80,33 @@ public class EngineMilanoTests
         var purchase = Assert.Single(await Documents(12, null), d => (string)d["IdFornitore"] == Code("F"));
         Assert.Equal((Code("P"), 12m), ((string)purchase["Righe"][0]["IdProdotto"], (decimal)purchase["Righe"][0]["Quantita"]));
     }
+
+    [Fact]
+    public async Task ImportBooksTheStockAndTurnsDeliveryNotesIntoFulfilmentsAndDeliveryDocuments()
+    {
+        StandIn.Start();
+        var orderId = await Records();
+        run.Run("ENG", "EXPORT");
+        // The warehouse's count and delivery notes: the order shipped whole, 4 to the shop.
+        await Virgo("esistenze", new[] { new { IdProdotto = Code("P"), Esistenza = 10, ImpCli = 3 } });
+        await Virgo("importdati/importdocumento", new
+        {
+            FlTipoDocumento = 0, Numero = number, DataDocumento = DateTime.Now, IdCliente = "C" + Code("K"),
+            Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 3, KeyDocT = orderId.ToString(), KeyDocR = "1" } }
+        });
+        await Virgo("importdati/importdocumento", new
+        {
+            FlTipoDocumento = 0, Numero = number + 1, DataDocumento = DateTime.Now, IdCliente = "S" + Code("S"), NumeroColli = 2,
+            Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 4 } }
+        });
+
+        run.Run("ENG", "IMPORT");
+
+        using var uow = run.Open();
+        Assert.Equal(7m, uow.Query<Movements>().Single(m => m.CauseId.CauseId == 15).Quantity);
+        var fulfilment = uow.Query<Receipts>().Single(r => r.OrderId == orderId);
+        Assert.Equal(30m, fulfilment.TotalAmount);
+        var delivery = uow.Query<DeliveryDocuments>().Single(d => d.DestinationStoreId.Code == Code("S"));
+        Assert.Equal(((number + 1).ToString(), 2, 4m), (delivery.DocumentNumber, delivery.PackageCount, delivery.DeliveryDocumentDetailsCollection.Single().Quantity));
+    }
 }

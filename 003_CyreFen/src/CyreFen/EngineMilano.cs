@@ -91,7 +91,6 @@ namespace CyreFen
         
         /// <summary>
         /// Dispatches the operation named by the command-line argument. An unknown value throws.
-        /// IMPORT and IMPORT-STOCK call ImportStock without waiting for it.
         /// </summary>
         public void Run(string operationType)
         {
@@ -122,7 +121,7 @@ namespace CyreFen
                     ExportPurchaseOrders().Wait();
                     break;
                 case "IMPORT-STOCK":
-                    ImportStock();
+                    ImportStock().Wait();
                     break;
                 case "IMPORT-ORDERS":
                     ImportDDTAsOrderFulfillment().Wait();
@@ -151,7 +150,7 @@ namespace CyreFen
 
         private void ImportAll()
         {
-            ImportStock();
+            ImportStock().Wait();
             ImportDDTAsOrderFulfillment().Wait();
             ImportDDTAsEntranceGoods().Wait();
         }
@@ -610,11 +609,7 @@ namespace CyreFen
             SetTimestamp(ApiEntity.Products, newTs);
         }
 
-        /// <summary>
-        /// This is async void, so Run and ImportAll cannot await it. Callers return before the
-        /// stock loop ends, and exceptions raised after the first await do not reach them.
-        /// </summary>
-        public async void ImportStock()
+        public async Task ImportStock()
         {
             var newts = DateTime.Now;
             List<ZalleVel.MELRATRA.Products> products = new XPQuery<ZalleVel.MELRATRA.Products>(unitOfWork).ToList();
