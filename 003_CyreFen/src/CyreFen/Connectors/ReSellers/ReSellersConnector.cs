@@ -213,7 +213,7 @@ namespace CyreFen.Connectors.ReSellers
 
                     // Both window ends use local time and are formatted by StringToAPIString as
                     // month-day-year.
-                    string uri = $@"{this.urlAddress}Products?fromDate={StringToAPIString(lastDate)}&toDate={StringToAPIString(DateTimeOffset.Now.DateTime)}";
+                    string uri = $@"{this.urlAddress}Products/filter?fromDate={StringToAPIString(lastDate)}&toDate={StringToAPIString(DateTimeOffset.Now.DateTime)}";
                     HttpResponseMessage response = client.GetAsync(uri).Result;
                     response.EnsureSuccessStatusCode();
 
@@ -251,7 +251,7 @@ namespace CyreFen.Connectors.ReSellers
                         CreateUpdateProductDto createUpdateProduct = new CreateUpdateProductDto
                         {
                             ExternalId = product.ProductId,
-                            Code = product.Code,
+                            Code = product.ExternalId,
                             Name = product.Name,
                             UnitOfMeasureCode = product.UnitOfMeasureCode,
                             SubfamilyCode = product.ProductSubfamilyCode,
@@ -288,7 +288,7 @@ namespace CyreFen.Connectors.ReSellers
                                 createUpdateProduct.Styles.Add(new StyleDto
                                 {
                                     ExternalId = style.StyleId.ToString(),
-                                    ColorCode = style.Color,
+                                    ColorCode = unitOfWork.Query<ZalleVel.MELRATRA.Colors>().FirstOrDefault(c => c.Name == style.Color)?.Code,
                                     SizeCode = style.Size,
                                     Barcodes = createUpdateProduct.Barcodes
                                 });
