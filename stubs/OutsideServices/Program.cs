@@ -21,6 +21,7 @@ namespace OutsideServices
             Virgo.Map(app);
             Selnovan.Map(app);
             SapPosLog.Map(app);
+            WebNetCrm.Map(app);
             return app;
         }
     }
