@@ -164,6 +164,7 @@ namespace DevExpress.Xpo
             Database.Statements.Add((new Regex(@"^select SSV\.StyleId, S\.StoreId, S\.Code, SSV\.AvailableStockQuantity, SSV\.ModifyTime from StyleStockView SSV join stores S on S\.StoreId = SSV\.StoreId WHERE SSV\.Year = YEAR\(GETDATE\(\)\) AND \(\(S\.Code = @p0 AND @p0 is not null\) OR @p0 is null\) AND SSV\.ModifyTime between @p1 and @p2$", RegexOptions.IgnoreCase),
                 (session, db, match, args) => Result(StyleStock(db).Where(s => (args[0] == null || Equals(s.code, args[0])) && s.modified >= (DateTime)args[1] && s.modified <= (DateTime)args[2])
                     .Select(s => new object[] { s.style, s.store, s.code, s.quantity, s.modified }))));
+            RegisterFiles();
         }
     }
 }

@@ -236,8 +236,7 @@ namespace SydaBex.Services
                     throw new Exception("The ProductFamily with the specified ProductFamilyCode does not exist");
                 }
 
-                // Matches an existing record by ExternalId but then writes Code, so a record is
-                // only found again when both values agree.
+                // The external id is the subfamily's code, as for the other product attributes.
                 ProductSubfamilies productSubfamilyXpo = await unitOfWork.Query<ProductSubfamilies>().FirstOrDefaultAsync(x=>x.Code== productSubfamilyDto.ExternalId);
 
                 if(productSubfamilyXpo == null)
@@ -245,7 +244,7 @@ namespace SydaBex.Services
                     productSubfamilyXpo = new ProductSubfamilies(unitOfWork);
                 }
 
-                productSubfamilyXpo.Code = productSubfamilyDto.Code;
+                productSubfamilyXpo.Code = productSubfamilyDto.ExternalId;
                 productSubfamilyXpo.IsEnabled = true;
                 productSubfamilyXpo.Name = productSubfamilyDto.Name;
                 productSubfamilyXpo.ProductFamilyId = productFamilyXpo;
