@@ -17,8 +17,8 @@ namespace CyreFen
         private string saveImportFilePath;
         public ClickAndCollectIOManager(UnitOfWork unitOfWork, string partner) : base(unitOfWork, partner)
         {
-            SapImportDir = @"C:\EVLEDEX\Dradaren\ImportOrders\";
-            SapExportDir = @"C:\EVLEDEX\Dradaren\ExportOrders\";
+            SapImportDir = GetStoreSetupParameterValue("Connector_ClickAndCollectImportFilePath", @"C:\EVLEDEX\Dradaren\ImportOrders\");
+            SapExportDir = GetStoreSetupParameterValue("Connector_ClickAndCollectExportFilePath", @"C:\EVLEDEX\Dradaren\ExportOrders\");
         }
 
         public async Task Run(string operationType)
