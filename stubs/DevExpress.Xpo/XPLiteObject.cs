@@ -3,7 +3,7 @@ using DevExpress.Xpo.Metadata;
 
 namespace DevExpress.Xpo
 {
-    public class XPLiteObject
+    public class XPLiteObject : IComparable
     {
         internal bool isNew, isDeleted;
         internal object storedKey;
@@ -36,6 +36,9 @@ namespace DevExpress.Xpo
                 return key is XPLiteObject o ? o.KeyValue : key;
             }
         }
+
+        /// <summary>A query ordered by a reference orders by the referenced object's key, as SQL orders by the key column.</summary>
+        int IComparable.CompareTo(object other) => System.Collections.Comparer.Default.Compare(KeyValue, (other as XPLiteObject)?.KeyValue);
 
         protected bool SetPropertyValue<T>(string propertyName, ref T propertyValueHolder, T newValue)
         {

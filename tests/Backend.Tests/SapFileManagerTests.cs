@@ -77,62 +77,69 @@ public class SapFileManagerTests
     }
 
     /// <summary>
-    /// A shop's day in the database file, as the tills send it (the row values with VAT are computed by the database):
-    /// two receipts, one paid in cash and one by card, and the day close of cash register 1.
+    /// A day of shops 002, 003… in the database file, as the tills send it (the row values with VAT are computed by the
+    /// database): in each, two receipts, one paid in cash and one by card, and the day close of cash register 1.
     /// </summary>
-    void Sales()
+    internal static void Sales(ConsoleRun run, int shops = 1)
     {
         var file = Path.Combine(run.Root, "data", "MELRATRA.json");
         var db = JsonNode.Parse(File.ReadAllText(file)).AsObject();
         void Add(string table, object row) => (db[table] ??= new JsonArray()).AsArray().Add(JsonSerializer.SerializeToNode(row));
         var (today, user) = (DateTime.Today, "00000000-0000-0000-0000-000000000001");
-        Add("Stores", new { StoreId = 2, Code = "002", ExternalCode = "S002", CompanyId = 1, CountryId = 1 });
         Add("UnitsOfMeasure", new { UnitOfMeasureId = 1, Code = "PZ" });
         Add("Products", new { ProductId = "0001", Code = "P001", UnitOfMeasureId = 1 });
         Add("Styles", new { StyleId = 1, ProductId = "0001", ColorId = 1, SizeId = 1 });
         Add("Causes", new { CauseId = 1, ExternalCode = "Z01" });
-        foreach (var (number, value, account) in new[] { (1, 19.99m, "100100"), (2, 85m, "100200") })
+        Add("PosPaymentTypes", new { PosPaymentTypeId = 1, Code = "CASH", ExternalCode = "100100" });
+        Add("PosPaymentTypes", new { PosPaymentTypeId = 2, Code = "CARD", ExternalCode = "100200" });
+        for (int store = 2; store < 2 + shops; store++)
         {
-            var receipt = Guid.NewGuid();
-            Add("Receipts", new { ReceiptId = receipt, ReceiptNumber = number, StoreId = 2, Day = today, CreateTime = today.AddMinutes(number), CashRegister = 1, TransactionSign = 1 });
-            Add("Movements", new { MovementId = Guid.NewGuid(), ReceiptId = receipt, StoreId = 2, CashRegister = 1, CauseId = 1, StyleId = 1, Quantity = number, NetRowValueVatIncluded = value, VatId = 1, VatRate = 22, CurrencyId = "EUR", CashierUserId = user, ReceiptRowIndex = 1 });
-            Add("PosPaymentTypes", new { PosPaymentTypeId = number, Code = account, ExternalCode = account });
-            Add("ReceiptPayments", new { ReceiptPaymentId = Guid.NewGuid(), ReceiptId = receipt, PosPaymentTypeId = number, Amount = value });
+            var close = Guid.NewGuid();
+            Add("Stores", new { StoreId = store, Code = $"00{store}", ExternalCode = $"001000000{store}", CompanyId = 1, CountryId = 1 });
+            foreach (var (number, value) in new[] { (1, 19.99m), (2, 85m) })
+            {
+                var receipt = Guid.NewGuid();
+                Add("Receipts", new { ReceiptId = receipt, ReceiptNumber = number, StoreId = store, Day = today, CreateTime = today.AddMinutes(number), CashRegister = 1, TransactionSign = 1, StoreDayCloseId = close });
+                Add("Movements", new { MovementId = Guid.NewGuid(), ReceiptId = receipt, StoreId = store, CashRegister = 1, CauseId = 1, StyleId = 1, Quantity = number, GrossUnitValueVatIncluded = value / number, NetRowValueVatIncluded = value, VatId = 1, VatRate = 22, CurrencyId = "EUR", CashierUserId = user, ReceiptRowIndex = 1, MovementTime = today.AddMinutes(number) });
+                Add("ReceiptPayments", new { ReceiptPaymentId = Guid.NewGuid(), ReceiptId = receipt, PosPaymentTypeId = number, Amount = value });
+            }
+            Add("StoreDayCloses", new { StoreDayCloseId = close, StoreId = store, Day = today, CashRegister = 1, Notes = "Z-1", UserId = user, CertifyTime = today.AddMinutes(3), ReceivedTime = today.AddMinutes(3) });
         }
-        Add("StoreDayCloses", new { StoreDayCloseId = Guid.NewGuid(), StoreId = 2, Day = today, CashRegister = 1, Notes = "Z-1", UserId = user, CertifyTime = today.AddMinutes(3), ReceivedTime = today.AddMinutes(3) });
         File.WriteAllText(file, db.ToJsonString());
     }
 
-    string[] Lines(string folder) => Directory.GetFiles(Folder(folder)).SelectMany(File.ReadAllLines).ToArray();
+    string[] Lines(string folder, string start) => Directory.GetFiles(Folder(folder)).Order().SelectMany(File.ReadAllLines).Where(l => l.StartsWith(start)).ToArray();
 
     [Fact]
-    public void ExportAllWritesTheDaysSalesAndItsRegistrationsOnce()
+    public void ExportAllWritesEachShopsDaySalesAndRegistrationsOnce()
     {
-        Sales();
+        Sales(run, shops: 2);
 
         run.Run("SAPFILEMANAGER", "EXPORT-ALL");
         run.Run("SAPFILEMANAGER", "EXPORT-ALL");
 
-        Assert.Matches(@"^VEN\d{14}0001002\.txt$", Path.GetFileName(Assert.Single(Directory.GetFiles(Folder("VEN")))));
-        var sales = Lines("VEN").Order().ToArray();
-        Assert.Equal([$"100{"S002",-10}2{"P001",-18}{"-/-",-8}{"1",-16}0100001001", $"100{"S002",-10}2{"P001",-18}{"-/-",-8}{"1",-16}0100002001"], sales.Select(l => l[..66]));
-        Assert.Equal(["1 19.99", "2 85.00"], sales.Select(l => l.Substring(84, 13).Trim() + " " + l.Substring(97, 13).Trim()));
+        Assert.All(Directory.GetFiles(Folder("VEN")), f => Assert.Matches(@"[/\\]VEN\d{14}000[12]00[23]\.txt$", f));
+        string[] shops = ["0010000002", "0010000003"], receipts = ["0100001001", "0100002001"];
+        var sales = Lines("VEN", "100");
+        Assert.Equal(shops.SelectMany(shop => receipts.Select(receipt => $"100{shop,-10}2{"P001",-18}{"-/-",-8}{"1",-16}{receipt}")), sales.Select(l => l[..66]).Order());
+        Assert.Equal(["1 19.99", "2 85.00", "1 19.99", "2 85.00"], sales.Select(l => l.Substring(84, 13).Trim() + " " + l.Substring(97, 13).Trim()));
         // The takings: 104.99 with VAT in debit, 86.06 revenue and 18.93 VAT in credit; the collections: each payment in debit.
-        Assert.Equal(["40SS 104.99", "50SH 86.06", "50SH 18.93"], Lines("COR").Skip(2).Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
-        Assert.Equal(["50SH 104.99", "40SS 19.99", "40SS 85.00"], Lines("INC").Skip(2).Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
+        string[] takings = ["40SS 104.99", "50SH 86.06", "50SH 18.93"], collections = ["50SH 104.99", "40SS 19.99", "40SS 85.00"];
+        Assert.Equal([.. takings, .. takings], Lines("COR", "E2FISEG").Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
+        Assert.Equal([.. collections, .. collections], Lines("INC", "E2FISEG").Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
     }
 
     [Fact]
     public void ExportMovWritesTheDayCloseMovementsOnce()
     {
-        Sales();
+        Sales(run);
 
         run.Run("SAPFILEMANAGER", "EXPORT-MOV");
         run.Run("SAPFILEMANAGER", "EXPORT-MOV");
 
-        var rows = Lines("MOV");
-        Assert.Equal(4, rows.Length);
-        Assert.StartsWith("E2MBXYH", rows[1]);
-        Assert.All(rows[2..], r => Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+000000S002\s+S\s+[12]\s+PZ\s+Z01", r));
+        var rows = Lines("MOV", "E2");
+        Assert.Equal(3, rows.Length);
+        Assert.StartsWith("E2MBXYH", rows[0]);
+        Assert.All(rows[1..], r => Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+0010000002\s+S\s+[12]\s+PZ\s+Z01", r));
     }
 }
