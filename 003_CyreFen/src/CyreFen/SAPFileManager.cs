@@ -1777,8 +1777,8 @@ namespace CyreFen
                     {
                         decimal price = 0;
                         decimal.TryParse(fields[10], out price);
-                        // Only lines of type V (sale) with a non-zero amount are kept, as prices of
-                        // the B2C price list. The price is in hundredths, so 1999 becomes 19.99.
+                        // Only lines of type V with a non-zero amount are kept. The price is in
+                        // hundredths, so 1999 becomes 19.99.
                         if (fields[5] == "V" && price != 0)
                         {
                             var apiProductPrice = new CreateOrUpdatePriceDto
