@@ -166,6 +166,7 @@ namespace DevExpress.Xpo
                     .Select(s => new object[] { s.style, s.store, s.code, s.quantity, s.modified }))));
 
             RegisterPosLog();
+            RegisterFiles();
         }
     }
 }

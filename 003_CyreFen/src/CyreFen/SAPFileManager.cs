@@ -1784,6 +1784,7 @@ namespace CyreFen
                             var apiProductPrice = new CreateOrUpdatePriceDto
                             {
                                 ProductCode = fields[1],
+                                PriceListCode = "B2C",
                                 UnitPrice = price / 100
                             };
                             apiProductPrices.Add(apiProductPrice);
