@@ -16,6 +16,7 @@ namespace OutsideServices
             var app = builder.Build();
             Salesforce.Map(app);
             Virgo.Map(app);
+            Shopify.Map(app);
             return app;
         }
     }

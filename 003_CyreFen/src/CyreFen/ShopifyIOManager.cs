@@ -426,12 +426,12 @@ namespace CyreFen
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
                 }
                 // The SMS and email consent metafields both take the AuthMarketingAnalysis value.
-                if (contact.AuthMarketingAnalysis.ToString() != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_sms && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
+                if (contact.AuthMarketingAnalysis != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_sms && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
                 {
                     await UpdateStoreCodeMetafileds(contact.AuthMarketingAnalysis.ToString(), customerId, metaFieldService, META_auth_marketing_notifications_sms);
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
                 }
-                if (contact.AuthMarketingAnalysis.ToString() != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_email && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
+                if (contact.AuthMarketingAnalysis != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_email && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
                 {
                     await UpdateStoreCodeMetafileds(contact.AuthMarketingAnalysis.ToString(), customerId, metaFieldService, META_auth_marketing_notifications_email);
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
@@ -712,7 +712,7 @@ namespace CyreFen
                     var address = sfOrder.ShippingAddress;
                     o.DeliveryAddressDto.StreetName = address.Address1;
                     if (!String.IsNullOrEmpty(sfOrder.ShippingAddress.Address2))
-                        o.DeliveryAddressDto.StreetName += " " + address.Address2;
+                        o.DeliveryAddressDto.StreetNumber = address.Address2;
                     o.DeliveryAddressDto.ApartmentNumber = null;
                     o.DeliveryAddressDto.PostalCode = address.Zip;
                     o.DeliveryAddressDto.City = address.City;
@@ -720,6 +720,7 @@ namespace CyreFen
                     o.DeliveryAddressDto.CountryCode = address.CountryCode;
                     o.DeliveryAddressDto.DeliveryStoreCode = null;
                     o.DeliveryAddressDto.Phone = sfOrder.Customer.Phone;
+                    o.DeliveryAddressDto.ContactEmail = sfOrder.Customer.Email;
                 }
 
 
