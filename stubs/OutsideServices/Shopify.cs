@@ -2,6 +2,7 @@
 // webhooks) calls through ShopifySharp: /shopify/admin/api/{version}/….json, behind the access token of its settings.
 // It keeps the customers (with their addresses and metafields), orders, products (with their variants and inventory
 // items), inventory levels and gift cards (with their adjustments) that it is sent; it starts with one location.
+// /shopify is the shop of the seed's settings; /shopify/{name} is a shop of its own for each name.
 using System.Globalization;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -13,39 +14,60 @@ namespace OutsideServices;
 public static class Shopify
 {
     static readonly object gate = new();
-    static long lastId = 7_000_000_000_000, lastOrderNumber = 1000;
-    static readonly List<JsonObject> customers = new(), metafields = new(), orders = new(), products = new(), levels = new(), giftCards = new(), adjustments = new();
-    static readonly JsonObject location = new() { ["id"] = ++lastId, ["name"] = "Shop", ["active"] = true };
+    static long lastId = 7_000_000_000_000;
+    static readonly Dictionary<string, Store> shops = new();
+    /// <summary>The shop of the call being answered (one call at a time).</summary>
+    static Store s;
 
+    sealed class Store
+    {
+        public readonly List<JsonObject> customers = new(), metafields = new(), orders = new(), products = new(), levels = new(), giftCards = new(), adjustments = new();
+        public readonly JsonObject location = new() { ["id"] = ++lastId, ["name"] = "Shop", ["active"] = true };
+        public long lastOrderNumber = 1000;
+    }
+
+    /// <summary>The shop at /shopify, and one more at each /shopify/{name} (each test uses a shop of its own).</summary>
     public static void Map(WebApplication app)
     {
+        Map(app, app.MapGroup("/shopify/admin/api/{version}"));
+        Map(app, app.MapGroup("/shopify/{shop}/admin/api/{version}"));
+    }
+
+    static void Map(WebApplication app, RouteGroupBuilder shop)
+    {
         var token = app.Configuration["Shopify:AccessToken"];
-        var shop = app.MapGroup("/shopify/admin/api/{version}").AddEndpointFilter(async (context, next) =>
+        shop.AddEndpointFilter(async (context, next) =>
         {
             if (context.HttpContext.Request.Headers["X-Shopify-Access-Token"] != token)
                 return Results.Json(new JsonObject { ["errors"] = "[API] Invalid API key or access token (unrecognized login or wrong password)" }, statusCode: 401);
-            lock (gate) return next(context).AsTask().GetAwaiter().GetResult();
+            lock (gate)
+            {
+                var name = context.HttpContext.GetRouteValue("shop") as string ?? "";
+                s = shops.TryGetValue(name, out var found) ? found : shops[name] = new Store();
+                return next(context).AsTask().GetAwaiter().GetResult();
+            }
         });
 
         shop.MapPost("/customers.json", (JsonObject body) => SaveCustomer(new JsonObject(), body["customer"].AsObject()));
-        shop.MapGet("/customers/{id:long}.json", (long id) => Find(customers, id) is { } c ? One("customer", c) : NotFound());
-        shop.MapPut("/customers/{id:long}.json", (long id, JsonObject body) => Find(customers, id) is { } c ? SaveCustomer(c, body["customer"].AsObject()) : NotFound());
-        shop.MapGet("/customers/search.json", (HttpContext http) => Page(http, "customers", q => customers.Where(c => Matches(c, q("query")))));
+        shop.MapGet("/customers/{id:long}.json", (long id) => Find(s.customers, id) is { } c ? One("customer", c) : NotFound());
+        shop.MapPut("/customers/{id:long}.json", (long id, JsonObject body) => Find(s.customers, id) is { } c ? SaveCustomer(c, body["customer"].AsObject()) : NotFound());
+        shop.MapGet("/customers/search.json", (HttpContext http) => Page(http, "customers", q => s.customers.Where(c => Matches(c, q("query")))));
         shop.MapPut("/customers/{id:long}/addresses/{addressId:long}.json", (long id, long addressId, JsonObject body) =>
         {
-            var address = Find(customers, id)?["addresses"].AsArray().Select(a => a.AsObject()).FirstOrDefault(a => Id(a) == addressId);
+            var customer = Find(s.customers, id);
+            var address = customer?["addresses"].AsArray().FirstOrDefault(a => Id(a) == addressId);
             if (address == null) return NotFound();
-            Merge(address, body["address"].AsObject());
+            Merge(address.AsObject(), body["address"].AsObject());
             if ((bool?)address["default"] == true)
-                foreach (var other in Find(customers, id)["addresses"].AsArray().Where(a => a != address)) other["default"] = false;
-            Touch(Find(customers, id));
+                foreach (var other in customer["addresses"].AsArray()) other["default"] = other == address;
+            SaveCustomer(customer, new JsonObject());
             return One("customer_address", address);
         });
         shop.MapGet("/customers/{id:long}/metafields.json", (HttpContext http, long id) =>
-            Find(customers, id) == null ? NotFound() : Page(http, "metafields", q => metafields.Where(m => (long)m["owner_id"] == id)));
+            Find(s.customers, id) == null ? NotFound() : Page(http, "metafields", q => s.metafields.Where(m => (long)m["owner_id"] == id)));
         shop.MapPost("/customers/{id:long}/metafields.json", (long id, JsonObject body) =>
         {
-            if (Find(customers, id) == null) return NotFound();
+            if (Find(s.customers, id) == null) return NotFound();
             var sent = body["metafield"].AsObject();
             var value = sent["value"];
             if (string.IsNullOrEmpty((string)sent["namespace"]) || string.IsNullOrEmpty((string)sent["key"]) || string.IsNullOrEmpty((string)sent["type"]))
@@ -53,15 +75,15 @@ public static class Shopify
             if (value == null || value.ToString() == "") return Refused("value", "can't be blank");
             if ((string)sent["type"] == "number_integer" && !long.TryParse(value.ToString(), out _)) return Refused("value", "must be an integer");
             // A metafield of the same namespace and key on the same customer is updated in place.
-            var metafield = metafields.FirstOrDefault(m => (long)m["owner_id"] == id && (string)m["namespace"] == (string)sent["namespace"] && (string)m["key"] == (string)sent["key"]);
-            if (metafield == null) metafields.Add(metafield = New(new JsonObject { ["owner_id"] = id, ["owner_resource"] = "customer" }));
+            var metafield = s.metafields.FirstOrDefault(m => (long)m["owner_id"] == id && (string)m["namespace"] == (string)sent["namespace"] && (string)m["key"] == (string)sent["key"]);
+            if (metafield == null) s.metafields.Add(metafield = New(new JsonObject { ["owner_id"] = id, ["owner_resource"] = "customer" }));
             Merge(metafield, sent);
             return One("metafield", Touch(metafield));
         });
 
         shop.MapPost("/orders.json", (JsonObject body) => CreateOrder(body["order"].AsObject()));
-        shop.MapGet("/orders/{id:long}.json", (long id) => Find(orders, id) is { } o ? One("order", OrderOut(o)) : NotFound());
-        shop.MapGet("/orders.json", (HttpContext http) => Page(http, "orders", q => orders
+        shop.MapGet("/orders/{id:long}.json", (long id) => Find(s.orders, id) is { } o ? One("order", OrderOut(o)) : NotFound());
+        shop.MapGet("/orders.json", (HttpContext http) => Page(http, "orders", q => s.orders
             .Where(o => q("created_at_min") == null || Time(o["created_at"]) >= DateTimeOffset.Parse(q("created_at_min"), CultureInfo.InvariantCulture))
             .Where(o => (q("status") ?? "open") switch
             {
@@ -73,28 +95,28 @@ public static class Shopify
             .Select(OrderOut)));
 
         shop.MapPost("/products.json", (JsonObject body) => SaveProduct(new JsonObject(), body["product"].AsObject()));
-        shop.MapGet("/products/{id:long}.json", (long id) => Find(products, id) is { } p ? One("product", p) : NotFound());
-        shop.MapPut("/products/{id:long}.json", (long id, JsonObject body) => Find(products, id) is { } p ? SaveProduct(p, body["product"].AsObject()) : NotFound());
-        shop.MapGet("/products.json", (HttpContext http) => Page(http, "products", q => products
+        shop.MapGet("/products/{id:long}.json", (long id) => Find(s.products, id) is { } p ? One("product", p) : NotFound());
+        shop.MapPut("/products/{id:long}.json", (long id, JsonObject body) => Find(s.products, id) is { } p ? SaveProduct(p, body["product"].AsObject()) : NotFound());
+        shop.MapGet("/products.json", (HttpContext http) => Page(http, "products", q => s.products
             .Where(p => q("status") == null || string.Equals((string)p["status"], q("status"), StringComparison.OrdinalIgnoreCase))));
         shop.MapGet("/variants/{id:long}.json", (long id) => Variants().FirstOrDefault(v => Id(v) == id) is { } v ? One("variant", v) : NotFound());
 
-        shop.MapGet("/locations.json", (HttpContext http) => Page(http, "locations", q => new[] { location }));
+        shop.MapGet("/locations.json", (HttpContext http) => Page(http, "locations", q => new[] { s.location }));
         shop.MapGet("/inventory_levels.json", (HttpContext http) =>
         {
             if (http.Request.Query["inventory_item_ids"].Count == 0 && http.Request.Query["location_ids"].Count == 0)
                 return Refused("base", "inventory_item_ids or location_ids must be given");
-            return Page(http, "inventory_levels", q => levels
+            return Page(http, "inventory_levels", q => s.levels
                 .Where(l => q("inventory_item_ids") == null || q("inventory_item_ids").Split(',').Contains(l["inventory_item_id"].ToString()))
                 .Where(l => q("location_ids") == null || q("location_ids").Split(',').Contains(l["location_id"].ToString())));
         });
         shop.MapPost("/inventory_levels/set.json", (JsonObject body) =>
         {
             long item = (long)body["inventory_item_id"], at = (long)body["location_id"];
-            if (at != Id(location)) return Refused("location_id", "not found");
+            if (at != Id(s.location)) return Refused("location_id", "not found");
             if (!Variants().Any(v => (long)v["inventory_item_id"] == item)) return Refused("inventory_item_id", "not found");
-            var level = levels.FirstOrDefault(l => (long)l["inventory_item_id"] == item && (long)l["location_id"] == at);
-            if (level == null) levels.Add(level = new JsonObject { ["inventory_item_id"] = item, ["location_id"] = at });
+            var level = s.levels.FirstOrDefault(l => (long)l["inventory_item_id"] == item && (long)l["location_id"] == at);
+            if (level == null) s.levels.Add(level = new JsonObject { ["inventory_item_id"] = item, ["location_id"] = at });
             level["available"] = (long)body["available"];
             level["updated_at"] = Now();
             return One("inventory_level", level);
@@ -105,22 +127,22 @@ public static class Shopify
             var sent = body["gift_card"].AsObject();
             var code = (string)sent["code"] ?? Guid.NewGuid().ToString("N")[..16];
             if (code.Length < 8 || code.Length > 20) return Refused("code", "must be 8 to 20 characters");
-            if (giftCards.Any(g => string.Equals((string)g["code"], code, StringComparison.OrdinalIgnoreCase))) return Refused("code", "has already been taken");
+            if (s.giftCards.Any(g => string.Equals((string)g["code"], code, StringComparison.OrdinalIgnoreCase))) return Refused("code", "has already been taken");
             if (!(Money(sent["initial_value"]) > 0)) return Refused("initial_value", "must be greater than 0");
             var card = New(new JsonObject());
             Merge(card, sent, "balance");
             card["code"] = code;
             card["balance"] = Text(Money(sent["initial_value"]));
             card["currency"] ??= "EUR";
-            giftCards.Add(card);
+            s.giftCards.Add(card);
             return One("gift_card", Touch(card));
         });
-        shop.MapGet("/gift_cards/search.json", (HttpContext http) => Page(http, "gift_cards", q => giftCards.Where(g => Matches(g, q("query")))));
+        shop.MapGet("/gift_cards/search.json", (HttpContext http) => Page(http, "gift_cards", q => s.giftCards.Where(g => Matches(g, q("query")))));
         shop.MapGet("/gift_cards/{id:long}/adjustments.json", (HttpContext http, long id) =>
-            Find(giftCards, id) == null ? NotFound() : Page(http, "adjustments", q => adjustments.Where(a => (long)a["gift_card_id"] == id)));
+            Find(s.giftCards, id) == null ? NotFound() : Page(http, "adjustments", q => s.adjustments.Where(a => (long)a["gift_card_id"] == id)));
         shop.MapPost("/gift_cards/{id:long}/adjustments.json", (long id, JsonObject body) =>
         {
-            var card = Find(giftCards, id);
+            var card = Find(s.giftCards, id);
             if (card == null) return NotFound();
             var amount = Money(body["adjustment"]["amount"]);
             if (amount is null or 0) return Refused("amount", "must not be 0");
@@ -128,7 +150,7 @@ public static class Shopify
             card["balance"] = Text(Money(card["balance"]) + amount);
             Touch(card);
             var adjustment = New(new JsonObject { ["gift_card_id"] = id, ["amount"] = Text(amount), ["note"] = body["adjustment"]["note"]?.DeepClone() });
-            adjustments.Add(adjustment);
+            s.adjustments.Add(adjustment);
             return One("adjustment", adjustment);
         });
     }
@@ -140,9 +162,9 @@ public static class Shopify
     static IResult SaveCustomer(JsonObject customer, JsonObject sent)
     {
         var email = (string)sent["email"];
-        if (email != null && customers.Any(c => c != customer && string.Equals((string)c["email"], email, StringComparison.OrdinalIgnoreCase)))
+        if (email != null && s.customers.Any(c => c != customer && string.Equals((string)c["email"], email, StringComparison.OrdinalIgnoreCase)))
             return Refused("email", "has already been taken");
-        if (customer["id"] == null) customers.Add(New(customer));
+        if (customer["id"] == null) s.customers.Add(New(customer));
         Merge(customer, sent, "addresses", "default_address");
         var addresses = customer["addresses"] as JsonArray ?? (JsonArray)(customer["addresses"] = new JsonArray());
         foreach (var address in (sent["addresses"] as JsonArray ?? new JsonArray()).Select(a => a.AsObject()))
@@ -165,7 +187,7 @@ public static class Shopify
     /// </summary>
     static IResult CreateOrder(JsonObject sent)
     {
-        if (sent["customer"]?["id"] is { } customerId && Find(customers, (long)customerId) == null) return Refused("customer", "not found");
+        if (sent["customer"]?["id"] is { } customerId && Find(s.customers, (long)customerId) == null) return Refused("customer", "not found");
         if (sent["line_items"] is not JsonArray { Count: > 0 } lines) return Refused("line_items", "can't be blank");
         foreach (var line in lines.Select(l => l.AsObject()))
         {
@@ -173,7 +195,7 @@ public static class Shopify
             {
                 var variant = Variants().FirstOrDefault(v => Id(v) == (long)variantId);
                 if (variant == null) return Refused("line_items", $"variant {variantId} not found");
-                var product = products.First(p => p["variants"].AsArray().Contains(variant));
+                var product = s.products.First(p => p["variants"].AsArray().Contains(variant));
                 line["name"] ??= $"{product["title"]} - {variant["title"]}";
                 line["price"] ??= variant["price"]?.DeepClone();
             }
@@ -186,8 +208,8 @@ public static class Shopify
         var order = New(sent.DeepClone().AsObject());
         decimal total = lines.Sum(l => Money(l["price"]).Value * (int)l["quantity"]);
         decimal discounts = lines.SelectMany(l => l["discount_allocations"].AsArray()).Sum(d => Money(d["amount"]) ?? 0);
-        order["order_number"] = ++lastOrderNumber;
-        order["name"] = "#" + lastOrderNumber;
+        order["order_number"] = ++s.lastOrderNumber;
+        order["name"] = "#" + s.lastOrderNumber;
         order["total_line_items_price"] = Text(total);
         order["current_total_discounts"] = Text(discounts);
         order["current_subtotal_price"] = Text(total - discounts);
@@ -198,7 +220,7 @@ public static class Shopify
                 item["id"] ??= ++lastId;
                 item["created_at"] ??= Now();
             }
-        orders.Add(order);
+        s.orders.Add(order);
         return One("order", OrderOut(Touch(order)));
     }
 
@@ -206,7 +228,7 @@ public static class Shopify
     static JsonObject OrderOut(JsonObject order)
     {
         var copy = order.DeepClone().AsObject();
-        if (Find(customers, (long?)order["customer"]?["id"] ?? 0) is { } customer)
+        if (Find(s.customers, (long?)order["customer"]?["id"] ?? 0) is { } customer)
         {
             copy["customer"] = customer.DeepClone();
             copy["customer"].AsObject().Remove("addresses");
@@ -222,7 +244,7 @@ public static class Shopify
     static IResult SaveProduct(JsonObject product, JsonObject sent)
     {
         if (product["id"] == null && string.IsNullOrWhiteSpace((string)sent["title"])) return Refused("title", "can't be blank");
-        if (product["id"] == null) products.Add(New(product));
+        if (product["id"] == null) s.products.Add(New(product));
         Merge(product, sent, "variants");
         product["status"] ??= "active";
         if (sent["variants"] is JsonArray sentVariants)
@@ -235,7 +257,7 @@ public static class Shopify
                 if (kept == null)
                 {
                     kept = New(new JsonObject { ["product_id"] = Id(product), ["inventory_item_id"] = ++lastId });
-                    levels.Add(new JsonObject { ["inventory_item_id"] = lastId, ["location_id"] = Id(location), ["available"] = 0, ["updated_at"] = Now() });
+                    s.levels.Add(new JsonObject { ["inventory_item_id"] = lastId, ["location_id"] = Id(s.location), ["available"] = 0, ["updated_at"] = Now() });
                 }
                 else old.Remove(kept);
                 Merge(kept, variant, "product_id", "inventory_item_id");
@@ -244,7 +266,7 @@ public static class Shopify
                 variants.Add(Touch(kept));
             }
             var gone = old.Select(v => v["inventory_item_id"].ToString()).ToList();
-            levels.RemoveAll(l => gone.Contains(l["inventory_item_id"].ToString()));
+            s.levels.RemoveAll(l => gone.Contains(l["inventory_item_id"].ToString()));
             product["variants"] = variants;
         }
         return One("product", Touch(product));
@@ -294,7 +316,7 @@ public static class Shopify
         return m.Groups[2].Value switch { ">" => c > 0, ">=" => c >= 0, "<" => c < 0, _ => c <= 0 };
     }
 
-    static IEnumerable<JsonObject> Variants() => products.SelectMany(p => p["variants"] as JsonArray ?? new JsonArray()).Select(v => v.AsObject());
+    static IEnumerable<JsonObject> Variants() => s.products.SelectMany(p => p["variants"] as JsonArray ?? new JsonArray()).Select(v => v.AsObject());
 
     static JsonObject New(JsonObject item)
     {

@@ -11,6 +11,7 @@ namespace Backend.Tests;
 public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
 {
     readonly ApiFactory api;
+    readonly Shop shop = new("webhooks");
     public ShopifyWebhookApiTests(ApiFactory api) { this.api = api; StandIn.Start(); }
 
     /// <summary>Store SH of an Italian company, VAT 22, a card type, the card payment and the connector's settings.</summary>
@@ -25,7 +26,7 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
         var cardType = new FidelityCardTypes(uow) { Name = "Web", Prefix = "04", CompanyId = company };
         new PosPaymentTypes(uow) { Code = "DC1", Name = "Card" };
         uow.CommitChanges();
-        foreach (var (name, value) in new[] { ("IposConnectorShopifyStoreLink", StandIn.Url + "/shopify"), ("IposConnectorShopifyAccesToken", Shop.Token),
+        foreach (var (name, value) in new[] { ("IposConnectorShopifyStoreLink", shop.Link), ("IposConnectorShopifyAccesToken", Shop.Token),
                      ("IposConnectorShopifyStoreID", store.StoreId.ToString()), ("IposConnectorShopifyFidelityCardTypeID", cardType.FidelityCardTypeId.ToString()) })
             new StoreSetup(uow) { ParameterName = name, ParameterValue = value };
         uow.CommitChanges();
@@ -35,14 +36,14 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
     public async Task CustomerWebhookImportsTheShopCustomerAndWritesItsNewCardBack()
     {
         Reference();
-        long id = (long)(await Shop.Customer("Anna", "anna.hook@example.com"))["id"];
+        long id = (long)(await shop.Customer("Anna", "anna.hook@example.com"))["id"];
 
         var posted = await api.Post("api/ShopifyContacts", new { id });
         Assert.True(posted.IsSuccessStatusCode, await posted.Content.ReadAsStringAsync());
         using var uow = api.Open();
         var contact = uow.Query<Contacts>().Single(c => c.ExternalCode == id.ToString());
         Assert.Equal(("Anna", "Via Roma", "1", "SH"), (contact.FirstName, contact.StreetName, contact.StreetNumber, contact.CreateStoreId.Code));
-        var metafields = (await Shop.Send(HttpMethod.Get, $"customers/{id}/metafields.json"))["metafields"].AsArray();
+        var metafields = (await shop.Send(HttpMethod.Get, $"customers/{id}/metafields.json"))["metafields"].AsArray();
         Assert.Equal(contact.FidelityCardsCollection.Single().CardBarcode, (string)metafields.Single(m => (string)m["key"] == "fidelity_card")["value"]);
 
         Assert.Equal(HttpStatusCode.InternalServerError, (await api.Post("api/ShopifyContacts", new { id = 1 })).StatusCode);
@@ -52,8 +53,8 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
     public async Task OrderWebhookImportsTheShopOrderOfAMappedVariantAndRefusesAnUnmappedOne()
     {
         Reference();
-        var customer = await Shop.Customer("Bruno", "bruno.hook@example.com");
-        var variants = (await Shop.Send(HttpMethod.Post, "products.json", new { product = new { title = "Shirt", variants = new[] { new { option1 = "Blue", price = "40.00" }, new { option1 = "Red", price = "40.00" } } } }))["product"]["variants"].AsArray();
+        var customer = await shop.Customer("Bruno", "bruno.hook@example.com");
+        var variants = (await shop.Send(HttpMethod.Post, "products.json", new { product = new { title = "Shirt", variants = new[] { new { option1 = "Blue", price = "40.00" }, new { option1 = "Red", price = "40.00" } } } }))["product"]["variants"].AsArray();
         using (var uow = api.Open())
         {
             var style = new Styles(uow) { Code = "SHIRT-BLUE", ProductId = new Products(uow) { ProductId = "SH01", Code = "SHIRT", Name = "Shirt" } };
@@ -62,7 +63,7 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
             new ExportData(uow) { ExportType = "SHPAP-Styles", InternalKey = style.StyleId.ToString(), ExportKey = variants[0]["id"].ToString() };
             uow.CommitChanges();
         }
-        long mapped = await Shop.Order(customer, variants[0], 2), unmapped = await Shop.Order(customer, variants[1], 1);
+        long mapped = await shop.Order(customer, variants[0], 2), unmapped = await shop.Order(customer, variants[1], 1);
 
         var posted = await api.Post("api/ShopifyOrders", new { id = mapped });
         Assert.True(posted.IsSuccessStatusCode, await posted.Content.ReadAsStringAsync());
@@ -76,29 +77,30 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
     }
 }
 
-/// <summary>The stand-in shop's Admin API, called as the connector calls it, to put there the records a job reads.</summary>
-static class Shop
+/// <summary>A shop of its own in the stand-in, called as the connector calls it, to put there the records a job reads.</summary>
+sealed class Shop(string name)
 {
     public const string Token = "backend-shop-token";
-    static readonly HttpClient http = new() { BaseAddress = new Uri(StandIn.Url + "/shopify/admin/api/2024-01/") };
+    static readonly HttpClient http = new();
+    public readonly string Link = $"{StandIn.Url}/shopify/{name}";
 
-    public static async Task<JsonNode> Send(HttpMethod method, string path, object body = null)
+    public async Task<JsonNode> Send(HttpMethod method, string path, object body = null)
     {
-        var request = new HttpRequestMessage(method, path) { Content = body == null ? null : JsonContent.Create(body) };
+        var request = new HttpRequestMessage(method, $"{Link}/admin/api/2024-01/{path}") { Content = body == null ? null : JsonContent.Create(body) };
         request.Headers.Add("X-Shopify-Access-Token", Token);
         var response = await http.SendAsync(request);
         Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
         return await response.Content.ReadFromJsonAsync<JsonNode>();
     }
 
-    public static async Task<JsonNode> Customer(string firstName, string email) => (await Send(HttpMethod.Post, "customers.json", new
+    public async Task<JsonNode> Customer(string firstName, string email) => (await Send(HttpMethod.Post, "customers.json", new
     {
         customer = new { first_name = firstName, last_name = "Rossi", email, phone = "+39333111222",
             addresses = new[] { new { address1 = "Via Roma", address2 = "1", city = "Milano", zip = "20100", province_code = "MI", country_code = "IT" } } }
     }))["customer"];
 
     /// <summary>An order of the customer for that many of the variant, at 22% VAT, shipped to the customer's address.</summary>
-    public static async Task<long> Order(JsonNode customer, JsonNode variant, int quantity) => (long)(await Send(HttpMethod.Post, "orders.json", new
+    public async Task<long> Order(JsonNode customer, JsonNode variant, int quantity) => (long)(await Send(HttpMethod.Post, "orders.json", new
     {
         order = new
         {
