@@ -175,15 +175,16 @@ namespace DevExpress.Xpo
         public Task CommitTransactionAsync(CancellationToken cancellationToken = default) { CommitTransaction(); return Task.CompletedTask; }
 
         /// <summary>
-        /// The database stamps a row's ModifyTime with the time of each insert or update, unless the statement sets it.
+        /// The database stamps a row's ModifyTime (a contact's LastUpdateTime) with the time of each insert or update, unless the statement sets it.
         /// </summary>
         static void Stamp(XPLiteObject obj, Dictionary<string, object> row)
         {
-            var member = obj.ClassInfo.Members.FirstOrDefault(m => m.Column == "ModifyTime" && (m.Type == typeof(DateTime) || m.Type == typeof(DateTime?)) && !m.FetchOnly);
-            if (member == null || row["ModifyTime"] is DateTime set && set != DateTime.MinValue && (obj.isNew || !Equals(set, obj.snapshot?.GetValueOrDefault("ModifyTime")))) return;
-            row["ModifyTime"] = DateTime.Now;
+            var column = obj.ClassInfo.TableName == "Contacts" ? "LastUpdateTime" : "ModifyTime";
+            var member = obj.ClassInfo.Members.FirstOrDefault(m => m.Column == column && (m.Type == typeof(DateTime) || m.Type == typeof(DateTime?)) && !m.FetchOnly);
+            if (member == null || row[column] is DateTime set && set != DateTime.MinValue && (obj.isNew || !Equals(set, obj.snapshot?.GetValueOrDefault(column)))) return;
+            row[column] = DateTime.Now;
             obj.IsLoading = true;
-            try { member.SetValue(obj, row["ModifyTime"]); }
+            try { member.SetValue(obj, row[column]); }
             finally { obj.IsLoading = false; }
         }
 

@@ -256,11 +256,13 @@ public static class Shopify
                 var kept = old.Select(v => v.AsObject()).FirstOrDefault(v => variant["id"] != null && Id(v) == Id(variant));
                 if (kept == null)
                 {
-                    kept = New(new JsonObject { ["product_id"] = Id(product), ["inventory_item_id"] = ++lastId });
-                    s.levels.Add(new JsonObject { ["inventory_item_id"] = lastId, ["location_id"] = Id(s.location), ["available"] = 0, ["updated_at"] = Now() });
+                    var item = ++lastId;
+                    kept = New(new JsonObject { ["product_id"] = Id(product), ["inventory_item_id"] = item });
+                    s.levels.Add(new JsonObject { ["inventory_item_id"] = item, ["location_id"] = Id(s.location), ["available"] = 0, ["updated_at"] = Now() });
                 }
                 else old.Remove(kept);
                 Merge(kept, variant, "product_id", "inventory_item_id");
+                kept["price"] = Text(Money(kept["price"]));
                 var options = new[] { "option1", "option2", "option3" }.Select(o => (string)kept[o]).Where(o => o != null).ToList();
                 kept["title"] = options.Count > 0 ? string.Join(" / ", options) : "Default Title";
                 variants.Add(Touch(kept));

@@ -43,8 +43,7 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
         using var uow = api.Open();
         var contact = uow.Query<Contacts>().Single(c => c.ExternalCode == id.ToString());
         Assert.Equal(("Anna", "Via Roma", "1", "SH"), (contact.FirstName, contact.StreetName, contact.StreetNumber, contact.CreateStoreId.Code));
-        var metafields = (await shop.Send(HttpMethod.Get, $"customers/{id}/metafields.json"))["metafields"].AsArray();
-        Assert.Equal(contact.FidelityCardsCollection.Single().CardBarcode, (string)metafields.Single(m => (string)m["key"] == "fidelity_card")["value"]);
+        Assert.Equal(contact.FidelityCardsCollection.Single().CardBarcode, (string)(await shop.Metafields(id)).Single(m => (string)m["key"] == "fidelity_card")["value"]);
 
         Assert.Equal(HttpStatusCode.InternalServerError, (await api.Post("api/ShopifyContacts", new { id = 1 })).StatusCode);
     }
@@ -54,7 +53,7 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
     {
         Reference();
         var customer = await shop.Customer("Bruno", "bruno.hook@example.com");
-        var variants = (await shop.Send(HttpMethod.Post, "products.json", new { product = new { title = "Shirt", variants = new[] { new { option1 = "Blue", price = "40.00" }, new { option1 = "Red", price = "40.00" } } } }))["product"]["variants"].AsArray();
+        var variants = (await shop.Product("Shirt", "8000000000011", "8000000000012"))["variants"];
         using (var uow = api.Open())
         {
             var style = new Styles(uow) { Code = "SHIRT-BLUE", ProductId = new Products(uow) { ProductId = "SH01", Code = "SHIRT", Name = "Shirt" } };
@@ -98,6 +97,14 @@ sealed class Shop(string name)
         customer = new { first_name = firstName, last_name = "Rossi", email, phone = "+39333111222",
             addresses = new[] { new { address1 = "Via Roma", address2 = "1", city = "Milano", zip = "20100", province_code = "MI", country_code = "IT" } } }
     }))["customer"];
+
+    /// <summary>A product with a variant of each barcode, at 40.</summary>
+    public async Task<JsonNode> Product(string title, params string[] barcodes) => (await Send(HttpMethod.Post, "products.json", new
+    {
+        product = new { title, variants = barcodes.Select(barcode => new { option1 = barcode, barcode, price = "40.00" }) }
+    }))["product"];
+
+    public async Task<JsonArray> Metafields(JsonNode customerId) => (await Send(HttpMethod.Get, $"customers/{customerId}/metafields.json"))["metafields"].AsArray();
 
     /// <summary>An order of the customer for that many of the variant, at 22% VAT, shipped to the customer's address.</summary>
     public async Task<long> Order(JsonNode customer, JsonNode variant, int quantity) => (long)(await Send(HttpMethod.Post, "orders.json", new

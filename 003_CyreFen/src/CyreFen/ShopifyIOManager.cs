@@ -298,7 +298,7 @@ namespace CyreFen
 
             if (contactDTO.FidelityCard.CardBarcode != null)
             {
-                var c = await ContactService.GetConctactByFidelityCardBarcode(contactDTO.FidelityCard.CardBarcode);
+                var c = new IOManager(null, Partner, unitOfWork).GetContactByFidelityCardBarcode(contactDTO.FidelityCard.CardBarcode);
                 if (c != null)
                 {
                     if (string.IsNullOrEmpty(c.Email))
@@ -1571,7 +1571,7 @@ namespace CyreFen
             var apiSyncControlService = new IposConnector(unitOfWork, Partner);
             foreach (var item in giftCardListAdjustment)
             {
-                if (!TryGetInternalKey<string>(item.Id.ToString(), apiEntity.ToString(), out string voucherNumber))
+                if (!TryGetInternalKey<string>(item.Id.ToString(), $"{Partner}-{apiEntity}", out string voucherNumber))
                 {
                     if (item.Amount > 0)
                     {
@@ -1579,7 +1579,7 @@ namespace CyreFen
                     }
                     VoucherMovements vm = voucherDto.GenerateVoucherMovements(voucher, unitOfWork, item.Amount);
                     unitOfWork.CommitChanges();
-                    apiSyncControlService.MapKeys(ApiEntity.GiftCardAdjustment, vm.MovementNumber.ToString(), item.Id.ToString(), true);
+                    apiSyncControlService.MapKeys(ApiEntity.GiftCardAdjustment, vm.VoucherMovementId.ToString(), item.Id.ToString(), true);
                 }
             }
         }
