@@ -87,7 +87,7 @@ namespace DevExpress.Xpo
         /// <summary>A table by name, for the handlers of statements and procedures.</summary>
         internal Table Table(string name) => Table(ClassInfo.FindByTable(name) ?? throw new InvalidOperationException($"No persistent class for table {name}"));
 
-        internal static Type ColumnType(MemberInfoX m) => m.IsReference ? ClassInfo.Get(m.Type).Key?.Type ?? typeof(object) : m.Type;
+        internal static Type ColumnType(MemberInfoX m) => m.IsReference ? (ClassInfo.Get(m.Type).Key is { } key ? ColumnType(key) : typeof(object)) : m.Type;
 
         internal void Write(Table table, object key, Dictionary<string, object> row)
         {

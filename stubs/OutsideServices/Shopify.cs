@@ -183,7 +183,7 @@ public static class Shopify
 
     /// <summary>
     /// An order of the shop's own customers and variants (a line's name and price default to its variant's); the shop
-    /// numbers it and computes its totals.
+    /// numbers it and computes its totals; the lines of its fulfillments are its own lines.
     /// </summary>
     static IResult CreateOrder(JsonObject sent)
     {
@@ -220,6 +220,14 @@ public static class Shopify
                 item["id"] ??= ++lastId;
                 item["created_at"] ??= Now();
             }
+        // A fulfillment's lines are the order's lines of the variants fulfilled, in the quantities fulfilled.
+        foreach (var fulfilled in order["fulfillments"].AsArray().SelectMany(f => f["line_items"]?.AsArray() ?? new JsonArray()))
+        {
+            var line = order["line_items"].AsArray().FirstOrDefault(l => (long?)l["variant_id"] == (long?)fulfilled["variant_id"]);
+            if (line == null) return Refused("fulfillments", "line items must be the order's");
+            foreach (var (key, value) in line.AsObject().Where(p => p.Key != "quantity" || fulfilled["quantity"] == null))
+                fulfilled[key] = value?.DeepClone();
+        }
         s.orders.Add(order);
         return One("order", OrderOut(Touch(order)));
     }

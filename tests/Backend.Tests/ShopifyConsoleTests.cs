@@ -82,14 +82,14 @@ public class ShopifyConsoleTests
             Map(uow, "Styles", style.StyleId, variants[0]["id"]);
             uow.CommitChanges();
         }
-        var customer = await shop.Customer("Elio", "elio@example.com");
-        long mapped = await shop.Order(customer, variants[0], 2);
-        await shop.Order(customer, variants[1], 1);
+        JsonNode elio = await shop.Customer("Elio", "elio@example.com"), nina = await shop.Customer("Nina", "nina@example.com");
+        long first = await shop.Order(elio, variants[0], 2), second = await shop.Order(nina, variants[0], 1);
+        await shop.Order(elio, variants[1], 1);
 
         Assert.Contains("No mapping found in ExportData for ExportType=SHPAP-Styles", Run("IMPORT-ALL"));
         using var check = run.Open();
-        var order = check.Query<Orders>().Single();
-        Assert.Equal((mapped.ToString(), "elio@example.com", 80m), (order.ExternalCode, order.CreateContactId.Email, order.NetValueVatIncluded));
+        var orders = check.Query<Orders>().OrderBy(o => o.OrderNumber).ToList().Select(o => (o.ExternalCode, o.CreateContactId.Email, o.AlternativeAddressId.Email, (decimal)o.NetValueVatIncluded));
+        Assert.Equal(new[] { (first.ToString(), "elio@example.com", "elio@example.com", 80m), (second.ToString(), "nina@example.com", "nina@example.com", 40m) }, orders);
     }
 
     [Fact]

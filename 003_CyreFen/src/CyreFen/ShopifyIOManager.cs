@@ -709,6 +709,7 @@ namespace CyreFen
                 {
                     o.DeliveryAddressDto = new DeliveryAddressDTO();
                     o.DeliveryAddressDto.Name = null;
+                    o.DeliveryAddressDto.ExternalId = sfOrder.Id.ToString();
                     var address = sfOrder.ShippingAddress;
                     o.DeliveryAddressDto.StreetName = address.Address1;
                     if (!String.IsNullOrEmpty(sfOrder.ShippingAddress.Address2))
