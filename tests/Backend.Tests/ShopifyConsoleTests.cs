@@ -5,6 +5,13 @@ using ZalleVel.MELRATRA;
 
 namespace Backend.Tests;
 
+/// <summary>
+/// Console runs change the process's working folder, where the Web API's test host looks for its manifest, so they run
+/// apart from the other tests.
+/// </summary>
+[CollectionDefinition("Console", DisableParallelization = true)]
+public class ConsoleCollection { }
+
 /// <summary>The SHPAP operations through Program.Main, each against a shop of its own in the stand-in.</summary>
 [Collection("Console")]
 public class ShopifyConsoleTests
