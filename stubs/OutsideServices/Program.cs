@@ -22,6 +22,7 @@ namespace OutsideServices
             Selnovan.Map(app);
             SapPosLog.Map(app);
             WebNetCrm.Map(app);
+            Shopify.Map(app);
             return app;
         }
     }

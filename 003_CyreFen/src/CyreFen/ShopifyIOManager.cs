@@ -298,7 +298,7 @@ namespace CyreFen
 
             if (contactDTO.FidelityCard.CardBarcode != null)
             {
-                var c = await ContactService.GetConctactByFidelityCardBarcode(contactDTO.FidelityCard.CardBarcode);
+                var c = new IOManager(null, Partner, unitOfWork).GetContactByFidelityCardBarcode(contactDTO.FidelityCard.CardBarcode);
                 if (c != null)
                 {
                     if (string.IsNullOrEmpty(c.Email))
@@ -426,12 +426,12 @@ namespace CyreFen
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
                 }
                 // The SMS and email consent metafields both take the AuthMarketingAnalysis value.
-                if (contact.AuthMarketingAnalysis.ToString() != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_sms && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
+                if (contact.AuthMarketingAnalysis != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_sms && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
                 {
                     await UpdateStoreCodeMetafileds(contact.AuthMarketingAnalysis.ToString(), customerId, metaFieldService, META_auth_marketing_notifications_sms);
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
                 }
-                if (contact.AuthMarketingAnalysis.ToString() != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_email && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
+                if (contact.AuthMarketingAnalysis != null && !metafields.Items.Where(mf => mf.Key == META_auth_marketing_notifications_email && mf.Value.ToString() == contact.AuthMarketingAnalysis.ToString()).Any())
                 {
                     await UpdateStoreCodeMetafileds(contact.AuthMarketingAnalysis.ToString(), customerId, metaFieldService, META_auth_marketing_notifications_email);
                     LogHelper.LogDebug($"StoreCode for the customer has been update to '{DateTime.Now.ToString()}' update ");
@@ -709,10 +709,11 @@ namespace CyreFen
                 {
                     o.DeliveryAddressDto = new DeliveryAddressDTO();
                     o.DeliveryAddressDto.Name = null;
+                    o.DeliveryAddressDto.ExternalId = sfOrder.Id.ToString();
                     var address = sfOrder.ShippingAddress;
                     o.DeliveryAddressDto.StreetName = address.Address1;
                     if (!String.IsNullOrEmpty(sfOrder.ShippingAddress.Address2))
-                        o.DeliveryAddressDto.StreetName += " " + address.Address2;
+                        o.DeliveryAddressDto.StreetNumber = address.Address2;
                     o.DeliveryAddressDto.ApartmentNumber = null;
                     o.DeliveryAddressDto.PostalCode = address.Zip;
                     o.DeliveryAddressDto.City = address.City;
@@ -720,6 +721,7 @@ namespace CyreFen
                     o.DeliveryAddressDto.CountryCode = address.CountryCode;
                     o.DeliveryAddressDto.DeliveryStoreCode = null;
                     o.DeliveryAddressDto.Phone = sfOrder.Customer.Phone;
+                    o.DeliveryAddressDto.ContactEmail = sfOrder.Customer.Email;
                 }
 
 
@@ -1570,7 +1572,7 @@ namespace CyreFen
             var apiSyncControlService = new IposConnector(unitOfWork, Partner);
             foreach (var item in giftCardListAdjustment)
             {
-                if (!TryGetInternalKey<string>(item.Id.ToString(), apiEntity.ToString(), out string voucherNumber))
+                if (!TryGetInternalKey<string>(item.Id.ToString(), $"{Partner}-{apiEntity}", out string voucherNumber))
                 {
                     if (item.Amount > 0)
                     {
@@ -1578,7 +1580,7 @@ namespace CyreFen
                     }
                     VoucherMovements vm = voucherDto.GenerateVoucherMovements(voucher, unitOfWork, item.Amount);
                     unitOfWork.CommitChanges();
-                    apiSyncControlService.MapKeys(ApiEntity.GiftCardAdjustment, vm.MovementNumber.ToString(), item.Id.ToString(), true);
+                    apiSyncControlService.MapKeys(ApiEntity.GiftCardAdjustment, vm.VoucherMovementId.ToString(), item.Id.ToString(), true);
                 }
             }
         }
