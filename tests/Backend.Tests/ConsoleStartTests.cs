@@ -11,6 +11,8 @@ public class ConsoleStartTests
         var output = new StringWriter();
         var previous = Console.Out;
         Console.SetOut(output);
+        // As at a new process's start: NLog's own file, whatever a connector of an earlier run or test loaded since.
+        NLog.LogManager.Configuration = new NLog.Config.XmlLoggingConfiguration(Path.Combine(AppContext.BaseDirectory, "NLog.config"));
         try { typeof(SydaBex.Program).Assembly.EntryPoint.Invoke(null, new object[] { args }); }
         finally { Console.SetOut(previous); }
         return output.ToString();
