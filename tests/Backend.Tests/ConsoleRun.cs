@@ -49,7 +49,6 @@ public sealed class ConsoleRun
         row.ParameterValue = value;
         unitOfWork.CommitChanges();
     }
-
 }
 
 public static class Repo
