@@ -51,7 +51,7 @@ namespace DevExpress.Xpo
             if (map.TryGetValue((table.Info.TableName, key), out var obj))
             {
                 // A row changed in the database since it was read is read again, unless the object has unsaved changes.
-                if (!obj.isNew && !ReferenceEquals(obj.snapshot, row) && Same(Row(obj), obj.snapshot)) Fill(obj, row);
+                if (!obj.isNew && !ReferenceEquals(obj.snapshot, row) && Same(Row(obj), obj.loaded)) Fill(obj, row);
                 return obj;
             }
             materializing = true;
@@ -76,6 +76,7 @@ namespace DevExpress.Xpo
             }
             finally { obj.IsLoading = false; }
             obj.snapshot = row;
+            obj.loaded = Row(obj);
             obj.storedKey = obj.KeyValue;
         }
 
@@ -154,7 +155,7 @@ namespace DevExpress.Xpo
                     }
                     var row = Row(obj);
                     var key = obj.KeyValue;
-                    if (!obj.isNew && Equals(key, obj.storedKey) && Same(row, obj.snapshot)) continue;
+                    if (!obj.isNew && Equals(key, obj.storedKey) && Same(row, obj.loaded)) continue;
                     Stamp(obj, row);
                     if (!obj.isNew && !Equals(key, obj.storedKey))
                     {
@@ -163,7 +164,7 @@ namespace DevExpress.Xpo
                     }
                     Db.Write(table, key, row);
                     map[(table.Info.TableName, key)] = obj;
-                    obj.snapshot = row;
+                    obj.snapshot = obj.loaded = row;
                     obj.storedKey = key;
                     obj.isNew = false;
                 }

@@ -8,6 +8,8 @@ namespace DevExpress.Xpo
         internal bool isNew, isDeleted;
         internal object storedKey;
         internal Dictionary<string, object> snapshot;
+        /// <summary>The full row as loaded: a column that the stored row lacks reads as the value the object was loaded with.</summary>
+        internal Dictionary<string, object> loaded;
         internal readonly Dictionary<string, object> collections = new();
         readonly Dictionary<string, object> delayed = new();
 

@@ -169,6 +169,25 @@ public class SalesforceTests
     }
 
     [Fact]
+    public void ContactsThatTheClusterImportOnlyReadsAreNotExportedAgain()
+    {
+        var run = new ConsoleRun();
+        var ada = Guid.NewGuid();
+        var file = Path.Combine(run.Root, "data", "MELRATRA.json");
+        var data = JsonNode.Parse(File.ReadAllText(file));
+        data["Contacts"] = new JsonArray(new JsonObject { ["ContactId"] = ada, ["FirstName"] = "Ada", ["LastName"] = "Lovelace", ["CountryId"] = 1, ["LastUpdateTime"] = DateTime.Today.AddDays(-1) });
+        File.WriteAllText(file, data.ToJsonString());
+        var code = "CL" + Guid.NewGuid().ToString("N")[..6];
+        var cluster = Upsert("XCC_Contact_Cluster__c", "XCC_Code__c", new { XCC_Code__c = code, Name = "Gold", XCC_isActive__c = true })[0];
+        Upsert("XCC_Contact_Cluster_Detail__c", "Name", new { Name = code, XCC_ContactCluster__c = cluster, XCC_Contact_Id_Ipos__c = ada, XCC_isEnabled__c = true });
+
+        Assert.Contains("1 new customers to export", run.Run("PBLSF", "EXPORT-CUSTOMERS"));
+        run.Run("PBLSF", "IMPORT-CONTACTCLUSTERS");
+
+        Assert.Contains("0 new customers to export", run.Run("PBLSF", "EXPORT-CUSTOMERS"));
+    }
+
+    [Fact]
     public void ExportAllGoesOnWhenTheOrgRefusesAStep()
     {
         Guid ada = Guid.Empty;
