@@ -91,9 +91,11 @@ namespace DevExpress.Xpo
 
         internal void Write(Table table, object key, Dictionary<string, object> row)
         {
-            undo?.Add((table, key, table.Rows.GetValueOrDefault(key)));
+            var old = table.Rows.GetValueOrDefault(key);
+            undo?.Add((table, key, old));
             if (row == null) table.Rows.Remove(key); else table.Rows[key] = row;
             TableUpdates[table.Info.TableName] = DateTime.Now;
+            foreach (var trigger in Triggers.Where(t => t.table == table.Info.TableName)) trigger.run(this, old, row);
         }
 
         /// <summary>Adds a row, numbering an auto-generated int key.</summary>
@@ -142,6 +144,9 @@ namespace DevExpress.Xpo
 
         /// <summary>Computed columns: each value is worked out from the rest of the row at every insert or update.</summary>
         internal static readonly List<(string table, string column, Func<Dictionary<string, object>, object> value)> Computed = new();
+
+        /// <summary>Triggers: each runs after every write of a row of its table, with the row before (null on insert) and after (null on delete).</summary>
+        internal static readonly List<(string table, Action<Database, Dictionary<string, object>, Dictionary<string, object>> run)> Triggers = new();
 
         /// <summary>Stored procedures, by name: each answers from the stored rows.</summary>
         internal static readonly Dictionary<string, Func<Session, Database, OperandValue[], SelectedData>> Procedures = new(StringComparer.OrdinalIgnoreCase);

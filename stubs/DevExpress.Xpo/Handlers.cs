@@ -167,6 +167,7 @@ namespace DevExpress.Xpo
 
             RegisterPosLog();
             RegisterFiles();
+            RegisterStock();
         }
     }
 }

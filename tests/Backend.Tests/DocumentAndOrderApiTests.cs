@@ -237,19 +237,24 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
-    public async Task StocksSumTheMovementAggregatesOfTheYearByCauseGroupSign()
+    public async Task StocksFollowTheMovementsWrittenByCauseGroupSign()
     {
         Reference();
         using (var uow = api.Open())
         {
-            var style = uow.Query<Styles>().Single();
-            var inbound = new CauseGroups(uow) { Code = "IN", AvailableStockSign = 1 };
-            var outbound = new CauseGroups(uow) { Code = "OUT", AvailableStockSign = -1 };
-            short year = (short)DateTime.Now.Year;
-            foreach (var (store, group, quantity) in new[] { ("WH", inbound, 10), ("S1", inbound, 5), ("S1", outbound, 2) })
-                new MovementAggregates(uow) { StoreId = uow.Query<Stores>().Single(s => s.Code == store), Year = year, StyleId = style, CauseGroupId = group, Quantity = quantity };
+            new Currencies(uow) { CurrencyId = "EUR" };
+            new Causes(uow) { CauseId = 501, Name = "Load", CauseGroupId = new CauseGroups(uow) { Code = "IN", AvailableStockSign = 1 } };
+            new Causes(uow) { CauseId = 502, Name = "Sale", CauseGroupId = new CauseGroups(uow) { Code = "OUT", AvailableStockSign = -1 } };
             uow.CommitChanges();
         }
+        async Task Move(string id, string store, int cause, decimal quantity)
+        {
+            var response = await api.Post("api/Movements", new { ExternalId = id, CreateTime = DateTime.Now, StoreCode = store, CauseId = cause, Barcode, Quantity = quantity, CurrencyCode = "EUR" });
+            Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+        }
+        foreach (var (id, store, cause, quantity) in new[] { ("M1", "WH", 501, 8m), ("M2", "S1", 501, 5m), ("M3", "S1", 502, 2m) })
+            await Move(id, store, cause, quantity);
+        await Move("M1", "WH", 501, 10m);
         Assert.Equal(13, (int)(await api.Get<JsonNode>($"api/Stocks/{Barcode}"))["availableQuantity"]);
         var shop = await api.Get<JsonNode>("api/Stocks/P1-BLK-M/S1");
         Assert.Equal((Barcode, "S1", 3), ((string)shop["barcode"], (string)shop["storeCode"], (int)shop["availableQuantity"]));

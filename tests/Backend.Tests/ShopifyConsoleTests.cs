@@ -171,9 +171,8 @@ public class ShopifyConsoleTests
         {
             var product = Product(uow, "K1");
             Styles style = Style(uow, product, "8000000000401", "S"), unmapped = Style(uow, product, "8000000000402", "M");
-            var inbound = new CauseGroups(uow) { Code = "IN", AvailableStockSign = 1 };
             foreach (var s in new[] { style, unmapped })
-                new MovementAggregates(uow) { StoreId = uow.GetObjectByKey<Stores>(1), Year = (short)DateTime.Now.Year, StyleId = s, CauseGroupId = inbound, Quantity = 7 };
+                new Movements(uow) { StoreId = uow.GetObjectByKey<Stores>(1), Year = (short)DateTime.Now.Year, StyleId = s, CauseId = uow.GetObjectByKey<Causes>(15), Quantity = 7 };
             uow.CommitChanges();
             Map(uow, "Styles", style.StyleId, variant["id"]);
             uow.CommitChanges();
