@@ -214,7 +214,7 @@ public class ShopifyConsoleTests
             uow.CommitChanges();
         }
         var card = (await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = "GIFT000001", initial_value = "50.00" } }))["gift_card"]["id"];
-        foreach (var amount in new[] { -10m, -5m })
+        foreach (var amount in new[] { -10m, 5m, -5m })
             await shop.Send(HttpMethod.Post, $"gift_cards/{card}/adjustments.json", new { adjustment = new { amount } });
         await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = "UNKNOWN001", initial_value = "20.00" } });
 

@@ -1576,7 +1576,7 @@ namespace CyreFen
                 {
                     if (item.Amount > 0)
                     {
-                        return;
+                        continue;
                     }
                     VoucherMovements vm = voucherDto.GenerateVoucherMovements(voucher, unitOfWork, item.Amount);
                     unitOfWork.CommitChanges();
