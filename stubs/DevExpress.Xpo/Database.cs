@@ -53,7 +53,10 @@ namespace DevExpress.Xpo
 
         internal static Database Open(string connectionString)
         {
-            var b = new DbConnectionStringBuilder { ConnectionString = connectionString ?? "" };
+            // As the SQL Server provider, which opens its connection when the data layer is made: no string, no database.
+            if (string.IsNullOrEmpty(connectionString))
+                throw new InvalidOperationException($"Unable to open database. Connection string: '{connectionString}'; Error: 'The ConnectionString property has not been initialized.'");
+            var b = new DbConnectionStringBuilder { ConnectionString = connectionString };
             string Get(params string[] names) => names.Where(b.ContainsKey).Select(n => b[n]?.ToString()).FirstOrDefault();
             string catalog = Get("Initial Catalog", "Database") ?? "";
             string file = Get("AttachDbFilename");

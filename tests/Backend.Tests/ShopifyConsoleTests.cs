@@ -72,6 +72,20 @@ public class ShopifyConsoleTests
     }
 
     [Fact]
+    public async Task ImportCustomersRunsDrawTheVirtualCardsFromOneCounterInTheDatabase()
+    {
+        foreach (var name in new[] { "Olga", "Piero" })
+        {
+            await shop.Customer(name, name.ToLower() + "@example.com");
+            Run("IMPORT-CUSTOMERS");
+            await Task.Delay(1000); // the shop's times are to the second: the next customer comes after this run's start
+        }
+        using var uow = run.Open();
+        Assert.Equal(2, uow.Query<FidelityCards>().Select(c => c.CardBarcode).Distinct().Count());
+        Assert.Equal(2, uow.Query<Progressives>().Single(p => p.KeyTable == "FidelityCards").Counter);
+    }
+
+    [Fact]
     public async Task ImportAllSavesTheCustomersThenTheOrdersOfMappedVariants()
     {
         var variants = (await shop.Product("Shirt", "8000000000101", "8000000000102"))["variants"];

@@ -983,9 +983,14 @@ namespace SydaBex.Services
         public async Task<FidelityCards> CreateVirtualFidelityCard(UnitOfWork unitOfWork,
             Contacts contactXpo, FidelityCardTypes fidelityCardTypeXpo, Stores activationStoreXpo, DateTime activationTime)
         {
+            // The progressive is drawn on the database of the caller's unit of work, as for vouchers.
+            var connectionOptions = unitOfWork.Connection.GetType().GetProperty("ConnectionOptions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(unitOfWork.Connection);
+            var password = connectionOptions.GetType().GetProperty("Password", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(connectionOptions);
             // The disposables created with the data layer are released in the finally block,
             // whether the transaction commits or rolls back.
-            var dataLayer = ProgressivesHelper.CreateSimpleDataLayer(out var disposables, connectionString);
+            var dataLayer = ProgressivesHelper.CreateSimpleDataLayer(out var disposables, unitOfWork.Connection.ConnectionString + ";Password=" + ((string)password));
             using UnitOfWork saveUow = new UnitOfWork(dataLayer);
             try
             {
