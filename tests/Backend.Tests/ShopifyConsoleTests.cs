@@ -72,6 +72,20 @@ public class ShopifyConsoleTests
     }
 
     [Fact]
+    public async Task ImportCustomersRunsDrawTheVirtualCardsFromOneCounterInTheDatabase()
+    {
+        foreach (var name in new[] { "Olga", "Piero" })
+        {
+            await shop.Customer(name, name.ToLower() + "@example.com");
+            Run("IMPORT-CUSTOMERS");
+            await Task.Delay(1000); // the shop's times are to the second: the next customer comes after this run's start
+        }
+        using var uow = run.Open();
+        Assert.Equal(2, uow.Query<FidelityCards>().Select(c => c.CardBarcode).Distinct().Count());
+        Assert.Equal(2, uow.Query<Progressives>().Single(p => p.KeyTable == "FidelityCards").Counter);
+    }
+
+    [Fact]
     public async Task ImportAllSavesTheCustomersThenTheOrdersOfMappedVariants()
     {
         var variants = (await shop.Product("Shirt", "8000000000101", "8000000000102"))["variants"];
@@ -213,7 +227,7 @@ public class ShopifyConsoleTests
             uow.CommitChanges();
         }
         var card = (await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = "GIFT000001", initial_value = "50.00" } }))["gift_card"]["id"];
-        foreach (var amount in new[] { -10m, -5m })
+        foreach (var amount in new[] { -10m, 5m, -5m })
             await shop.Send(HttpMethod.Post, $"gift_cards/{card}/adjustments.json", new { adjustment = new { amount } });
         await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = "UNKNOWN001", initial_value = "20.00" } });
 
