@@ -26,12 +26,20 @@ public class SapFileManagerTests
     [Fact]
     public void ImportProductsReadsTheS2FilesThroughTheServicesAndMovesThemToDone()
     {
+        using (var setup = run.Open())
+        {
+            var tops = new SizeClasses(setup) { Code = "TG", Name = "Tops" };
+            new Sizes(setup) { Code = "01", Name = "S", SizeClassId = tops };
+            new Sizes(setup) { Code = "02", Name = "M", SizeClassId = tops };
+            setup.CommitChanges();
+        }
         Write("IN", "S2_PRPCD.txt", "04SHIRTS    Shirts");
         Write("IN", "S2_PROVA.txt", Fixed([3, 20, 10, 30], (2, "RED"), (3, "Red")));
         int[] product = [3, 20, 50, 20, 50, 3, 10, 10, 60, 1, 1, 7, 1, 50, 4, -1];
-        Write("IN", "S2_PRODO.txt", Fixed(product, (1, "P001"), (2, "Shirt"), (7, "-")), Fixed(product, (1, "P002"), (2, "Trousers"), (7, "-")));
+        Write("IN", "S2_PRODO.txt", Fixed(product, (1, "P001"), (2, "Shirt"), (7, "TG")), Fixed(product, (1, "P002"), (2, "Trousers"), (7, "-")));
         Write("IN", "S2_PROPA.txt", Fixed([3, 20, 2, -1], (1, "P001"), (2, "04"), (3, "SHIRTS")));
-        Write("IN", "S2_PROBA.txt", Fixed([3, 20, 10, 5, -1], (1, "P001"), (2, "RED"), (3, "-"), (4, "8000000000011")));
+        int[] style = [3, 20, 10, 5, -1];
+        Write("IN", "S2_PROBA.txt", Fixed(style, (1, "P001"), (2, "RED"), (3, "S"), (4, "8000000000011")), Fixed(style, (1, "P001"), (2, "RED"), (3, "M"), (4, "8000000000028")));
         Write("IN", "S2_PROPR.txt", Fixed([3, 20, 8, 10, 5, 1, 4, 3, 8, 2, 12, -1], (1, "P001"), (5, "V"), (10, "1999")));
 
         var output = run.Run("SAPFILEMANAGER", "IMPORT-PRODUCTS");
@@ -39,7 +47,8 @@ public class SapFileManagerTests
         Assert.Contains("The product P002 does not have a barcode and will not be imported", output);
         using var uow = run.Open();
         var shirt = Assert.Single(uow.Query<Products>().ToList());
-        Assert.Equal(("P001", "SHIRTS", "8000000000011"), (shirt.Code, shirt.ProductSubfamilyId.Code, shirt.StylesCollection.Single().StyleBarcodesCollection.Single().Barcode));
+        Assert.Equal(("P001", "SHIRTS"), (shirt.Code, shirt.ProductSubfamilyId.Code));
+        Assert.Equal([("M", "8000000000028"), ("S", "8000000000011")], shirt.StylesCollection.Select(s => (s.SizeId.Name, s.StyleBarcodesCollection.Single().Barcode)).Order());
         Assert.Equal(19.99m, uow.Query<PriceListsDetails>().Single(d => d.ProductId.Code == "P001" && d.PriceListId.Code == "B2C").Price);
         Assert.Empty(Directory.GetFiles(Folder("IN")));
         Assert.Equal(6, Directory.GetFiles(Path.Combine(Folder("IN"), "DONE")).Length);

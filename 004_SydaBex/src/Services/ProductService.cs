@@ -473,10 +473,10 @@ namespace SydaBex.Services
                 // Rejects the whole request before any lookup when two styles share the same
                 // colour, size and style attribute; the first offending entry is reported. Two
                 // styles with the same colour and size but different attributes are allowed.
-                StyleDto x = createUpdateProductDTO.Styles.GroupBy(x => new { x.ColorCode, x.SizeCode, x.StyleAttribute }).Where(x => x.Count() > 1).SelectMany(x => x).FirstOrDefault();
+                StyleDto x = createUpdateProductDTO.Styles.GroupBy(x => new { x.ColorCode, Size = x.SizeCode ?? x.SizeName, x.StyleAttribute }).Where(x => x.Count() > 1).SelectMany(x => x).FirstOrDefault();
                 if (x != null)
                 {
-                    throw new Exception($"Product {createUpdateProductDTO.Code} has duplicate Color and Size ({x.ColorCode}, {x.SizeCode})");
+                    throw new Exception($"Product {createUpdateProductDTO.Code} has duplicate Color and Size ({x.ColorCode}, {x.SizeCode ?? x.SizeName})");
                 }
 
                 foreach (StyleDto styleDTO in createUpdateProductDTO.Styles)
