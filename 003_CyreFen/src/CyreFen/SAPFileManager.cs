@@ -24,6 +24,8 @@ namespace CyreFen
     class SAPFileManager : IposConnector
     {
         private int fileLineNumber;
+        // Counts the MOV files of a run across stores and kinds of document, so that no two share a name.
+        private int progressiveNumber;
         private string SapImportDir;
         private string TadImportDir;
         private string SapExportDir_VEN;
@@ -485,7 +487,6 @@ namespace CyreFen
         private void ExportDeliveryDocuments(Stores store)
         {
 
-            var progressiveNumber = 0;
             var deliveryDocumentsToExport = GetDeliveryDocuments(store.StoreId);
             var documentService = new DocumentServices(unitOfWork);
 
@@ -675,7 +676,6 @@ namespace CyreFen
 
         private void ExportEntranceGoodsOrders(Stores store)
         {
-            var progressiveNumber = 0;
             var entranceGoodsToExport = GetEntranceGoods(store.StoreId, "MOV-EGO");
             var documentService = new DocumentServices(unitOfWork);
 
@@ -729,7 +729,6 @@ namespace CyreFen
 
         private void ExportEntranceGoodsDelivery(Stores store)
         {
-            var progressiveNumber = 0;
             var entranceGoodsToExport = GetEntranceGoods(store.StoreId, "MOV-EGD");
             var documentService = new DocumentServices(unitOfWork);
 
@@ -789,7 +788,6 @@ namespace CyreFen
 
         private void ExportReceiptsAndManualMovements(Stores store)
         {
-            var progressiveNumber = 0;
             // The same day-close filter as VEN is used, tracked under its own export type, so
             // sales and movements are marked as exported independently.
             var storeDayClosesToExport = GetStoreDayClosesNotExported(store.StoreId, "MOV-SDC");
@@ -846,7 +844,6 @@ namespace CyreFen
 
         private void ExportInventories(Stores store)
         {
-            var progressiveNumber = 0;
 
             var inventoriesToExport = GetInventories(store.StoreId);
             var documentService = new DocumentServices(unitOfWork);
