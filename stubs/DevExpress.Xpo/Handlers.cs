@@ -83,7 +83,8 @@ namespace DevExpress.Xpo
                 return Result(Array.Empty<object[]>(), new[] { new object[] { next } });
             };
 
-            // Certifies a delivery document: it takes the explicit number and date, and the certification time.
+            // Certifies a delivery document: it takes the explicit number and date, and the certification time,
+            // and records for each of its lines the goods leaving the source store under the document's cause.
             Database.Procedures["DeliveryDocumentsCertify_1_13"] = (session, db, parameters) =>
             {
                 var table = db.Table("DeliveryDocuments");
@@ -95,6 +96,21 @@ namespace DevExpress.Xpo
                     if (Parameter(parameters, "@ExplicitDocumentNumber") is string number) row["DocumentNumber"] = number;
                     if (Parameter(parameters, "@ExplicitDocumentDate") is DateTime date) row["DepartDate"] = date;
                     db.Write(table, id, row);
+                    foreach (var line in db.Table("DeliveryDocumentDetails").Rows.Values.Where(r => Equals(r.GetValueOrDefault("DeliveryDocumentId"), id)).ToList())
+                        db.Insert(db.Table("Movements"), new Dictionary<string, object>
+                        {
+                            ["StoreId"] = row.GetValueOrDefault("StoreId"),
+                            ["RelatedStoreId"] = row.GetValueOrDefault("DestinationStoreId"),
+                            ["CauseId"] = row.GetValueOrDefault("CauseId"),
+                            ["StyleId"] = line.GetValueOrDefault("StyleId"),
+                            ["Quantity"] = line.GetValueOrDefault("Quantity"),
+                            ["DocumentNumber"] = row.GetValueOrDefault("DocumentNumber"),
+                            ["DocumentDate"] = row["CertifyTime"],
+                            ["DeliveryDocumentDetailsId"] = line["DeliveryDocumentDetailsId"],
+                            ["Year"] = (short)DateTime.Now.Year,
+                            ["MovementTime"] = DateTime.Now,
+                            ["ModifyTime"] = DateTime.Now,
+                        });
                     db.AutoCommit();
                 }
                 return Result(Array.Empty<object[]>());

@@ -54,25 +54,30 @@ public class SapFileManagerTests
         Assert.Equal(6, Directory.GetFiles(Path.Combine(Folder("IN"), "DONE")).Length);
     }
 
-    [Fact]
-    public void ImportDeliveryDocumentsSkipsAnUnknownStoreAndSavesTheOthers()
+    /// <summary>Warehouse 900, shop 002, the transfer cause, product P001; the TAD files of a document from 900 to each store given.</summary>
+    void DeliveryDocuments(params string[] stores)
     {
         using (var uow = run.Open())
         {
             var company = uow.GetObjectByKey<Companies>(1);
-            new Stores(uow) { Code = "900", IsWarehouse = true, CompanyId = company };
+            new Stores(uow) { Code = "900", ExternalCode = "0010000900", IsWarehouse = true, CompanyId = company };
             new Stores(uow) { Code = "002", CompanyId = company };
             new Causes(uow) { Name = "Transfer", ExternalCode = "TAD-ZT1" };
-            var product = new Products(uow) { ProductId = "0001", Code = "P001", VatId = uow.GetObjectByKey<Vats>(1) };
+            var product = new Products(uow) { ProductId = "0001", Code = "P001", VatId = uow.GetObjectByKey<Vats>(1), UnitOfMeasureId = new UnitsOfMeasure(uow) { Code = "PZ" } };
             new StyleBarcodes(uow) { Barcode = "8000000000011", StyleId = new Styles(uow) { ProductId = product, ColorId = uow.GetObjectByKey<Colors>(1), SizeId = uow.GetObjectByKey<Sizes>(1) } };
             uow.CommitChanges();
         }
         int[] header = [3, 4, 2, 3, 8, 8, 10, 10, 1, 1, 8, 2, 5, 1, 4, 5, 12, 1, 3, 10, 10, 10, 8, 10, 3, 4, 2, 3, 8, 10, 5, 5, 5, 12, 4, 8, 4, 4, 4, 4, 4, 12, 1, 13, 6, 4, 2, 8, 1, 3, 8, 4, 10, 5, 3, 1, 1, 8, 1, 4, 14, 10, 1, 10, 1, 10];
         int[] cost = [3, 4, 2, 3, 8, 5, 5, 8, 12, 12, 50, -1], row = [3, 4, 2, 3, 8, 5, 1, 3, 20, 10, 4, 4, 12, 3, 5, 12, 12, 12, 8, 12, 10, 3, 4, 3, 8, 5, 2, 4, 5, 1, 10, -1];
-        string[] stores = ["002", "002", "777"];
         Write("TAD", "S2_MVTES.txt", stores.Select((store, i) => Fixed(header, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "20261201"), (6, "ZT1"), (53, "2"))).ToArray());
         Write("TAD", "S2_MVRGQ.txt", stores.Select((store, i) => Fixed(cost, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "1"), (6, "-"), (7, "2000"), (8, "1000"), (9, "900"), (10, "8000000000011"))).ToArray());
         Write("TAD", "S2_MVRIG.txt", stores.Select((store, i) => Fixed(row, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "1"), (8, "P001"))).ToArray());
+    }
+
+    [Fact]
+    public void ImportDeliveryDocumentsSkipsAnUnknownStoreAndSavesTheOthers()
+    {
+        DeliveryDocuments("002", "002", "777");
 
         var output = run.Run("SAPFILEMANAGER", "IMPORT-DELIVERYDOCUMENTS");
 
@@ -150,5 +155,22 @@ public class SapFileManagerTests
         Assert.Equal(3, rows.Length);
         Assert.StartsWith("E2MBXYH", rows[0]);
         Assert.All(rows[1..], r => Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+0010000002\s+S\s+[12]\s+PZ\s+Z01", r));
+    }
+
+    [Fact]
+    public void ExportMovWritesEachDocumentOfAStoreInAFileOfItsOwnWithItsMovements()
+    {
+        DeliveryDocuments("002");
+        run.Run("SAPFILEMANAGER", "IMPORT-DELIVERYDOCUMENTS");
+        using (var uow = run.Open())
+        {
+            new Inventories(uow) { InventoryNumber = 1, StoreId = uow.Query<Stores>().Single(s => s.Code == "900"), CertifyTime = DateTime.Now };
+            uow.CommitChanges();
+        }
+
+        run.Run("SAPFILEMANAGER", "EXPORT-MOV");
+
+        Assert.Equal(2, Directory.GetFiles(Folder("MOV"), "MOV*900.txt").Length);
+        Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+0010000900\s+S\s+2\s+PZ\s+TAD-ZT1", Assert.Single(Lines("MOV", "E2J3XYI")));
     }
 }
