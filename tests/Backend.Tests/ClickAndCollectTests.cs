@@ -32,10 +32,13 @@ public class ClickAndCollectTests
         Directory.CreateDirectory(Folder("ImportOrders"));
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order1.csv"), [$"CCAC1;WEB1;20261210;{customer};002;P001;2;19.99;gift", $"CCXX9;WEB1;20261210;{customer};002;P001;1;19.99;"]);
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order2.csv"), [$"CCAC1;WEB2;20261211;{customer};002;P001;1;19.99;", $"BLAC1;WEB2;20261211;{customer};002;P001;1;19.99;"]);
+        File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order3.csv"), [$"BLAC1;WEB3;20261211;{customer};002;P001;1;19.99;"]);
 
         var output = run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
+        run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
 
         Assert.Contains("Unknown record type: CCXX9", output);
+        Assert.Contains("The order for delivery BLAC1 was not found", output);
         using var check = run.Open();
         var orders = check.Query<Orders>().OrderBy(o => o.ExternalCode).ToList();
         Assert.Equal([("WEB1", OrderSaleState.Validated, 39.98m, new DateTime(2026, 12, 10)), ("WEB2", OrderSaleState.SentFromMainStore, 19.99m, new DateTime(2026, 12, 11))],
@@ -43,7 +46,7 @@ public class ClickAndCollectTests
         Assert.Equal((2m, "gift", customer), (orders[0].OrderDetailsCollection.Single().OrderedQuantity, orders[0].Notes, orders[0].CreateContactId.ContactId));
         Assert.Equal("SPE", orders[1].OrderActionsCollection.Single().ActionType);
         Assert.Empty(Directory.GetFiles(Folder("ImportOrders")));
-        Assert.Equal(2, Directory.GetFiles(Path.Combine(Folder("ImportOrders"), "DONE")).Length);
+        Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder("ImportOrders"), "DONE")).Length);
     }
 
     [Fact]

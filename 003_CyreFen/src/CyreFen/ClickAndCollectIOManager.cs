@@ -39,6 +39,8 @@ namespace CyreFen
                             LogHelper.LogInfo("Start reading document rows file!");
                             //Create order dto
                             var order = CreateOrdersFromFile(file);
+                            // A file that failed to build (logged) is left out; it still moves to DONE below.
+                            if (order == null) continue;
                             // Aggiungi l'ordine alla lista
                             orders.Add(order);
 
