@@ -26,12 +26,20 @@ public class SapFileManagerTests
     [Fact]
     public void ImportProductsReadsTheS2FilesThroughTheServicesAndMovesThemToDone()
     {
+        using (var setup = run.Open())
+        {
+            var tops = new SizeClasses(setup) { Code = "TG", Name = "Tops" };
+            new Sizes(setup) { Code = "01", Name = "S", SizeClassId = tops };
+            new Sizes(setup) { Code = "02", Name = "M", SizeClassId = tops };
+            setup.CommitChanges();
+        }
         Write("IN", "S2_PRPCD.txt", "04SHIRTS    Shirts");
         Write("IN", "S2_PROVA.txt", Fixed([3, 20, 10, 30], (2, "RED"), (3, "Red")));
         int[] product = [3, 20, 50, 20, 50, 3, 10, 10, 60, 1, 1, 7, 1, 50, 4, -1];
-        Write("IN", "S2_PRODO.txt", Fixed(product, (1, "P001"), (2, "Shirt"), (7, "-")), Fixed(product, (1, "P002"), (2, "Trousers"), (7, "-")));
+        Write("IN", "S2_PRODO.txt", Fixed(product, (1, "P001"), (2, "Shirt"), (7, "TG")), Fixed(product, (1, "P002"), (2, "Trousers"), (7, "-")));
         Write("IN", "S2_PROPA.txt", Fixed([3, 20, 2, -1], (1, "P001"), (2, "04"), (3, "SHIRTS")));
-        Write("IN", "S2_PROBA.txt", Fixed([3, 20, 10, 5, -1], (1, "P001"), (2, "RED"), (3, "-"), (4, "8000000000011")));
+        int[] style = [3, 20, 10, 5, -1];
+        Write("IN", "S2_PROBA.txt", Fixed(style, (1, "P001"), (2, "RED"), (3, "S"), (4, "8000000000011")), Fixed(style, (1, "P001"), (2, "RED"), (3, "M"), (4, "8000000000028")));
         Write("IN", "S2_PROPR.txt", Fixed([3, 20, 8, 10, 5, 1, 4, 3, 8, 2, 12, -1], (1, "P001"), (5, "V"), (10, "1999")));
 
         var output = run.Run("SAPFILEMANAGER", "IMPORT-PRODUCTS");
@@ -39,31 +47,37 @@ public class SapFileManagerTests
         Assert.Contains("The product P002 does not have a barcode and will not be imported", output);
         using var uow = run.Open();
         var shirt = Assert.Single(uow.Query<Products>().ToList());
-        Assert.Equal(("P001", "SHIRTS", "8000000000011"), (shirt.Code, shirt.ProductSubfamilyId.Code, shirt.StylesCollection.Single().StyleBarcodesCollection.Single().Barcode));
+        Assert.Equal(("P001", "SHIRTS"), (shirt.Code, shirt.ProductSubfamilyId.Code));
+        Assert.Equal([("M", "8000000000028"), ("S", "8000000000011")], shirt.StylesCollection.Select(s => (s.SizeId.Name, s.StyleBarcodesCollection.Single().Barcode)).Order());
         Assert.Equal(19.99m, uow.Query<PriceListsDetails>().Single(d => d.ProductId.Code == "P001" && d.PriceListId.Code == "B2C").Price);
         Assert.Empty(Directory.GetFiles(Folder("IN")));
         Assert.Equal(6, Directory.GetFiles(Path.Combine(Folder("IN"), "DONE")).Length);
     }
 
-    [Fact]
-    public void ImportDeliveryDocumentsSkipsAnUnknownStoreAndSavesTheOthers()
+    /// <summary>Warehouse 900, shop 002, the transfer cause, product P001; the TAD files of a document from 900 to each store given.</summary>
+    void DeliveryDocuments(params string[] stores)
     {
         using (var uow = run.Open())
         {
             var company = uow.GetObjectByKey<Companies>(1);
-            new Stores(uow) { Code = "900", IsWarehouse = true, CompanyId = company };
+            new Stores(uow) { Code = "900", ExternalCode = "0010000900", IsWarehouse = true, CompanyId = company };
             new Stores(uow) { Code = "002", CompanyId = company };
             new Causes(uow) { Name = "Transfer", ExternalCode = "TAD-ZT1" };
-            var product = new Products(uow) { ProductId = "0001", Code = "P001", VatId = uow.GetObjectByKey<Vats>(1) };
+            var product = new Products(uow) { ProductId = "0001", Code = "P001", VatId = uow.GetObjectByKey<Vats>(1), UnitOfMeasureId = new UnitsOfMeasure(uow) { Code = "PZ" } };
             new StyleBarcodes(uow) { Barcode = "8000000000011", StyleId = new Styles(uow) { ProductId = product, ColorId = uow.GetObjectByKey<Colors>(1), SizeId = uow.GetObjectByKey<Sizes>(1) } };
             uow.CommitChanges();
         }
         int[] header = [3, 4, 2, 3, 8, 8, 10, 10, 1, 1, 8, 2, 5, 1, 4, 5, 12, 1, 3, 10, 10, 10, 8, 10, 3, 4, 2, 3, 8, 10, 5, 5, 5, 12, 4, 8, 4, 4, 4, 4, 4, 12, 1, 13, 6, 4, 2, 8, 1, 3, 8, 4, 10, 5, 3, 1, 1, 8, 1, 4, 14, 10, 1, 10, 1, 10];
         int[] cost = [3, 4, 2, 3, 8, 5, 5, 8, 12, 12, 50, -1], row = [3, 4, 2, 3, 8, 5, 1, 3, 20, 10, 4, 4, 12, 3, 5, 12, 12, 12, 8, 12, 10, 3, 4, 3, 8, 5, 2, 4, 5, 1, 10, -1];
-        string[] stores = ["002", "002", "777"];
         Write("TAD", "S2_MVTES.txt", stores.Select((store, i) => Fixed(header, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "20261201"), (6, "ZT1"), (53, "2"))).ToArray());
         Write("TAD", "S2_MVRGQ.txt", stores.Select((store, i) => Fixed(cost, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "1"), (6, "-"), (7, "2000"), (8, "1000"), (9, "900"), (10, "8000000000011"))).ToArray());
         Write("TAD", "S2_MVRIG.txt", stores.Select((store, i) => Fixed(row, (0, store), (3, "900"), (4, $"DDT{i}"), (5, "1"), (8, "P001"))).ToArray());
+    }
+
+    [Fact]
+    public void ImportDeliveryDocumentsSkipsAnUnknownStoreAndSavesTheOthers()
+    {
+        DeliveryDocuments("002", "002", "777");
 
         var output = run.Run("SAPFILEMANAGER", "IMPORT-DELIVERYDOCUMENTS");
 
@@ -141,5 +155,22 @@ public class SapFileManagerTests
         Assert.Equal(3, rows.Length);
         Assert.StartsWith("E2MBXYH", rows[0]);
         Assert.All(rows[1..], r => Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+0010000002\s+S\s+[12]\s+PZ\s+Z01", r));
+    }
+
+    [Fact]
+    public void ExportMovWritesEachDocumentOfAStoreInAFileOfItsOwnWithItsMovements()
+    {
+        DeliveryDocuments("002");
+        run.Run("SAPFILEMANAGER", "IMPORT-DELIVERYDOCUMENTS");
+        using (var uow = run.Open())
+        {
+            new Inventories(uow) { InventoryNumber = 1, StoreId = uow.Query<Stores>().Single(s => s.Code == "900"), CertifyTime = DateTime.Now };
+            uow.CommitChanges();
+        }
+
+        run.Run("SAPFILEMANAGER", "EXPORT-MOV");
+
+        Assert.Equal(2, Directory.GetFiles(Folder("MOV"), "MOV*900.txt").Length);
+        Assert.Matches(@"^E2J3XYI\s+P001\s+PR01\s+Z99\s+0010000900\s+S\s+2\s+PZ\s+TAD-ZT1", Assert.Single(Lines("MOV", "E2J3XYI")));
     }
 }
