@@ -218,7 +218,9 @@ namespace CyreFen
                 }
 
                 var deliverDocumentService = new SydaBex.Services.DeliveryDocumentService(unitOfWork);
-                await deliverDocumentService.CreateUpdateAsync(deliveryDocument);
+                // The request reads again from the day of the last run: a note imported then is skipped.
+                try { await deliverDocumentService.CreateUpdateAsync(deliveryDocument); }
+                catch (Exception e) when (e.Message.StartsWith("Skipping document number")) { LogHelper.LogInfo(e.Message); }
             }
             
             SetTimestamp(ApiEntity.DeliveryDocumentsIn, newTs);
