@@ -683,7 +683,7 @@ namespace SydaBex.Services
                     ZalleVel.MELRATRA.CountryVats vatXpo = unitOfWork.FindObject<ZalleVel.MELRATRA.CountryVats>(CriteriaOperator.Parse("Rate=? AND CountryId=?", detailDto.VatRate * 100, createStoreXpo.CompanyId.CountryId)) ?? throw new AppException("ERR_ORD_VATRATE_NOTFOUND", $"OrderDetail.VatRate: '{detailDto.VatRate * 100}' not found in IPOS in CountryVats");
                 }
 
-                if (detailDto.RowDiscountValue != 0 && detailDto.OrderDetailDiscounts.Count > 0)
+                if (detailDto.RowDiscountValue != 0 && detailDto.OrderDetailDiscounts?.Count > 0)
                 {
                     decimal totalOrderDetailValue = 0;
 
