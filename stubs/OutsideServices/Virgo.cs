@@ -79,8 +79,9 @@ public static class Virgo
         return Results.Ok(Answer(records.Count - messages.Count, 0, null, messages));
     }
 
-    /// <summary>A document with a date and known articles on its goods rows (TipoRigo 1); number 0 takes the type's next number,
-    /// a number the type already has is refused. The service keys every document it keeps (KTestaDoc).</summary>
+    /// <summary>A document with a date and known articles on its goods rows (TipoRigo 1); number 0 takes the next number of
+    /// its type and cause, a number its type and cause already have is refused. The service keys every document it keeps
+    /// (KTestaDoc).</summary>
     static IResult Document(JsonObject document, string refusal)
     {
         var messages = new List<string> { refusal, Date(document, "DataDocumento") > DateTime.MinValue ? null : "Campo obbligatorio mancante: DataDocumento" };
@@ -88,7 +89,7 @@ public static class Virgo
             messages.Add(Missing(row, "IdProdotto") ?? Unknown(articles, Text(row, "IdProdotto"), "Articolo"));
         lock (documents)
         {
-            var ofType = documents.Where(d => Number(d, "FlTipoDocumento") == Number(document, "FlTipoDocumento")).ToList();
+            var ofType = documents.Where(d => Number(d, "FlTipoDocumento") == Number(document, "FlTipoDocumento") && Text(d, "IdCausale") == Text(document, "IdCausale")).ToList();
             var held = ofType.FirstOrDefault(d => Text(d, "KeyDocT") != null && Text(d, "KeyDocT") == Text(document, "KeyDocT"));
             if (Number(document, "Numero") == 0) document["Numero"] = held != null ? Number(held, "Numero") : ofType.Select(d => Number(d, "Numero")).DefaultIfEmpty().Max() + 1;
             else if (ofType.Any(d => Number(d, "Numero") == Number(document, "Numero")))
