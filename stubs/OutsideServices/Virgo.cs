@@ -3,8 +3,9 @@
 // suppliers, customers with their destinations and the documents they are sent, refusing (VResult false, the reasons in
 // VKSegnalazioni) a record that lacks a required field or names an article, customer or supplier the service does not
 // hold, and the export calls (/exportdati/...) that answer from what is kept: the documents of a type between two dates
-// and the stock of an article. Delivery notes (type 0) come in through importdocumento like any document; the stock of an
-// article is set by the stand-in's own call /esistenze, as the warehouse's count would set it.
+// and the stock of an article (no content for an article it does not hold). Delivery notes (type 0) come in through
+// importdocumento like any document; the stock of an article is set by the stand-in's own call /esistenze, as the
+// warehouse's count would set it.
 using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 
@@ -53,8 +54,8 @@ public static class Virgo
         app.MapPost("/virgo/exportdati/esistenzaarticolo", (HttpRequest request, JsonObject query) => Authorized(request, () =>
         {
             var article = Text(query, "IdProdotto");
-            if (Unknown(articles, article, "Articolo") is string refusal)
-                return Results.NotFound(Answer(0, 0, null, new() { refusal }));
+            if (Unknown(articles, article, "Articolo") != null)
+                return Results.NoContent();
             return Results.Ok(stock.TryGetValue(article, out var held) ? held : new JsonObject { ["IdProdotto"] = article, ["DataElab"] = DateTime.Now });
         }));
         // The warehouse's count: what is available is what exists less what is committed to customers.

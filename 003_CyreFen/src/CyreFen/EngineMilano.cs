@@ -836,7 +836,8 @@ namespace CyreFen
         /// <summary>
         /// Every call opens a new HttpClient and sends the token as an access_token cookie. Null
         /// properties are left out of the JSON. A non-success status is only logged; the body is
-        /// still deserialized, and only a null result throws.
+        /// still deserialized, and only a null result throws, save an answer with no content (204),
+        /// returned as null.
         /// </summary>
         public async Task<TResponse> PostRequestObject<TRequest, TResponse>(TRequest objectToSend, string url)
         {
@@ -859,7 +860,7 @@ namespace CyreFen
                 }
                 LogHelper.LogDebug("Received response: " + json);
                 var responseObject = JsonConvert.DeserializeObject<TResponse>(json);
-                if (responseObject == null)
+                if (responseObject == null && response.StatusCode != System.Net.HttpStatusCode.NoContent)
                 {
                     var errorMessage =
                         "No response was received, or it could not be converted in the correct data type";
