@@ -17,8 +17,8 @@ public class EngineMilanoTests
     readonly int number = Random.Shared.Next(100000, 999999);
     string Code(string prefix) => prefix + number;
 
-    /// <summary>Shop S{n}, product P{n} with one style and barcode, a contact with an order of 3 P{n} delivered at another
-    /// address, a picking list of 4 for the shop, supplier F{n} with a purchase order of 12, and a purchase order of 5 from
+    /// <summary>Shop S{n}, product P{n} with one style and barcode, a contact with an order of 3 P{n} (see Order), a picking
+    /// list of 4 for the shop, supplier F{n} with a purchase order of 12, and a purchase order of 5 from
     /// company X{n}, which is no supplier, so the service doesn't know it. Store 1 is the warehouse.</summary>
     async Task<Guid> Records()
     {
@@ -40,13 +40,20 @@ public class EngineMilanoTests
             new PurchaseOrderProducts(uow) { PurchaseOrderGuid = order, PurchaseOrderProductId = 1, ProductId = product, Quantity = quantity };
         }
         uow.CommitChanges();
+        return await Order(number);
+    }
+
+    /// <summary>The contact's order of 3 P{n} at 10, 3 off the row, delivered at another address.</summary>
+    async Task<Guid> Order(int orderNumber)
+    {
+        using var uow = run.Open();
         var created = await new OrderService(uow).CreateUpdateAsync(new OrderDto
         {
-            OrderNumber = number, CreateStoreCode = "001", InvoiceContactEmail = Code("k") + "@example.com", CreateTime = DateTime.Now,
-            GrossValueVatIncluded = 30m, NetValueVatIncluded = 30m,
+            OrderNumber = orderNumber, CreateStoreCode = "001", InvoiceContactEmail = Code("k") + "@example.com", CreateTime = DateTime.Now,
+            GrossValueVatIncluded = 30m, NetValueVatIncluded = 27m,
             DeliveryAddressDto = new DeliveryAddressDTO { ExternalId = Code("A"), Name = "Ada at work", StreetName = "Via Roma", StreetNumber = "1", PostalCode = "20100", City = "Milano", RegionCode = "MI", CountryCode = "IT", Phone = "02", ContactEmail = "ada@example.com" },
-            OrderDetailsDto = new() { new OrderDetailDTO { RowNumber = 1, StyleCode = style.Code, Quantity = 3m, GrossUnitValueVatIncluded = 10m, NetRowValueVatIncluded = 30m, VatCode = "22", VatRate = 22m } },
-            OrderPaymentsDto = new() { new PaymentDTO { PaymentTypeCode = "CC", Amount = 30m } },
+            OrderDetailsDto = new() { new OrderDetailDTO { RowNumber = 1, StyleCode = Code("P") + "-M", Quantity = 3m, GrossUnitValueVatIncluded = 10m, RowDiscountValue = 3m, NetRowValueVatIncluded = 27m, VatCode = "22", VatRate = 22m } },
+            OrderPaymentsDto = new() { new PaymentDTO { PaymentTypeCode = "CC", Amount = 27m } },
         });
         return created.OrderId;
     }
@@ -79,6 +86,11 @@ public class EngineMilanoTests
         Assert.Equal((Code("PL"), 4m), ((string)picking["RifOrdine"], (decimal)picking["Righe"][0]["Quantita"]));
         var purchase = Assert.Single(await Documents(12, null), d => (string)d["IdFornitore"] == Code("F"));
         Assert.Equal((Code("P"), 12m), ((string)purchase["Righe"][0]["IdProdotto"], (decimal)purchase["Righe"][0]["Quantita"]));
+
+        // An order made later under the picking list's number: the service numbers each cause apart.
+        var later = await Order((int)picking["Numero"]);
+        run.Run("ENG", "EXPORT-ORDERS");
+        Assert.Contains(await Documents(2, "C" + Code("K")), d => (string)d["KeyDocT"] == later.ToString());
     }
 
     [Fact]
@@ -100,13 +112,29 @@ public class EngineMilanoTests
             Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 4 } }
         });
 
+        using (var uow = run.Open())
+        {
+            // A product the service does not hold: it has no stock to book.
+            var product = new Products(uow) { ProductId = Code("U"), Code = Code("U"), Name = "Unknown", VatId = uow.GetObjectByKey<Vats>(1), ProductSubfamilyId = uow.GetObjectByKey<ProductSubfamilies>(1) };
+            new Styles(uow) { Code = Code("U") + "-M", ProductId = product, ColorId = uow.GetObjectByKey<Colors>(1), SizeId = uow.GetObjectByKey<Sizes>(1) };
+            uow.CommitChanges();
+        }
+
         run.Run("ENG", "IMPORT");
 
-        using var uow = run.Open();
-        Assert.Equal(7m, uow.Query<Movements>().Single(m => m.CauseId.CauseId == 15).Quantity);
-        var fulfilment = uow.Query<Receipts>().Single(r => r.OrderId == orderId);
-        Assert.Equal(30m, fulfilment.TotalAmount);
-        var delivery = uow.Query<DeliveryDocuments>().Single(d => d.DestinationStoreId.Code == Code("S"));
-        Assert.Equal(((number + 1).ToString(), 2, 4m), (delivery.DocumentNumber, delivery.PackageCount, delivery.DeliveryDocumentDetailsCollection.Single().Quantity));
+        using (var uow = run.Open())
+        {
+            Assert.Equal(7m, uow.Query<Movements>().Single(m => m.CauseId.CauseId == 15).Quantity);
+            var fulfilment = uow.Query<Receipts>().Single(r => r.OrderId == orderId);
+            Assert.Equal(27m, fulfilment.TotalAmount);
+            var delivery = uow.Query<DeliveryDocuments>().Single(d => d.DestinationStoreId.Code == Code("S"));
+            Assert.Equal(((number + 1).ToString(), 2, 4m), (delivery.DocumentNumber, delivery.PackageCount, delivery.DeliveryDocumentDetailsCollection.Single().Quantity));
+        }
+
+        // A second run reads the notes of the day again: the one imported is skipped, a new one is imported.
+        await Virgo("importdati/importdocumento", new { FlTipoDocumento = 0, Numero = number + 2, DataDocumento = DateTime.Now, IdCliente = "S" + Code("S"), Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 1 } } });
+        run.Run("ENG", "IMPORT-ENTRANCEGOODS");
+        using var after = run.Open();
+        Assert.Equal(new[] { (number + 1).ToString(), (number + 2).ToString() }, after.Query<DeliveryDocuments>().Where(d => d.DestinationStoreId.Code == Code("S")).Select(d => d.DocumentNumber).OrderBy(n => n).ToArray());
     }
 }
