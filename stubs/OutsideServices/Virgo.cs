@@ -3,8 +3,9 @@
 // suppliers, customers with their destinations and the documents they are sent, refusing (VResult false, the reasons in
 // VKSegnalazioni) a record that lacks a required field or names an article, customer or supplier the service does not
 // hold, and the export calls (/exportdati/...) that answer from what is kept: the documents of a type between two dates
-// and the stock of an article. Delivery notes (type 0) come in through importdocumento like any document; the stock of an
-// article is set by the stand-in's own call /esistenze, as the warehouse's count would set it.
+// and the stock of an article (no content for an article it does not hold). Delivery notes (type 0) come in through
+// importdocumento like any document; the stock of an article is set by the stand-in's own call /esistenze, as the
+// warehouse's count would set it.
 using System.Collections.Concurrent;
 using System.Text.Json.Nodes;
 
@@ -53,8 +54,8 @@ public static class Virgo
         app.MapPost("/virgo/exportdati/esistenzaarticolo", (HttpRequest request, JsonObject query) => Authorized(request, () =>
         {
             var article = Text(query, "IdProdotto");
-            if (Unknown(articles, article, "Articolo") is string refusal)
-                return Results.NotFound(Answer(0, 0, null, new() { refusal }));
+            if (Unknown(articles, article, "Articolo") != null)
+                return Results.NoContent();
             return Results.Ok(stock.TryGetValue(article, out var held) ? held : new JsonObject { ["IdProdotto"] = article, ["DataElab"] = DateTime.Now });
         }));
         // The warehouse's count: what is available is what exists less what is committed to customers.
@@ -79,8 +80,9 @@ public static class Virgo
         return Results.Ok(Answer(records.Count - messages.Count, 0, null, messages));
     }
 
-    /// <summary>A document with a date and known articles on its goods rows (TipoRigo 1); number 0 takes the type's next number,
-    /// a number the type already has is refused. The service keys every document it keeps (KTestaDoc).</summary>
+    /// <summary>A document with a date and known articles on its goods rows (TipoRigo 1); number 0 takes the next number of
+    /// its type and cause, a number its type and cause already have is refused. The service keys every document it keeps
+    /// (KTestaDoc).</summary>
     static IResult Document(JsonObject document, string refusal)
     {
         var messages = new List<string> { refusal, Date(document, "DataDocumento") > DateTime.MinValue ? null : "Campo obbligatorio mancante: DataDocumento" };
@@ -88,7 +90,7 @@ public static class Virgo
             messages.Add(Missing(row, "IdProdotto") ?? Unknown(articles, Text(row, "IdProdotto"), "Articolo"));
         lock (documents)
         {
-            var ofType = documents.Where(d => Number(d, "FlTipoDocumento") == Number(document, "FlTipoDocumento")).ToList();
+            var ofType = documents.Where(d => Number(d, "FlTipoDocumento") == Number(document, "FlTipoDocumento") && Text(d, "IdCausale") == Text(document, "IdCausale")).ToList();
             var held = ofType.FirstOrDefault(d => Text(d, "KeyDocT") != null && Text(d, "KeyDocT") == Text(document, "KeyDocT"));
             if (Number(document, "Numero") == 0) document["Numero"] = held != null ? Number(held, "Numero") : ofType.Select(d => Number(d, "Numero")).DefaultIfEmpty().Max() + 1;
             else if (ofType.Any(d => Number(d, "Numero") == Number(document, "Numero")))
