@@ -137,6 +137,7 @@ namespace PrineTec.Controllers
         {
             try
             {
+                dto.BuyerPlanId = buyerPlanId;
                 var item = await _buyerPlanService.CreateUpdateProductAsync( dto);
 
                 return Ok(item);

@@ -116,6 +116,7 @@ namespace PrineTec.Controllers
         {
             try
             {
+                dto.BuyerPlanId = buyerPlanId;
                 BuyerPlanProductDto buyerPlanProductDto = await _buyerPlanService.CreateUpdateProductAsync(dto);
                 return Ok(buyerPlanProductDto);
             }
