@@ -45,7 +45,7 @@ namespace PrineTec.Helpers
             var counterString = counter.ToString();
  
             //to generate random sequence from 0 to 98 max len of external id (2 char)
-            var externalIdCardString = Random.Shared.Next(99).ToString();
+            var externalIdCardString = Random.Shared.Next(99).ToString("D2");
             //prefix + progressiveCounter + externalId + checkDigit(1 char)
             int paddingDigitLen = 13 - (prefix.Length + externalIdCardString.Length + checkDigitLen);
             if (paddingDigitLen < 0 || paddingDigitLen > 13)

@@ -57,8 +57,8 @@ namespace PrineTec.Helpers
             // Generate the barcode identifier
             var checkDigit = 1;
             var barcodeProgressive = newProgressive.Counter.ToString();
-            // Yields 0 to 98, one or two digits, so the counter slot width varies.
-            var randomNumbers = RandomNumberGenerator.GetInt32(99).ToString();
+            // Yields 0 to 98, always two digits, so the counter slot width stays the same.
+            var randomNumbers = RandomNumberGenerator.GetInt32(99).ToString("D2");
             // One position is reserved for the check digit. Prefix "04", random "57": 13 - (2 + 2
             // + 1) = 8 counter digits.
             var lengthBarcodeProgressive = 13 - (prefix.Length + randomNumbers.Length + checkDigit);
