@@ -25,15 +25,22 @@ public class RequestResponseLoggingMiddleware
         // Replace response body stream with a memory stream
         context.Response.Body = responseBody;
 
-        // Call the next middleware in the pipeline
-        await _next(context);
+        try
+        {
+            // Call the next middleware in the pipeline
+            await _next(context);
 
-        // Log response
-        string responseBodyText = await FormatResponse(context.Response);
-        _logger.LogInformation(responseBodyText);
+            // Log response
+            string responseBodyText = await FormatResponse(context.Response);
+            _logger.LogInformation(responseBodyText);
 
-        // Copy the contents of the new memory stream (which contains the response) to the original stream
-        await responseBody.CopyToAsync(originalBodyStream);
+            // Copy the contents of the new memory stream (which contains the response) to the original stream
+            await responseBody.CopyToAsync(originalBodyStream);
+        }
+        finally
+        {
+            context.Response.Body = originalBodyStream;
+        }
     }
 
     private async Task<string> FormatRequest(HttpRequest request)
