@@ -4,9 +4,9 @@ using System;
 namespace CyreFen.Connectors.BusinessCentral.Models;
 
 /// <summary>
-/// Pages are typed as TransferDto, so reason codes are deserialized into transfer fields.
+/// Pages are typed as TransportReasonCodeDto, so reason codes are deserialized into reason-code fields.
 /// </summary>
-public class TransportReasonCodeResponse : OdataResponse<TransferDto>
+public class TransportReasonCodeResponse : OdataResponse<TransportReasonCodeDto>
 {
 }
 
