@@ -147,7 +147,7 @@ namespace CyreFen.Connectors.CalteRix___BusinessCentral.Models
                 T_LIBELLE = contactDto.LastName,
                 T_PRENOM = contactDto.FirstName,
                 T_REGION = contactDto.RegionCode,
-                T_PARTICULIER = contactDto.IsLegalPerson ? "X" : "-",
+                T_PARTICULIER = contactDto.IsLegalPerson ? "-" : "X",
                 PEC = contactDto.EInvoiceCertifiedEmail,
                 CODDESTINATARIO = contactDto.EInvoiceDestinationCode,
                 T_ETABCREATION = contactDto.StoreCode,
@@ -307,8 +307,8 @@ namespace CyreFen.Connectors.CalteRix___BusinessCentral.Models
                         CODBARRECUSTOM = row.Barcode,
                         GL_QTEFACT = row.Quantity,
                         UNITARIOIVATO = row.NetUnitValueVatIncluded * Convert.ToDecimal(receiptDto.TransactionSign),
-                        TOTIVATO = row.NetRowValueVatIncluded * row.Quantity * Convert.ToDecimal(receiptDto.TransactionSign),
-                        TOTNETTO = row.NetUnitValueVatExcluded * row.Quantity,
+                        TOTIVATO = row.NetUnitValueVatIncluded * row.Quantity * Convert.ToDecimal(receiptDto.TransactionSign),
+                        TOTNETTO = row.NetUnitValueVatExcluded * row.Quantity * Convert.ToDecimal(receiptDto.TransactionSign),
                         UNITARIONETTO = row.NetUnitValueVatExcluded * Convert.ToDecimal(receiptDto.TransactionSign),
                         GL_FAMILLETAXE1 = "NOR",
                         RIFERIMENTOSCONTRINO = $"{receiptDto.FiscalPrinterSerialNumber}|{receiptDto.InvoiceDate?.Date.ToString("yyyy-MM-dd")}|{receiptDto.FiscalPrinterZReportNumber}|{receiptDto.ReceiptFiscalNumber}",
@@ -968,11 +968,10 @@ namespace CyreFen.Connectors.CalteRix___BusinessCentral.Models
             newMov.TOTIVATO = Math.Abs(movement.NetUnitValueVatIncluded);
             newMov.UNITARIONETTO = Math.Abs(movement.NetUnitValueVatExcluded);
             newMov.TOTNETTO = Math.Abs(movement.NetUnitValueVatExcluded);
-            newMov.IVAUNITARIA = Math.Abs(movement.NetUnitValueVatIncluded * Convert.ToDecimal(movement.VatRate / 100f));
+            newMov.IVAUNITARIA = Math.Abs(movement.NetUnitValueVatExcluded * Convert.ToDecimal(movement.VatRate / 100f));
             newMov.PREZZOLORDO = Math.Abs(movement.GrossUnitValueVatIncluded);
-            // Sums over every movement of the receipt, but uses this movement's VAT rate for all
-            // of them.
-            newMov.IMPORTOIVA = Math.Abs(receipt.MovementsCollection.Sum(x => Convert.ToDecimal(movement.VatRate / 100f) * x.NetUnitValueVatIncluded));
+            // Sums over every movement of the receipt, each at its own VAT rate.
+            newMov.IMPORTOIVA = Math.Abs(receipt.MovementsCollection.Sum(x => Convert.ToDecimal(x.VatRate / 100f) * x.NetUnitValueVatExcluded));
             newMov.TOTALESCONTRINO = (decimal)movement.ReceiptId.TransactionSign * movement.ReceiptId.TotalAmount;
             // Receipt VAT assumes a single 22% rate. Example: a total of 122.00 gives 22.00,
             // negated for returns.
