@@ -176,8 +176,19 @@ public partial class DRADARENFileManager : BravadorConnector
                     });
                 }
             }
-            // Day closes are marked as exported only in scheduled runs, and before the CSV files
-            // are written, so a failure while writing leaves them marked.
+            // Rows are sorted by document type then date before each per-date file is written, so
+            // each file lists its rows grouped by type.
+            exportRows = exportRows.OrderBy(x => x.TipoDocumento).ThenBy(x => x.DataOrdine).ToList();
+            var groupedRows = exportRows.GroupBy(row => row.DataOrdine);
+            foreach (var group in groupedRows)
+            {
+                var fileName = "E080_vendutoreso_";
+                var list = group.ToList();
+                await CreateCsv(list, fileName, group.Key, _onDemandFrom != null);
+            }
+
+            // Day closes are marked as exported only in scheduled runs, and after the CSV files
+            // are written, so a failure while writing leaves them unmarked.
             if (_onDemandFrom == null)
             {
                 foreach (var storeDayClose in storeDayCloses)
@@ -194,16 +205,6 @@ public partial class DRADARENFileManager : BravadorConnector
                 return;
             }
 
-            // Rows are sorted by document type then date before each per-date file is written, so
-            // each file lists its rows grouped by type.
-            exportRows = exportRows.OrderBy(x => x.TipoDocumento).ThenBy(x => x.DataOrdine).ToList();
-            var groupedRows = exportRows.GroupBy(row => row.DataOrdine);
-            foreach (var group in groupedRows)
-            {
-                var fileName = "E080_vendutoreso_";
-                var list = group.ToList();
-                await CreateCsv(list, fileName, group.Key, _onDemandFrom != null);
-            }
             LogHelper.LogInfo("Finish exporting E080_vendutoreso");
         }
         catch (Exception ex)
@@ -287,16 +288,6 @@ public partial class DRADARENFileManager : BravadorConnector
                     FlagRiferimento = isBrandPartner ? true : false,
                 });
             }
-            if (_onDemandFrom == null)
-            {
-                // The timestamp is saved before the files are written, so a failure while writing
-                // skips these movements on the next run.
-                SetTimestamp(ApiEntity.ResoFornitore, startExportTime);
-            }
-            if (!exportRows.Any())
-            {
-                return;
-            }
             // Rows are grouped by return date, so all brand-partner rows, whose date is null, go
             // into one file.
             var groupedRows = exportRows.GroupBy(row => row.DataReso);
@@ -305,6 +296,16 @@ public partial class DRADARENFileManager : BravadorConnector
                 var fileName = "E100_resofornitore_";
                 var list = group.ToList();
                 await CreateCsv(list, fileName, group.Key, _onDemandFrom != null);
+            }
+            if (_onDemandFrom == null)
+            {
+                // The timestamp is saved after the files are written, so a failure while writing
+                // leaves these movements for the next run.
+                SetTimestamp(ApiEntity.ResoFornitore, startExportTime);
+            }
+            if (!exportRows.Any())
+            {
+                return;
             }
             LogHelper.LogInfo("Done exporting E100_resofornitore");
         }
@@ -332,9 +333,9 @@ public partial class DRADARENFileManager : BravadorConnector
             DateTime startTime = GetTimestamp(ApiEntity.BISellOut, null);
             DateTime endTime = DateTime.Now;
             await ExtractSellOuts(startTime, endTime, false);
-            // The new timestamp is taken after extraction, so movements certified during the run
-            // are not covered by either window.
-            SetTimestamp(ApiEntity.BISellOut, DateTime.Now);
+            // The new timestamp is the end of this window, so movements certified during the run
+            // are covered by the next window.
+            SetTimestamp(ApiEntity.BISellOut, endTime);
         }
         else if (argument == "UNITTEST")
         {
@@ -472,8 +473,8 @@ public partial class DRADARENFileManager : BravadorConnector
                 IsDiscount = movement.MovementDiscountsCollection.Sum(x => x.DiscountValue) > 0 ? 1 : 0
             });
         }
-        // Receipt numbers are matched across all stores, so a V receipt in another store with the
-        // same number is certified as well.
+        // Receipt numbers are matched together with the store code, so only V receipts of the
+        // exported stores are certified.
         var exportedSaleDocumentIds = exportRows.Select(a => int.Parse(a.ReceiptNumber2)).ToList();
         List<string> exportedSaleDocuments = new List<string>();
         if (exportedSaleDocumentIds.Count > 0)
@@ -483,7 +484,9 @@ public partial class DRADARENFileManager : BravadorConnector
                        && m.TransmissionTime != null
                        && m.DocumentTypeId.DocumentTypeId == "V"
                        );
-            exportedSaleDocuments = (await query2.ToListAsync()).Select(document =>
+            exportedSaleDocuments = (await query2.ToListAsync())
+                .Where(document => exportRows.Any(r => r.StoreId == document.StoreId.Code && int.Parse(r.ReceiptNumber2) == document.DocumentNumber))
+                .Select(document =>
                 FileNameBuilder.Base.Add($"{(document.StoreId.IsMultiBrand ? "C" : "")}8_")
                 .Add(document.StoreId.ExternalCode ?? document.StoreId.Code)
                 .Add(document.TransmissionTime.Year.ToString().Substring(2))
