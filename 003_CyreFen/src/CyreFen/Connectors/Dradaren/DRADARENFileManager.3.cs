@@ -40,9 +40,6 @@ namespace CyreFen.Connectors.Dradaren
                 foreach (var storeDayClose in storeDayCloses)
                 {
                     LogHelper.LogInfo($"Exporting Sell Out for store {storeDayClose.StoreId.Code} and store-day close {storeDayClose.StoreDayCloseId}");
-                    // Only the date part of the certification time is kept. It is the date
-                    // recorded against the close when it is marked as exported.
-                    DateTime openDate = storeDayClose.CertifyTime.Date;
                     // The filter keeps receipt movements of cause group BC and excludes subfamily
                     // GNR. Products whose Attribute4 is NE are dropped; products with no
                     // Attribute4 are kept.
@@ -69,13 +66,7 @@ namespace CyreFen.Connectors.Dradaren
                             CodiceSocio = m.FidelityCardId != null ? m.FidelityCardId.CardBarcode : null
                         }).ToList();
                     exportRows.AddRange(records);
-                    // The close is marked as exported only in scheduled mode. An on-demand run can
-                    // repeat the same closes without hiding them from the next scheduled export.
-                    if (!_onDemandFrom.HasValue)
-                        await documentServices.MarkDocumentAsExported("SELLOUT", storeDayClose.StoreId.Code, storeDayClose.Notes, openDate, storeDayClose.StoreDayCloseId.ToString());
                 }
-                if (!exportRows.Any())
-                    return;
                 // Data holds only the date part of the movement time, so rows are split into one
                 // file per calendar day, whatever the store or close they came from.
                 var grouped = exportRows.GroupBy(row => row.Data);
@@ -88,6 +79,14 @@ namespace CyreFen.Connectors.Dradaren
                     // main and the save copy into the on-demand folder.
                     await CreateCsv(list, fileName, group.Key, _onDemandFrom.HasValue);
                 }
+                // The close is marked as exported, under the date part of its certification time,
+                // only in scheduled mode and after its file is written. An on-demand run can
+                // repeat the same closes without hiding them from the next scheduled export.
+                if (!_onDemandFrom.HasValue)
+                    foreach (var storeDayClose in storeDayCloses)
+                        await documentServices.MarkDocumentAsExported("SELLOUT", storeDayClose.StoreId.Code, storeDayClose.Notes, storeDayClose.CertifyTime.Date, storeDayClose.StoreDayCloseId.ToString());
+                if (!exportRows.Any())
+                    return;
                 LogHelper.LogInfo("Done exporting E090_sellout");
             }
             catch (Exception ex)
@@ -128,7 +127,6 @@ namespace CyreFen.Connectors.Dradaren
 
                 foreach (var storeDayClose in storeDayCloses)
                 {
-                    DateTime openDate = storeDayClose.CertifyTime.Date;
                     // The customer is loaded up front because the row mapping below reads
                     // DocumentCustomer for every receipt.
                     storeDayClose.ReceiptIds?.Where(rcpt => rcpt.Header != null)
@@ -238,10 +236,6 @@ namespace CyreFen.Connectors.Dradaren
                     // Food rows follow the self-billing rows of the same store in the output.
                     recordsForStore.AddRange(foodRecordsForStore);
                     exportRows.AddRange(recordsForStore);
-                    // As with the sell-out export, the close is marked only outside on-demand
-                    // mode.
-                    if (!_onDemandFrom.HasValue)
-                        await documentServices.MarkDocumentAsExported("NOTASPESE", storeDayClose.StoreId.Code, storeDayClose.Notes, openDate, storeDayClose.StoreDayCloseId.ToString());
                 }
 
                 if (exportRows.Any())
@@ -253,20 +247,16 @@ namespace CyreFen.Connectors.Dradaren
                         var fileName = "E095_notespesa_";
                         var list = group.ToList();
 #pragma warning disable CS8377 // Il tipo di espressione in cast ha il tipo di valore Null, ma è stato convertito in un tipo che non consente valore Null.
-                        using (var fileWritingContext = new FileWritingContext(group.Key, _onDemandFrom.HasValue ? _onDemandExportFilePath : _exportFilePath, fileName, onDemandMode: _onDemandFrom.HasValue))
-                        {
-                            var writer = fileWritingContext.GetWriter();
-                            await CreateCsv(list, fileName, group.Key);
-                        }
-
-                        using (var fileWritingContext = new FileWritingContext(group.Key, _onDemandFrom.HasValue ? _onDemandExportFilePath : _saveExportFilePath, fileName, onDemandMode: _onDemandFrom.HasValue))
-                        {
-                            var writer = fileWritingContext.GetWriter();
-                            await CreateCsv(list, fileName, group.Key);
-                        }
+                        await CreateCsv(list, fileName, group.Key, _onDemandFrom.HasValue);
 #pragma warning restore CS8377 // Il tipo di espressione in cast ha il tipo di valore Null, ma è stato convertito in un tipo che non consente valore Null.
                     }
                 }
+
+                // As with the sell-out export, the close is marked only outside on-demand mode,
+                // after the files are written.
+                if (!_onDemandFrom.HasValue)
+                    foreach (var storeDayClose in storeDayCloses)
+                        await documentServices.MarkDocumentAsExported("NOTASPESE", storeDayClose.StoreId.Code, storeDayClose.Notes, storeDayClose.CertifyTime.Date, storeDayClose.StoreDayCloseId.ToString());
 
                 LogHelper.LogInfo("Done exporting E095_notespesa");
             }
@@ -627,6 +617,7 @@ namespace CyreFen.Connectors.Dradaren
                 CheckDirExists(_saveExportFilePath);
 
                 var exportRows = new List<OrderStatusExportRow>();
+                var exportedActions = new List<OrderActions>();
 
                 // Only confirmed, not-yet-exported orders created by this store are taken, and
                 // only when the store has ExportGidis set.
@@ -659,6 +650,7 @@ namespace CyreFen.Connectors.Dradaren
                                 EXT_ORD_STATUS_DATE = orderAction.CreateTime?.ToString("dd/MM/yyyy HH:mm:ss"),
                             }));
                         }
+                        exportedActions.AddRange(orderActions);
                     }
                     catch (Exception ex)
                     {
@@ -697,6 +689,9 @@ namespace CyreFen.Connectors.Dradaren
                         csv.WriteRecords(exportRows);
                     }
                 }
+
+                exportedActions.ForEach(a => a.Exported = true);
+                unitOfWork.CommitChanges();
 
                 LogHelper.LogInfo("Done exporting Order Statuses");
             }
