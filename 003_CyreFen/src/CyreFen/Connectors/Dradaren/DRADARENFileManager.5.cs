@@ -201,20 +201,6 @@ public partial class DRADARENFileManager : BravadorConnector
                 });
             }
 
-            // On-demand runs over a date range never mark days as exported, so they can be
-            // repeated without affecting the scheduled export.
-            if (_onDemandFrom == null)
-            {
-                // Marking runs before the CSV files are written, so a failure while writing leaves
-                // these days already marked "CONT" and a scheduled run will not select them again.
-                foreach (var storeDayClose in storeDayCloses)
-                {
-                    await documentServices.MarkDocumentAsExported("CONT", storeDayClose.StoreId.Code,
-                        storeDayClose.Notes, storeDayClose.CertifyTime.Date,
-                        storeDayClose.StoreDayCloseId.ToString(), null);
-                }
-            }
-
             if (contabilitaExportRows.Any())
             {
                 var groupedByDay = contabilitaExportRows.GroupBy(row => row.Data.Date);
@@ -230,6 +216,20 @@ public partial class DRADARENFileManager : BravadorConnector
                 }
 
                 LogHelper.LogInfo("Done exporting E020_contabilita");
+            }
+
+            // On-demand runs over a date range never mark days as exported, so they can be
+            // repeated without affecting the scheduled export.
+            if (_onDemandFrom == null)
+            {
+                // Marking runs after the CSV files are written, so a failure while writing leaves
+                // these days unmarked and a scheduled run selects them again.
+                foreach (var storeDayClose in storeDayCloses)
+                {
+                    await documentServices.MarkDocumentAsExported("CONT", storeDayClose.StoreId.Code,
+                        storeDayClose.Notes, storeDayClose.CertifyTime.Date,
+                        storeDayClose.StoreDayCloseId.ToString(), null);
+                }
             }
 
             documentServices = null;

@@ -28,9 +28,9 @@ namespace CyreFen.Connectors.Dradaren
     public partial class DRADARENFileManager : BravadorConnector
     {
         /// <summary>
-        /// Builds one export row set per selected store-day close, marks the closes as exported
-        /// (scheduled runs only) and writes one CSV per order date. Any exception aborts the whole
-        /// run before the CSV step, so no file is written for that run.
+        /// Builds one export row set per selected store-day close, writes one CSV per order date
+        /// and then marks the closes as exported (scheduled runs only). Any exception aborts the
+        /// whole run before the marking, so no close is marked for that run.
         /// </summary>
         public override async Task ExportDataToHQ()
         {
@@ -83,9 +83,8 @@ namespace CyreFen.Connectors.Dradaren
                         .ToListAsync();
                         var financialVoucherCodes = new List<string>();
                         // The first payment decides the document type: "2" when its category is
-                        // NOT_PAID, otherwise "1". A receipt with no payments makes FirstOrDefault
-                        // return null, and the access throws.
-                        string typeCorr = receipt.ReceiptPaymentsCollection.FirstOrDefault().PosPaymentTypeId.CategoryCode == "NOT_PAID" ? "2" : "1";
+                        // NOT_PAID, otherwise "1". A receipt with no payments gets "1".
+                        string typeCorr = receipt.ReceiptPaymentsCollection.FirstOrDefault()?.PosPaymentTypeId.CategoryCode == "NOT_PAID" ? "2" : "1";
                         Vouchers voucher = null;
                         var redemptionVoucherMovements = new List<VoucherMovements>();
 
@@ -323,20 +322,6 @@ namespace CyreFen.Connectors.Dradaren
                     }
                 }
 
-                // Closes are marked as exported before the CSV files are written. If CreateCsv
-                // then fails, the closes stay marked and a scheduled run will not pick them up
-                // again.
-                if (_onDemandFrom == null)
-                {
-                    // This re-enumerates the deferred storeDayCloses query, so the closes are
-                    // fetched a second time.
-                    foreach (var storeDayClose in storeDayCloses)
-                    {
-                        DateTime dayExport = (storeDayClose.OpenDayTime ?? storeDayClose.CertifyTime).Date;
-                        await documentServices.MarkDocumentAsExported("CORR", storeDayClose.StoreId.Code, storeDayClose.Notes, dayExport, storeDayClose.StoreDayCloseId.ToString());
-                    }
-                }
-
                 if (allCorrRow.Any())
                 {
                     // Rows are grouped by order date, not by store, so one file holds every store
@@ -354,6 +339,19 @@ namespace CyreFen.Connectors.Dradaren
                     }
 
                     LogHelper.LogInfo("Finish exporting E030_corrispettivi");
+                }
+
+                // Closes are marked as exported only after the CSV files are written. If CreateCsv
+                // fails, the closes stay unmarked and a scheduled run picks them up again.
+                if (_onDemandFrom == null)
+                {
+                    // This re-enumerates the deferred storeDayCloses query, so the closes are
+                    // fetched a second time.
+                    foreach (var storeDayClose in storeDayCloses)
+                    {
+                        DateTime dayExport = (storeDayClose.OpenDayTime ?? storeDayClose.CertifyTime).Date;
+                        await documentServices.MarkDocumentAsExported("CORR", storeDayClose.StoreId.Code, storeDayClose.Notes, dayExport, storeDayClose.StoreDayCloseId.ToString());
+                    }
                 }
             }
             catch (Exception ex)

@@ -69,20 +69,22 @@ namespace CyreFen.Connectors.Dradaren
                     }).ToList();
 
                     inventariRowCollection.AddRange(tmp);
-
-                    if (!_onDemandFrom.HasValue)
-                    {
-                        // Marking happens per inventory before the CSV is written, so if CreateCsv
-                        // throws afterwards these inventories stay recorded as exported and are
-                        // not picked up again.
-                        documentServices.MarkDocumentAsExported("INVT", inventory.StoreId.StoreId, inventory.InventoryNumber?.ToString(), inventory.StartTime.Date, inventory.InventoryId.ToString(), null);
-                    }
                 }
 
                 // No file is produced when no rows remain after filtering.
                 if (inventariRowCollection.Any())
                 {
                     await CreateCsv(inventariRowCollection, "E075_inventario_", null, _onDemandFrom.HasValue);
+                }
+
+                if (!_onDemandFrom.HasValue)
+                {
+                    // Marking happens per inventory after the CSV is written, so if CreateCsv
+                    // throws these inventories stay unmarked and are picked up again.
+                    foreach (var inventory in inventories)
+                    {
+                        documentServices.MarkDocumentAsExported("INVT", inventory.StoreId.StoreId, inventory.InventoryNumber?.ToString(), inventory.StartTime.Date, inventory.InventoryId.ToString(), null);
+                    }
                 }
 
                 LogHelper.LogInfo("Done exporting E075_inventario");
