@@ -85,7 +85,7 @@ namespace CyreFen.Connectors.Dradaren
 
                         // The first payment decides the type. A "NOT_PAID" payment gives "2".
                         // Otherwise TransactionSign 1 gives "3", and any other sign gives "4".
-                        var tipoDocumento = receipt.ReceiptPaymentsCollection.FirstOrDefault().PosPaymentTypeId.CategoryCode == "NOT_PAID" ? "2" : // fattura immediata accompagnatoria
+                        var tipoDocumento = receipt.ReceiptPaymentsCollection.FirstOrDefault()?.PosPaymentTypeId.CategoryCode == "NOT_PAID" ? "2" : // fattura immediata accompagnatoria
                             (receipt.TransactionSign == 1 ? "3" : "4"); // rispettivamente nota di credito e nota di addebito
 
                         var externalStoreCode = storeDayClose.StoreId.ExternalCode ?? "SAP_STORE_CODE";
@@ -171,22 +171,6 @@ namespace CyreFen.Connectors.Dradaren
                     }
                 }
 
-                // Days are marked only in scheduled mode, and before any CSV is written. A failure
-                // while creating files therefore leaves those days already marked.
-                if (!_onDemandFrom.HasValue)
-                {
-
-                    foreach (var storeDayClose in storeDayCloses)
-                    {
-
-                        DateTime dataOrdine = (storeDayClose.OpenDayTime?.Date ?? storeDayClose.CertifyTime.Date);
-
-                        // The "CFC" key must match the one used by GetStoreDayClosesNotExported,
-                        // or days would be exported again.
-                        await ds.MarkDocumentAsExported("CFC", storeDayClose.StoreId.Code, storeDayClose.Notes, dataOrdine, storeDayClose.StoreDayCloseId.ToString());
-                    }
-                }
-
                 if (rows.Any())
                 {
                     // Rows are grouped by order date, so each calendar day produces its own file,
@@ -204,6 +188,22 @@ namespace CyreFen.Connectors.Dradaren
                     }
 
                     LogHelper.LogInfo("Done exporting E035_fatture");
+                }
+
+                // Days are marked only in scheduled mode, and only after the CSV files are written.
+                // A failure while creating files therefore leaves those days unmarked.
+                if (!_onDemandFrom.HasValue)
+                {
+
+                    foreach (var storeDayClose in storeDayCloses)
+                    {
+
+                        DateTime dataOrdine = (storeDayClose.OpenDayTime?.Date ?? storeDayClose.CertifyTime.Date);
+
+                        // The "CFC" key must match the one used by GetStoreDayClosesNotExported,
+                        // or days would be exported again.
+                        await ds.MarkDocumentAsExported("CFC", storeDayClose.StoreId.Code, storeDayClose.Notes, dataOrdine, storeDayClose.StoreDayCloseId.ToString());
+                    }
                 }
             }
             catch (Exception ex)
