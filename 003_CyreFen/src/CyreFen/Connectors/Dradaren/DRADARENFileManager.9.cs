@@ -40,9 +40,10 @@ namespace CyreFen.Connectors.Dradaren
                 CheckDirExists(_saveExportFilePath);
 
                 var timeNow = DateTime.Now;
-                // Run on 15 March, the window is 1 Feb 00:00:00 to 28 Feb 23:59:59; both bounds
-                // are compared exclusively below.
+                // Run on 15 March, the window is 1 Feb 00:00:00 to 28 Feb 23:59:59; the window
+                // runs up to, but not including, the first day of this month.
                 var firstDayLastMonth = new DateTime(timeNow.Year, timeNow.Month, 1, 0, 0, 0).AddMonths(-1);
+                var firstDayThisMonth = new DateTime(timeNow.Year, timeNow.Month, 1, 0, 0, 0);
                 var lastDayLastMonth = new DateTime(timeNow.Year, timeNow.Month, 1, 23, 59, 59).AddDays(-1);
 
                 var moneyMovements = XPQueryExtensions.Query<ZalleVel.MELRATRA.MoneyMovements>(unitOfWork);
@@ -52,8 +53,8 @@ namespace CyreFen.Connectors.Dradaren
                 var notaSpeseMovements =
                            moneyMovements.Where(x => x.CauseAccountantKeyId.Code.ToUpper().Contains("Spese".ToUpper()) 
                            && x.MoneyMovementTypeId != null
-                           && x.ReceiveTime > firstDayLastMonth
-                           && x.ReceiveTime < lastDayLastMonth);
+                           && x.ReceiveTime >= firstDayLastMonth
+                           && x.ReceiveTime < firstDayThisMonth);
 
                 // Setups are loaded once into memory so each store lookup inside the loop avoids a
                 // query.
