@@ -304,7 +304,7 @@ namespace CyreFen.Connectors.Dradaren
                                 (SELECT SUM(Quantity) FROM TransactionRows TR2 
                                  WHERE TR2.ReceiptId = R.ReceiptId 
                                  AND TR2.RowType = 'RECEIPT_ROW'
-                                 AND (TR2.ProductCode != 'ZACC_NEG' OR (TR2.ProductCode = 'ZACC_NEG' AND TR2.Quantity > 0))) AS QUANTITY,
+                                 AND (TR2.ProductCode != 'ZACC_NEG' OR (TR2.ProductCode = 'ZACC_NEG' AND (SELECT M2.Quantity FROM Movements M2 WHERE M2.MovementId = TR2.MovementId) > 0))) AS QUANTITY,
                                 SSU.UserName AS EMPLOYEENUMBER,
                                 R.ReceiptId AS EXTERNALKEY,
                                 '' AS LEGACYCODE,
@@ -606,7 +606,7 @@ namespace CyreFen.Connectors.Dradaren
                         SUM(CASE WHEN PPT.PosPaymentType_BancomatElectronic = 1 OR PPT.PosPaymentType_BancomatElectronic = 1 THEN RP.AmountBuyInNotLocalCurrency ELSE 0 END) AS ElectronicAmount
                     FROM ReceiptPayments RP
                         LEFT JOIN PosPaymentTypes PPT ON RP.PosPaymentTypeId = PPT.PosPaymentTypeId
-                    {(_onDemandFrom.HasValue ? "" : "LEFT JOIN BRAVADOR_Int.[dbo].[ExportDocuments] EXD on EXD.DocumentId = R.ReceiptId")}
+                    {(_onDemandFrom.HasValue ? "" : "LEFT JOIN BRAVADOR_Int.[dbo].[ExportDocuments] EXD on EXD.DocumentId = RP.ReceiptId")}
                     GROUP BY RP.ReceiptId
                 )
                 SELECT
@@ -681,7 +681,7 @@ namespace CyreFen.Connectors.Dradaren
                     -- Common counters
                     SUM(CASE WHEN PPT.PosPaymentType_Cash = 1 THEN R.TotalAmountBuyIn ELSE 0 END) AS CASH_TOTAL_COUNT,
                     SUM(CASE WHEN R.CurrencyId = 'EUR' THEN R.TotalAmountBuyIn ELSE 0 END) AS FOREIGN_CURRENCY_COUNT,
-                    0 AS CASH_TOTAL_DEVIATION_COUNT,
+                    CAST(0 AS DECIMAL(18,2)) AS CASH_TOTAL_DEVIATION_COUNT,
                     SUM(CASE WHEN ePPT.PosPaymentType_Bancomat = 1 THEN R.TotalAmountBuyIn ELSE 0 END) AS BANCOMAT_COUNT,
                     SUM(CASE WHEN ePPT.PosPaymentType_BankCard = 1 THEN R.TotalAmountBuyIn ELSE 0 END) AS BANK_CARD_COUNT,
                     0 AS CHECK_COUNT,
@@ -690,7 +690,7 @@ namespace CyreFen.Connectors.Dradaren
                     0 AS WEATHER_CONDITION,
                     0 AS TEMPERATURE,
 
-                    CONVERT(VARCHAR(20), DATEADD(SECOND, SUM(DATEDIFF(SECOND, '00:00:00', R.AllReceiptTime)), '00:00:00'), 108) AS AVERAGE_CREATION_DOC_TIME,
+                    CONVERT(VARCHAR(20), DATEADD(SECOND, AVG(DATEDIFF(SECOND, '00:00:00', R.AllReceiptTime)), '00:00:00'), 108) AS AVERAGE_CREATION_DOC_TIME,
 
                     -- Period of receipts
                     CONVERT(VARCHAR(10), MIN(R.AllReceiptTime), 120) AS PERIOD_FROM,
@@ -705,7 +705,7 @@ namespace CyreFen.Connectors.Dradaren
                     LEFT JOIN FidelityCards FC ON R.FidelityCardId = FC.Oid
                     LEFT JOIN FidelityCardTypes FT ON FC.FidelityCardTypeId = FT.Oid
                     LEFT JOIN ReceiptPaymentsAgg RPA ON R.ReceiptId = RPA.ReceiptId
-                    LEFT JOIN ReceiptPayments RP ON R.ReceiptId = RP.Oid
+                    OUTER APPLY (SELECT TOP 1 RP.PosPaymentTypeId FROM ReceiptPayments RP WHERE RP.ReceiptId = R.ReceiptId ORDER BY RP.AmountBuyInNotLocalCurrency DESC) RP
                     LEFT JOIN PosPaymentTypes PPT ON PPT.PosPaymentTypeId = RP.PosPaymentTypeId
                     LEFT JOIN ePosPaymentTypes ePPT ON ePPT.PosPaymentTypeId = RP.PosPaymentTypeId
                     {(_onDemandFrom.HasValue ? "" : "LEFT JOIN BRAVADOR_Int.[dbo].[ExportDocuments] EXD on EXD.DocumentId = R.ReceiptId")}
@@ -722,7 +722,7 @@ namespace CyreFen.Connectors.Dradaren
                                         ELSE 0
                                     END
                                 ) 
-                                / (M.TotalVatIncluded + M.TotalVat)
+                                / NULLIF(M.TotalVatIncluded + M.TotalVat, 0)
                             ) AS ExportValue,
 
                             SUM(
@@ -738,7 +738,7 @@ namespace CyreFen.Connectors.Dradaren
                                         ELSE 0
                                     END
                                 ) 
-                                / (M.TotalVatIncluded + M.TotalVat) 
+                                / NULLIF(M.TotalVatIncluded + M.TotalVat, 0) 
                             ) AS TaxableValue
                         FROM 
                             Movements M
@@ -750,7 +750,7 @@ namespace CyreFen.Connectors.Dradaren
                             M.ReceiptId = R.ReceiptId
                     ) AS FD
                 WHERE
-                    {(_onDemandFrom.HasValue ? "R.CreateTime >= @startingDate" : "EXD.LastExportTime > R.LastChangedTime OR EXD.LastExportTime IS NULL")}
+                    {(_onDemandFrom.HasValue ? "R.CreateTime >= @startingDate" : "(EXD.LastExportTime < R.LastChangedTime OR EXD.LastExportTime IS NULL)")}
 	                    AND (R.TransactionType != 'EroganteEntrateCassa' OR R.TransactionType IS NULL OR STD.Value IS NULL)
                     AND STD.DayId IS NOT NULL
                 GROUP BY 
@@ -1048,20 +1048,22 @@ namespace CyreFen.Connectors.Dradaren
                             IsEliminato = 0
                         });
                     }
-
-                    // Only scheduled runs mark closes as exported. Marking happens per close
-                    // inside the loop, before the CSV is written after the loop. On-demand runs
-                    // leave the export state untouched, so they can be repeated.
-                    if (!_onDemandFrom.HasValue)
-                    {
-                        await documentServices.MarkDocumentAsExported("EDM", storeDayClose.StoreId.Code, storeDayClose.Notes, storeDayClose.Day, storeDayClose.StoreDayCloseId.ToString());
-                    }
                 }
 
                 if (exportRows.Any())
                 {
                     // No file is written when no stock rows were collected.
                     await CreateCsv(exportRows, "E040_datimagazzino_", null, _onDemandFrom.HasValue);
+                }
+
+                // Only scheduled runs mark closes as exported, and only after the CSV is written.
+                // On-demand runs leave the export state untouched, so they can be repeated.
+                if (!_onDemandFrom.HasValue)
+                {
+                    foreach (StoreDayCloses storeDayClose in storeDayCloses)
+                    {
+                        await documentServices.MarkDocumentAsExported("EDM", storeDayClose.StoreId.Code, storeDayClose.Notes, storeDayClose.Day, storeDayClose.StoreDayCloseId.ToString());
+                    }
                 }
 
                 LogHelper.LogInfo("Finish exporting monthly stock (E040_datimagazzino)");
