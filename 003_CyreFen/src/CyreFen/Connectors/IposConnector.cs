@@ -561,7 +561,7 @@ namespace CyreFen.Connectors
                 {
                     string fileName = Path.GetFileName(file);
                     // Se il nome file non termina con ".jpg" lo scartiamo
-                    if (!fileName.EndsWith(".jpg"))
+                    if (!fileName.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase))
                     {
                         throw new Exception($"Skipped file {fileName} because the file format is not supported");
                     }
