@@ -190,9 +190,9 @@ public partial class MivavikSAPConnector : BravadorConnector
 
                     xml = XmlCDataHelper.ApplyCDataToAllTextElements(xml, posLog);
 
-                    // The PosLog is sent as text inside rawPoslogString, so its angle brackets are
-                    // escaped to character references and are not parsed as part of the envelope.
-                    string escapedXmlLog = xml.Replace("<", "&#60;").Replace(">", "&#62;");
+                    // The PosLog is sent as text inside rawPoslogString, so its ampersands and angle
+                    // brackets are escaped to character references and are not parsed as part of the envelope.
+                    string escapedXmlLog = xml.Replace("&", "&#38;").Replace("<", "&#60;").Replace(">", "&#62;");
 
                     var posLogXml =
                         $@"<soapenv:Envelope 
