@@ -12,7 +12,7 @@ namespace CyreFen.Connectors.Mivavik___SalesForce.Models
 	{
 		public string CouponCode__c { get; set; }
 
-		[Name("Order__r.External_Id__c")]
+		[Name("Order__r.External_Order_ID__c")]
 		public Guid Order_External_Id__c { get; set; }
 		public string Description__c { get; set; }
 		public string Type__c { get; set; }
@@ -21,7 +21,7 @@ namespace CyreFen.Connectors.Mivavik___SalesForce.Models
 		/// The header names the related order item by its external id, so the import resolves the
 		/// link through that key.
 		/// </summary>
-		[Name("Order_item__r.External_id__c")]
+		[Name("Order_item__r.External_Order_ID__c")]
 		public Guid Order_item_External_Id__c { get; set; }
 
 		[Format("F2")]
