@@ -59,6 +59,7 @@ namespace CyreFen.Connectors.StoreOrdersExporter
 
         // c mm/dd/yy The data of the event
         [Index(6)]
+        [Format("MM/dd/yy")]
         public DateTime Request_Date { get { return DateTime.Now; } }
 
         //Optional PO number. The best is to send the BC
@@ -179,6 +180,7 @@ namespace CyreFen.Connectors.StoreOrdersExporter
 
                // Only receipts created after the last successful run are processed.
                DateTime timestamp = GetTimestamp(ApiEntity.ReceiptsOut);
+               DateTime startRunTime = DateTime.Now;
 
                 List<Receipts> storeOrders = await unitOfWork.Query<Receipts>().Where(x => x.CreateTime > timestamp).ToListAsync();
 
@@ -214,9 +216,9 @@ namespace CyreFen.Connectors.StoreOrdersExporter
                 // them.
                 unitOfWork.CommitChanges();
 
-                // Set after commit with the current time, so receipts created while this run was
-                // working are not picked up next time.
-                SetTimestamp(ApiEntity.ReceiptsOut, DateTime.Now);
+                // Set after commit with the time taken before the query, so receipts created while
+                // this run was working are picked up next time.
+                SetTimestamp(ApiEntity.ReceiptsOut, startRunTime);
 
             }
             catch (Exception ex)
@@ -286,13 +288,19 @@ namespace CyreFen.Connectors.StoreOrdersExporter
                 }
                 else
                 {
-                    // On-demand runs use the given start; the end date is not applied to the
-                    // query.
+                    // On-demand runs use the given start; the end date is applied to the
+                    // query below.
                     timestamp = _onDemandFrom.Value;
                 }
 
                 // Strictly greater, so an order created exactly at the timestamp is not exported.
-                storeOrders = await unitOfWork.Query<StoreOrders>().Where(x => x.CreateTime > timestamp).ToListAsync();
+                IQueryable<StoreOrders> query = unitOfWork.Query<StoreOrders>().Where(x => x.CreateTime > timestamp);
+                if (onDemand && _onDemandTo.HasValue)
+                {
+                    DateTime endDate = _onDemandTo.Value;
+                    query = query.Where(x => x.CreateTime <= endDate);
+                }
+                storeOrders = await query.ToListAsync();
 
                 // Currency always comes from store 1's company country; if store 1 is missing this
                 // throws and the run fails into the catch.
@@ -322,16 +330,6 @@ namespace CyreFen.Connectors.StoreOrdersExporter
                     }
                 }
 
-                // On-demand runs never move the timestamp, so scheduled exports are unaffected by
-                // them.
-                if (!onDemand)
-                {
-                    // Moved before checking for rows, so a run with no lines still advances the
-                    // timestamp.
-                    SetTimestamp(ApiEntity.StoresOut, startExportTime);
-
-                }
-
                 if (!exportRows.Any())
                     return;
 
@@ -353,6 +351,15 @@ namespace CyreFen.Connectors.StoreOrdersExporter
                 using (var csv = new CsvWriter(writer, csvConf, false))
                 {
                     await csv.WriteRecordsAsync<B_LExportRow>(exportRows);
+                }
+                // On-demand runs never move the timestamp, so scheduled exports are unaffected by
+                // them.
+                if (!onDemand)
+                {
+                    // Advanced only after the file is written, so a failed write leaves those
+                    // orders for the next run.
+                    SetTimestamp(ApiEntity.StoresOut, startExportTime);
+
                 }
                 LogHelper.LogInfo($"Done exporting {fileName}");
             }
