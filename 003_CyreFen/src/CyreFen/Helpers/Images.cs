@@ -18,8 +18,8 @@ public static class Images
 
         // Throws InvalidCastException if the value is neither DBNull nor a byte array, and
         // ArgumentException if the bytes are not a valid image.
-        var imagen = System.Drawing.Image.FromStream(new MemoryStream((byte[])picture), useEmbeddedColorManagement: true, validateImageData: true);
-        var imageResized = ResizeImage(imagen);
+        using var imagen = System.Drawing.Image.FromStream(new MemoryStream((byte[])picture), useEmbeddedColorManagement: true, validateImageData: true);
+        using var imageResized = ResizeImage(imagen);
         MemoryStream memoryStream = new();
         imageResized.Save(memoryStream, ImageFormat.Jpeg);
         return memoryStream.ToArray();
