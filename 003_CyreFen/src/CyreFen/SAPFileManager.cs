@@ -1410,9 +1410,8 @@ namespace CyreFen
                 return null;
             }
 
-            // This assumes the first discount has a discount cause. If it does not, the null
-            // reference throws and aborts the whole VEN export.
-            return movement.MovementDiscountsCollection.FirstOrDefault().DiscountCauseId.Code;
+            // The cause comes from the first discount. A discount with none gives no code.
+            return movement.MovementDiscountsCollection.FirstOrDefault()?.DiscountCauseId?.Code;
         }
 
         private string GetPromotionCode(Movements movement)
@@ -1422,9 +1421,8 @@ namespace CyreFen
                 return null;
             }
 
-            // This assumes the first discount has a promotion. A discount with none throws here
-            // and aborts the export.
-            return movement.MovementDiscountsCollection.FirstOrDefault().PromotionId.Code;
+            // The promotion comes from the first discount. A discount with none gives no code.
+            return movement.MovementDiscountsCollection.FirstOrDefault()?.PromotionId?.Code;
         }
 
         private List<Movements> GetSalesForStoreDayClose(StoreDayCloses storeDayClose, DateTime previousStoreDayCloseDate)
@@ -1664,7 +1662,7 @@ namespace CyreFen
         {
             try
             {
-                TextFieldParser parser = new TextFieldParser(filePath);
+                using TextFieldParser parser = new TextFieldParser(filePath);
                 parser.TextFieldType = FieldType.FixedWidth;
                 parser.FieldWidths = new int[] { 3, 20, 2, -1 };
 
@@ -1758,7 +1756,7 @@ namespace CyreFen
                     LogHelper.LogInfo("Prices file is missing. Skipped loading prices.");
                     return apiProductPrices;
                 }
-                TextFieldParser parser = new TextFieldParser(filePath);
+                using TextFieldParser parser = new TextFieldParser(filePath);
                 parser.TextFieldType = FieldType.FixedWidth;
                 parser.FieldWidths = new int[] { 3, 20, 8, 10, 5, 1, 4, 3, 8, 2, 12, -1 };
 
@@ -1803,7 +1801,7 @@ namespace CyreFen
             {
                 List<ColorDto> apiColors = new List<ColorDto>();
 
-                TextFieldParser parser = new TextFieldParser(filePath);
+                using TextFieldParser parser = new TextFieldParser(filePath);
                 parser.TextFieldType = FieldType.FixedWidth;
                 parser.FieldWidths = new int[] { 3, 20, 10, 30, -1 };
 
@@ -1840,7 +1838,7 @@ namespace CyreFen
             Dictionary<string, int> barcodeList = new Dictionary<string, int>();
             try
             {
-                TextFieldParser barcodeParser = new TextFieldParser(barcodesFilePath);
+                using TextFieldParser barcodeParser = new TextFieldParser(barcodesFilePath);
                 barcodeParser.TextFieldType = FieldType.FixedWidth;
                 barcodeParser.FieldWidths = new int[] { 3, 20, 10, 5, -1 };
 
@@ -1899,10 +1897,15 @@ namespace CyreFen
                         apiProduct.Styles = new List<StyleDto>();
                     }
                     // Styles are unique per size and colour. Barcodes from later lines for the
-                    // same SKU are dropped along with their new style object.
-                    if (apiProduct.Styles.Where(x => x.SizeName == style.SizeName && x.ColorCode == style.ColorCode).Count() == 0)
+                    // same SKU are added to the existing style.
+                    var existingStyle = apiProduct.Styles.FirstOrDefault(x => x.SizeName == style.SizeName && x.ColorCode == style.ColorCode);
+                    if (existingStyle == null)
                     {
                         apiProduct.Styles.Add(style);
+                    }
+                    else if (existingStyle.Barcodes.FirstOrDefault(x => x.Barcode == fields[4]) == null)
+                    {
+                        existingStyle.Barcodes.Add(new StyleBarcodeDto { Barcode = fields[4], IsDefault = false });
                     }
                 }
             }
@@ -1918,7 +1921,7 @@ namespace CyreFen
             try
             {
                 List<CreateUpdateProductDto> apiProducts = new List<CreateUpdateProductDto>();
-                TextFieldParser parser = new TextFieldParser(filePath);
+                using TextFieldParser parser = new TextFieldParser(filePath);
                 parser.TextFieldType = FieldType.FixedWidth;
                 parser.FieldWidths = new int[] { 3, 20, 50, 20, 50, 3, 10, 10, 60, 1, 1, 7, 1, 50, 4, -1 };
 
@@ -1968,7 +1971,7 @@ namespace CyreFen
         {
             try
             {
-                TextFieldParser parser = new TextFieldParser(path);
+                using TextFieldParser parser = new TextFieldParser(path);
                 parser.TextFieldType = FieldType.FixedWidth;
                 parser.FieldWidths = new int[] { 2, -1 };
 
