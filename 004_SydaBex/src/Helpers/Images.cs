@@ -22,7 +22,8 @@ namespace SydaBex.Helpers
             if (picture is DBNull) { return resizedPicture = new byte[] { }; }
 
             // Casting fails with an exception unless picture is DBNull or a byte array.
-            Image img = ResizeImage(Image.FromStream(new MemoryStream((byte[])picture), true, true));
+            using Image src = Image.FromStream(new MemoryStream((byte[])picture), true, true);
+            using Image img = ResizeImage(src);
             MemoryStream mem = new MemoryStream();
             img.Save(mem, System.Drawing.Imaging.ImageFormat.Jpeg);
             resizedPicture = new byte[mem.Length];
