@@ -21,12 +21,13 @@ namespace SydaBex
             var iposUnitsOfMeasures = new XPCollection<UnitsOfMeasure>(unitOfWork);
             foreach (var apiUnitOfMeasure in apiUnitsOfMeasures)
             {
-                // Lookup is by ExternalId, but Code is then set from the DTO's Code field. A new
-                // unit of measure is not added to iposUnitsOfMeasures.
-                var uom = iposUnitsOfMeasures.FirstOrDefault(x => x.Code == apiUnitOfMeasure.ExternalId);
+                // Lookup is by the DTO's Code field, which is also the value stored in Code. A new
+                // unit of measure is added to iposUnitsOfMeasures.
+                var uom = iposUnitsOfMeasures.FirstOrDefault(x => x.Code == apiUnitOfMeasure.Code);
                 if (uom == null)
                 {
                     uom = new UnitsOfMeasure(unitOfWork);
+                    iposUnitsOfMeasures.Add(uom);
                 }
 
                 uom.Code = apiUnitOfMeasure.Code;
@@ -299,6 +300,7 @@ namespace SydaBex
                 } catch (Exception ex)
                 {
                     LogHelper.LogError("Erorr saving price: " + ex.Message);
+                    unitOfWork.ReloadChangedObjects();
                 }
             }   
 
