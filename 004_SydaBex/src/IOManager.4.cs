@@ -150,6 +150,7 @@ namespace SydaBex
             // Resolves the barcode to its style once. All aggregates below are filtered by that
             // style's id.
             StyleBarcodes style = unitOfWork.FindObject<StyleBarcodes>(CriteriaOperator.Parse("Barcode=?", barcode));
+            if (style == null) return stocks;
             if (storeCode == null)
             {
                 // Grouping by store and taking the first row yields one entry per store that has
@@ -419,10 +420,11 @@ namespace SydaBex
                     if (existingRecord == null)
                     {
                         // The duplicate fiscal-code check runs only for new contacts with a
-                        // country code starting with "IT", which covers both "IT" and "ITA". Legal
-                        // and natural persons may share a fiscal code.
+                        // country code starting with "IT", which covers both "IT" and "ITA"; a
+                        // missing code counts as the default "IT". Legal and natural persons may
+                        // share a fiscal code.
                         if (!string.IsNullOrEmpty(apiCustomer.FiscalCode))
-                            if (apiCustomer.CountryCodeISO.StartsWith("IT"))
+                            if ((apiCustomer.CountryCodeISO ?? "IT").StartsWith("IT"))
                             {
                                 Contacts existingItalianRecord = (Contacts)session0.FindObject(typeof(Contacts), CriteriaOperator.Parse("FiscalCode=? and IsLegalPerson = ?", apiCustomer.FiscalCode, apiCustomer.IsLegalPerson));
                                 if (existingItalianRecord != null)
@@ -601,7 +603,7 @@ namespace SydaBex
                     // Same Italian fiscal-code duplicate check as the batch import, applied only
                     // when creating a contact.
                     if (!string.IsNullOrEmpty(apiCustomer.FiscalCode))
-                        if (apiCustomer.CountryCodeISO.StartsWith("IT"))
+                        if ((apiCustomer.CountryCodeISO ?? "IT").StartsWith("IT"))
                         {
                             Contacts existingItalianRecord = (Contacts)unitOfWork.FindObject(typeof(Contacts), CriteriaOperator.Parse("FiscalCode=? and IsLegalPerson = ?", apiCustomer.FiscalCode, apiCustomer.IsLegalPerson));
                             if (existingItalianRecord != null)
