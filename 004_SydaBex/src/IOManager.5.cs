@@ -89,6 +89,10 @@ namespace SydaBex
         public int GetFidelityCardPoints(string cardBarcode)
         {
             var fc2 = unitOfWork.FindObject<FidelityCards>(CriteriaOperator.Parse("CardBarcode = ?", cardBarcode));
+            if (fc2 == null)
+            {
+                return 0;
+            }
 
             var spParam = new SprocParameter()
             {
@@ -363,9 +367,11 @@ namespace SydaBex
                 // closure's CertifyTime and this closure's CertifyTime, for the same store and
                 // cash register.
                 var previousSDC = GetPreviousStoreDayClose(sdc);
+                var hasPreviousSDC = previousSDC != null;
+                var previousCertifyTime = hasPreviousSDC ? previousSDC.CertifyTime : sdc.CertifyTime;
 
                 foreach (var receipt in unitOfWork.Query<Receipts>()
-                            .Where(x => x.CreateTime > previousSDC.CertifyTime
+                            .Where(x => (!hasPreviousSDC || x.CreateTime > previousCertifyTime)
                                     && x.CreateTime < sdc.CertifyTime
                                     && x.StoreId.StoreId == sdc.StoreId.StoreId
                                     && x.CashRegister == sdc.CashRegister))
@@ -504,27 +510,29 @@ namespace SydaBex
         }
 
         /// <summary>
-        /// Returns the closure with the latest CertifyTime strictly before this one, or null when
-        /// there is none.
+        /// Returns the closure of the same store and cash register with the latest CertifyTime
+        /// strictly before this one, or null when there is none.
         /// </summary>
         private StoreDayCloses GetPreviousStoreDayClose(StoreDayCloses sdc)
         {
             return new XPQuery<StoreDayCloses>(unitOfWork)
-                                            .Where(x => x.CertifyTime < sdc.CertifyTime)
+                                            .Where(x => x.CertifyTime < sdc.CertifyTime
+                                                    && x.StoreId.StoreId == sdc.StoreId.StoreId
+                                                    && x.CashRegister == sdc.CashRegister)
                                             .OrderByDescending(x => x.CertifyTime)
                                             .Take(1)
                                             .FirstOrDefault();
         }
 
         /// <summary>
-        /// Entries with DocumentDate on or after fromDate are returned, limited by the fixed
-        /// company and document filters below.
+        /// Entries with DocumentDate on or after fromDate are returned, optionally narrowed by
+        /// store.
         /// </summary>
         public IList<AccountantRegistrationDto> GetAccountantRegistrations(DateTime fromDate, int? storeId = null)
         {
             IList<AccountantRegistrationDto> accountantRegistrationsDto = new List<AccountantRegistrationDto>();
             var queryAccountantRegistrations = new XPQuery<AccountantRegistrations>(unitOfWork)
-                                                    .Where(x => x.DocumentDate >= fromDate && x.CompanyId.CompanyId == 1 && x.DocumentNumber == "24/PV-MI-GE00110");
+                                                    .Where(x => x.DocumentDate >= fromDate);
             if (storeId != null)
             {
                 queryAccountantRegistrations = queryAccountantRegistrations.Where(x => x.StoreId.StoreId == storeId);
