@@ -157,11 +157,11 @@ namespace SydaBex
             }
             else
             {
-                // This branch runs only when AlternativeAddressId is null, yet reads its
-                // AlternativeAddressId property.
+                // This branch runs only when AlternativeAddressId is null, so no address id is
+                // set.
                 orderDto.DeliveryAddressDto = new DeliveryAddressDTO()
                 {
-                    DeliveryAddressId = order.AlternativeAddressId.AlternativeAddressId,
+                    DeliveryAddressId = default,
                     ExternalId = invoicingContact.ExternalCode,
                     ContactEmail = invoicingContact.Email,
                     Name = invoicingContact.FirstName + " " + invoicingContact.LastName,
@@ -211,16 +211,19 @@ namespace SydaBex
             //medode plati 
 
             OrderActions operationPayments = unitOfWork.Query<OrderActions>().Where(x => x.OrderId.OrderId == order.OrderId).FirstOrDefault();
-            // Only the first order action found is used as the payment; if none exists, reading
-            // its Amount fails.
-            PaymentDTO paymentDTO = new()
+            // Only the first order action found is used as the payment; if none exists, no
+            // payment is added.
+            if (operationPayments != null)
             {
-                Amount = (decimal)operationPayments.Amount,
-                PaymentTypeCode = operationPayments.PaymentTypeCode
-            };
-            // OrderPaymentsDto is not created here, so it must already hold a list when the DTO is
-            // constructed.
-            orderDto.OrderPaymentsDto.Add(paymentDTO);
+                PaymentDTO paymentDTO = new()
+                {
+                    Amount = (decimal)operationPayments.Amount,
+                    PaymentTypeCode = operationPayments.PaymentTypeCode
+                };
+                // OrderPaymentsDto is not created here, so it must already hold a list when the DTO is
+                // constructed.
+                orderDto.OrderPaymentsDto.Add(paymentDTO);
+            }
 
 
 
