@@ -110,12 +110,12 @@ namespace SydaBex
 
                 if (orderDetailDto.HasGiftCard==true) {
                     List<string> barcodes = new List<string>();
-                    // One voucher is created per whole unit ordered, each worth the full net row
-                    // value; a quantity of 2.6 gives two vouchers because the loop stops at the
+                    // One voucher is created per whole unit ordered, each worth the net row value
+                    // divided by the quantity; a quantity of 2.6 gives two vouchers because the loop stops at the
                     // last integer not above the quantity, and a quantity below 1 gives none.
                     for (int quantity = 1; quantity <= orderDetailDto.Quantity; quantity++)
                     {
-                        Vouchers voucher = await CreateVoucher(orderDetailDto.NetRowValueVatIncluded, currency, contact, createStore, 1);
+                        Vouchers voucher = await CreateVoucher(Math.Round(orderDetailDto.NetRowValueVatIncluded / Convert.ToDecimal(orderDetailDto.Quantity), 2), currency, contact, createStore, 1);
                         barcodes.Add(voucher.VoucherCode);
                     }
                     string barcode = string.Join("|", barcodes);

@@ -934,7 +934,7 @@ namespace SydaBex.Services
 
                     for (int quantity = 1; quantity <= orderDetailDto.Quantity; quantity++)
                     {
-                        var voucher = await voucherService.CreateVoucher(orderDetailDto.NetRowValueVatIncluded, currencyXpo, contactXpo, createStoreXpo, 1);
+                        var voucher = await voucherService.CreateVoucher(Math.Round(orderDetailDto.NetRowValueVatIncluded / orderDetailDto.Quantity, 2), currencyXpo, contactXpo, createStoreXpo, 1);
                         barcodes.Add(voucher.VoucherCode);
                     }
 
