@@ -207,13 +207,9 @@ namespace SydaBex
                     //Try to find te contact in the database
                     if (apiCustomer.ContactId != null)
                     {
-                        // When ContactId is set, the lookup still parses ExternalId as the key,
-                        // and guid stays empty if it is not a valid Guid, so no contact is found
-                        // and a new one is created.
-                        if (Guid.TryParse(apiCustomer.ExternalId, out guid))
-                        {
-                            apiContact = this.unitOfWork.GetObjectByKey<Contacts>(guid);
-                        }
+                        // When ContactId is set, it is used as the key for the lookup.
+                        guid = apiCustomer.ContactId.Value;
+                        apiContact = this.unitOfWork.GetObjectByKey<Contacts>(guid);
                     }
                     else if (!String.IsNullOrEmpty(apiCustomer.ExternalId))
                     {
@@ -236,9 +232,8 @@ namespace SydaBex
                     if (apiContact == null)
                     {
                         // The duplicate fiscal code check runs only for new contacts whose country
-                        // code starts with "IT"; if FiscalCode is set and CountryCodeISO is null,
-                        // StartsWith throws.
-                        if (!string.IsNullOrEmpty(apiCustomer.FiscalCode) && apiCustomer.CountryCodeISO.StartsWith("IT"))
+                        // code starts with "IT"; a missing country code counts as the default "IT".
+                        if (!string.IsNullOrEmpty(apiCustomer.FiscalCode) && (apiCustomer.CountryCodeISO ?? "IT").StartsWith("IT"))
                         {
                             //check if the document already exists in IPOS but with a different external code, if the user wants to import the same contact from a different external app (like Virgo)
                             var existingFiscalCodeDocument = this.unitOfWork.FindObject<Contacts>(CriteriaOperator.Parse("FiscalCode=? and IsLegalPerson = ?", apiCustomer.FiscalCode, apiCustomer.IsLegalPerson));
@@ -252,8 +247,8 @@ namespace SydaBex
                             CreateTime = apiCustomer.CreateTime ?? DateTime.Now,
                         };
 
-                        // A parsed Guid becomes the key of the new contact, so a later import with
-                        // the same ExternalId finds the same record.
+                        // A given ContactId becomes the key of the new contact, so a later import with
+                        // the same ContactId finds the same record.
                         if (guid != Guid.Empty)
                         {
                             apiContact.ContactId = guid;
