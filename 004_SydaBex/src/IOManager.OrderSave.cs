@@ -101,7 +101,9 @@ namespace SydaBex
             if (contact == null)
             {
                 throw new AppException("ERR_ORD_INVOICECONTACT_NOTFOUND",
-                    "Orders.InvoiceContactExternalId '" + orderDto.DeliveryAddressDto.ContactEmail + "' not found in IPOS!");
+                    "Orders.InvoiceContactExternalId '" + (orderDto.InvoiceContactId != null ? orderDto.InvoiceContactId.ToString()
+                        : !string.IsNullOrEmpty(orderDto.InvoiceContactEmail) ? orderDto.InvoiceContactEmail
+                        : orderDto.InvoiceContactCode) + "' not found in IPOS!");
             }
             Countries deliveryCountry = null;
             // The delivery address is optional. When it is present, every field below is mandatory
@@ -263,6 +265,10 @@ namespace SydaBex
             {
                 orderDto = await SaveOrderDtoAsOrder(orderDto, createStore, deliveryStore, orderType, contact, deliveryCountry, adminUser, currency);
             }
+            else
+            {
+                orderDto.OrderId = order.OrderId;
+            }
             // Existing reservations are removed before receipts are added and rebuilt after them,
             // so the new reservations reflect what has been fulfilled or refunded.
             await DeleteMovementReservationForOrders(orderDto, createStore);
@@ -283,11 +289,8 @@ namespace SydaBex
                 foreach (var refundDto in orderDto.RefundsDto)
                 {
                     // A refund is recorded only if at least one of its rows matches a fulfilled
-                    // row number. This throws when RefundsDto is set but FulfillmentsDto is null.
-                    if (refundDto.RefundOrderDetails.Any(rod =>
-                        orderDto.FulfillmentsDto.Any(f =>
-                        f.FulfillementOrderDetails.Any(fod =>
-                        fod.RowNumber == rod.RowNumber))))
+                    // row number. Without a fulfilment list, stored fulfilment receipts are used.
+                    if (refundDto.RefundOrderDetails.Any(rod => IsRowFulfilled(orderDto, createStore, rod)))
                     {
                         SaveOrderDtoAsReceipt(orderDto, createStore, deliveryStore, orderType, contact,
                                              deliveryCountry, adminUser, currency, -1,
@@ -303,6 +306,20 @@ namespace SydaBex
             // A single commit persists the order, receipts, movements and reservations together.
             await unitOfWork.CommitChangesAsync();
             return (orderDto);
+        }
+
+        private bool IsRowFulfilled(OrderDto orderDto, Stores createStore, OrderDetailDTO refundRow)
+        {
+            if (orderDto.FulfillmentsDto != null)
+            {
+                return orderDto.FulfillmentsDto.Any(f =>
+                    f.FulfillementOrderDetails.Any(fod => fod.RowNumber == refundRow.RowNumber));
+            }
+            var rowNumber = refundRow.RowNumber;
+            return unitOfWork.Query<Movements>().Any(m =>
+                m.ReceiptId.StoreId == createStore && m.ReceiptId.CashRegister == 0 &&
+                m.ReceiptId.ReceiptFiscalNumber == orderDto.OrderNumber &&
+                m.ReceiptId.TransactionSign == 1 && m.ReceiptRowIndex == rowNumber);
         }
 
         /// <summary>
@@ -390,9 +407,8 @@ namespace SydaBex
                 }
                 if (orderDetailDTO.RowDiscountValue != 0)
                 {
-                    // This throws if the discount list is null while RowDiscountValue is not zero.
-                    // An empty list skips the sum check.
-                    if (orderDetailDTO.OrderDetailDiscounts.Count > 0)
+                    // A null or empty discount list skips the sum check.
+                    if (orderDetailDTO.OrderDetailDiscounts?.Count > 0)
                     {
                         decimal sum = 0;
                         foreach (var orderDetailDiscount in orderDetailDTO.OrderDetailDiscounts)
@@ -526,10 +542,9 @@ namespace SydaBex
                         movementDiscount.MovementId = sale;
                         movementDiscount.DiscountCauseId = unitOfWork.FindObject<DiscountCauses>(CriteriaOperator.Parse("Code = ?", orderDetailDiscountsDTO.DiscountCauseCode));
                         movementDiscount.DiscountValue = 0;
-                        // Each discount row receives the total row discount of every row passed
-                        // in, not its own DiscountValue. The movement discount objects are not
-                        // added to any collection in this method.
-                        movementDiscount.DiscountValue = orderDetails.Sum(x => x.RowDiscountValue);
+                        // Each discount row receives its own DiscountValue. The movement discount
+                        // objects are not added to any collection in this method.
+                        movementDiscount.DiscountValue = orderDetailDiscountsDTO.DiscountValue;
                     }
                 }
             }

@@ -421,7 +421,7 @@ namespace SydaBex.Services
 
             if (contactXpo == null)
             {
-                throw new AppException("ERR_ORD_INVOICECONTACT_NOTFOUND", $"Orders.InvoiceContactExternalId '{orderDto.DeliveryAddressDto.ContactEmail}' not found in IPOS!");
+                throw new AppException("ERR_ORD_INVOICECONTACT_NOTFOUND", $"Orders.InvoiceContactExternalId '{orderDto.InvoiceContactId?.ToString() ?? (string.IsNullOrEmpty(orderDto.InvoiceContactEmail) ? orderDto.InvoiceContactCode : orderDto.InvoiceContactEmail)}' not found in IPOS!");
             }
 
             // 6) Delivery Address checks
@@ -577,6 +577,11 @@ namespace SydaBex.Services
                 await UpdateOrderAsync(order, orderDto);
             }
 
+            if (order != null)
+            {
+                orderDto.OrderId = order.OrderId;
+            }
+
             DeleteMovementReservationForOrders(orderDto, createStoreXpo);
 
             if (orderDto.FulfillmentsDto != null)
@@ -593,7 +598,7 @@ namespace SydaBex.Services
             {
                 foreach (var refund in orderDto.RefundsDto)
                 {
-                    if (refund.RefundOrderDetails.Any(rod => orderDto.FulfillmentsDto.Any(f => f.FulfillementOrderDetails.Any(fod => fod.RowNumber == rod.RowNumber))))
+                    if (refund.RefundOrderDetails.Any(rod => IsRowFulfilled(orderDto, createStoreXpo, rod)))
                     {
                         SaveOrderDtoAsReceipt(orderDto, createStoreXpo, contactXpo, adminUserXpo, currencyXpo, -1, refund.RefundId, refund.CreateTime, refund.RefundOrderDetails);
                     }
@@ -609,6 +614,18 @@ namespace SydaBex.Services
             await unitOfWork.CommitChangesAsync();
 
             return orderDto;
+        }
+
+        private bool IsRowFulfilled(OrderDto orderDto, Stores createStoreXpo, OrderDetailDTO refundRow)
+        {
+            if (orderDto.FulfillmentsDto != null)
+            {
+                return orderDto.FulfillmentsDto.Any(f => f.FulfillementOrderDetails.Any(fod => fod.RowNumber == refundRow.RowNumber));
+            }
+
+            // Without a fulfilment list, the fulfilment receipts already stored for the order are used.
+            var rowNumber = refundRow.RowNumber;
+            return unitOfWork.Query<Movements>().Any(m => m.ReceiptId.StoreId == createStoreXpo && m.ReceiptId.CashRegister == 0 && m.ReceiptId.ReceiptFiscalNumber == orderDto.OrderNumber && m.ReceiptId.TransactionSign == 1 && m.ReceiptRowIndex == rowNumber);
         }
 
         public void CheckOrderDetails(List<OrderDetailDTO> orderDetailsDTO, ZalleVel.MELRATRA.Stores createStoreXpo)
@@ -834,7 +851,7 @@ namespace SydaBex.Services
 
                         movementDiscountsXpo.DiscountValue = 0;
 
-                        movementDiscountsXpo.DiscountValue = orderDetailsDto.Sum(x => x.RowDiscountValue);
+                        movementDiscountsXpo.DiscountValue = orderDetailDiscounts.DiscountValue;
                     }
                 }
             }
