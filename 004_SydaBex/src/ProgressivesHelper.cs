@@ -63,8 +63,8 @@ namespace SydaBex
 			}
 			int num = 1;
 			string text = progressives.Counter.ToString();
-			// The random suffix runs from 0 to 98 and is 1 or 2 digits long.
-			string text2 = Random.Shared.Next(99).ToString();
+			// The random suffix runs from 0 to 98 and is always 2 digits long.
+			string text2 = Random.Shared.Next(99).ToString("00");
 			// Counter width = 13 - prefix - suffix - 1 for the check digit. For example, prefix
 			// "04" with suffix "57" gives 8, so the body is 12 digits. PadLeft does not truncate,
 			// so a longer counter makes a longer code.
