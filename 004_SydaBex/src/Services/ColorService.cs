@@ -69,6 +69,11 @@ namespace SydaBex.Services
             }
             // A null group code is rejected above, so the group lookup below always has a code to
             // match on.
+            var colorGroup = colorGroups.FirstOrDefault(x => x.Code == colorDto.ColorGrupCode);
+            if (colorGroup == null)
+            {
+                throw new ArgumentException("ColorGrupCode does not match any color group.");
+            }
             Colors? color = null;
             if (colorDto.Code != null)
             {
@@ -86,9 +91,8 @@ namespace SydaBex.Services
             color.Code = colorDto.Code;
             color.Name = colorDto.Name;
 
-            // When no group has the given code this stores null, and MapXpoToDto then throws when
-            // that color is read back.
-            color.ColorGroupId = colorGroups.FirstOrDefault(x => x.Code == colorDto.ColorGrupCode);
+            // The group was resolved above; an unknown group code is rejected before any change.
+            color.ColorGroupId = colorGroup;
             await unitOfWork.CommitChangesAsync();
             // The input DTO is returned unchanged, so a newly created color's ColorId is not
             // reported to the caller.
