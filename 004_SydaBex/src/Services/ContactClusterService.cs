@@ -51,8 +51,8 @@ namespace SydaBex.Services
         }
 
         /// <summary>
-        /// Throws when the cluster has no category, when a detail has no contact, or when a
-        /// detail's LastUpdateTime is null.
+        /// Throws when a detail has no contact, or when a detail's LastUpdateTime is null.
+        /// A cluster without a category maps to the default category value.
         /// </summary>
         private ContactClustersDto MapXpoToDto(ContactClusters contactClusterXpo)
         {
@@ -63,7 +63,7 @@ namespace SydaBex.Services
                 Notes = contactClusterXpo.Notes,
                 IsActive = contactClusterXpo.IsActive,
                 Name = contactClusterXpo.Name,
-                ClusterCategory = contactClusterXpo.ClusterCategoryId.ClusterCategoryId,
+                ClusterCategory = contactClusterXpo.ClusterCategoryId?.ClusterCategoryId ?? default,
                 ContactClusterDetails = contactClusterXpo.ContactClusterDetailsCollection
                     .Select(detail => new ContactClusterDetailsDto
                     {
