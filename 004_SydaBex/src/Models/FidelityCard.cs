@@ -83,7 +83,7 @@ namespace SydaBex.Models
                 return 0;
 
             var balance = uow.Query<Receipts>()
-                .Where(r => r.ContactId.ContactId == fidelityCard.ContactId.ContactId && r.Day >= fidelityCard.FidelityCardTypeId.PointsStartDate && r.Day <= fidelityCard.FidelityCardTypeId.PointsEndDate)
+                .Where(r => r.ContactId.ContactId == fidelityCard.ContactId.ContactId && r.Day >= fidelityCard.FidelityCardTypeId.PointsStartDate && (fidelityCard.FidelityCardTypeId.PointsEndDate == DateTime.MinValue || r.Day <= fidelityCard.FidelityCardTypeId.PointsEndDate))
                 .Sum(r => ((r.GainedPoints ?? 0) * r.TransactionSign) - (r.UsedPoints ?? 0));
 
             // A negative total is reported as 0. A contact with no card also returns 0.

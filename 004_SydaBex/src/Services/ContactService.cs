@@ -258,7 +258,7 @@ namespace SydaBex.Services
                     // Both period bounds are inclusive: a receipt dated exactly on PointsStartDate
                     // or PointsEndDate is counted.
                     if (rcp.Day < startDate) continue;
-                    if (rcp.Day > endDate) continue;
+                    if (endDate != DateTime.MinValue && rcp.Day > endDate) continue;
                     sum += (rcp.GainedPoints ?? 0) * rcp.TransactionSign - (rcp.UsedPoints ?? 0);
                 }
 
@@ -1323,7 +1323,7 @@ namespace SydaBex.Services
                         // transaction commits. A failure in the first skips the second and rolls
                         // the progressive back.
                         await unitOfWork.CommitChangesAsync();
-                        await saveUow.CommitTransactionAsync();
+                        await saveUow.ExplicitCommitTransactionAsync();
 
                         return new DiscountDto(unitOfWork, promotionStore, contact, voucherValidityPeriod.StartDate, voucherValidityPeriod.EndDate);
                     }
