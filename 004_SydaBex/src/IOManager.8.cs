@@ -52,7 +52,7 @@ namespace SydaBex
         /// <summary>
         /// Upserts receipt headers keyed by store, document date and document number. Importing the
         /// same document again updates the existing header instead of adding a duplicate. Header
-        /// fields are overwritten on every import, including CreateTime.
+        /// fields are overwritten on every import, except CreateTime.
         /// </summary>
         public async Task CreateEntranceGoodsFromSupplier(List<EntranceGoodsDto> entranceGoods)
         {
@@ -69,13 +69,13 @@ namespace SydaBex
                     {
                         EntranceGoodsId = Guid.NewGuid(),
                     };
+                    entrence.CreateTime = DateTime.Now;
                     entranceGooodList.Add(entrence);
                 }
                 entrence.DocumentNumber = eg.DocumentNumber;
                 entrence.EntranceNumber = eg.EntranceNumber;
                 entrence.DocumentDate = eg.DocumentDate;
                 entrence.CertifyTime = eg.CertifyTime;
-                entrence.CreateTime = DateTime.Now;
                 // If no store has this code, StoreId is set to null.
                 var store = (Stores)unitOfWork.FindObject(typeof(Stores), CriteriaOperator.Parse("Code=?", eg.StoreCode));
                 entrence.StoreId = store;

@@ -122,14 +122,14 @@ namespace SydaBex.Services
             if (entranceGoodXpo == null)
             {
                 entranceGoodXpo = new EntranceGoods(unitOfWork);
+                entranceGoodXpo.CreateTime = DateTime.Now;
             }
             entranceGoodXpo.DocumentNumber = entranceGoodDto.DocumentNumber;
             entranceGoodXpo.EntranceNumber = entranceGoodDto.EntranceNumber;
             entranceGoodXpo.DocumentDate = entranceGoodDto.DocumentDate;
             entranceGoodXpo.CertifyTime = entranceGoodDto.CertifyTime;
-            // Creation time is reset to now on every save, including updates, which moves the
-            // receipt within date-range listings.
-            entranceGoodXpo.CreateTime = DateTime.Now;
+            // Creation time is set only when the receipt is first created, so updates keep its
+            // place within date-range listings.
 
             var store = await unitOfWork.Query<Stores>().Where(x => x.Code == entranceGoodDto.StoreCode)
             .FirstOrDefaultAsync();
@@ -141,10 +141,15 @@ namespace SydaBex.Services
                 foreach (var detail in entranceGoodDto.EntranceGoodsOrderDetails)
                 {
                     
-                    // Every incoming line becomes a new detail with a fresh id; existing lines of
-                    // an updated receipt are never matched or removed, so resending the same lines
-                    // adds them again.
-                    var entrenceGoodOrderDetailXpo = new EntranceGoodsOrderDetails(unitOfWork);
+                    // An incoming line whose id matches an existing line updates that line; any
+                    // other line becomes a new detail with a fresh id.
+                    var entrenceGoodOrderDetailXpo = entranceGoodXpo.EntranceGoodsOrderDetailsCollection
+                        .FirstOrDefault(x => detail.EntranceGoodsOrderDetailId != Guid.Empty && x.EntranceGoodsOrderDetailId == detail.EntranceGoodsOrderDetailId);
+                    var isNewDetail = entrenceGoodOrderDetailXpo == null;
+                    if (isNewDetail)
+                    {
+                        entrenceGoodOrderDetailXpo = new EntranceGoodsOrderDetails(unitOfWork);
+                    }
 
                     var styleBarcode = await unitOfWork.Query<StyleBarcodes>()
                         .FirstOrDefaultAsync(x => x.Barcode == detail.Barcode);
@@ -163,7 +168,10 @@ namespace SydaBex.Services
                     }
 
                     entrenceGoodOrderDetailXpo.EntranceGoodsId = entranceGoodXpo;
-                    entrenceGoodOrderDetailXpo.EntranceGoodsOrderDetailId = Guid.NewGuid();
+                    if (isNewDetail)
+                    {
+                        entrenceGoodOrderDetailXpo.EntranceGoodsOrderDetailId = Guid.NewGuid();
+                    }
                     entrenceGoodOrderDetailXpo.RowNumber = detail.RowNumber;
                     entrenceGoodOrderDetailXpo.RevealedQuantity = detail.ArrivedQuantity;
                     // Document quantity is set equal to the arrived quantity, since the DTO
@@ -174,7 +182,10 @@ namespace SydaBex.Services
                     entrenceGoodOrderDetailXpo.OrderCurrencyId = await unitOfWork.Query<Currencies>()
             .Where(x => x.CurrencyId == "EUR").FirstOrDefaultAsync();
 
-                    entranceGoodXpo.EntranceGoodsOrderDetailsCollection.Add(entrenceGoodOrderDetailXpo);
+                    if (isNewDetail)
+                    {
+                        entranceGoodXpo.EntranceGoodsOrderDetailsCollection.Add(entrenceGoodOrderDetailXpo);
+                    }
                 }
             }
 
