@@ -233,6 +233,8 @@ namespace DevExpress.Xpo
             return Task.CompletedTask;
         }
 
+        public object GetKeyValue(object obj) => ((XPLiteObject)obj).KeyValue;
+
         public void ExplicitBeginTransaction()
         {
             lock (Db) Db.undo ??= new();

@@ -65,12 +65,12 @@ namespace SydaBex.Services
 
             return new FidelityCardDto
             {
-                FidelityCardId = fidelityCardXpo.ContactId.ToString(),
+                FidelityCardId = fidelityCardXpo.ContactId?.ToString(),
                 ActivationStoreId = fidelityCardXpo.ActivationStoreId.StoreId,
                 ActivationTime = fidelityCardXpo.ActivationTime,
                 CardBarcode = fidelityCardXpo.CardBarcode,
                 FidelityCardTypeId = fidelityCardXpo.FidelityCardTypeId.FidelityCardTypeId,
-                ContactId = fidelityCardXpo.ContactId.ContactId,
+                ContactId = fidelityCardXpo.ContactId?.ContactId ?? Guid.Empty,
                 IsEnabled = fidelityCardXpo.IsEnabled
             };
         }
@@ -165,6 +165,11 @@ namespace SydaBex.Services
                 throw new Exception("No Fidelity Card found for the following barcode");
             }
 
+            if (fidelityCard.ContactId == null)
+            {
+                return new List<FidelityTransactionDto>();
+            }
+
             // Receipts link to a card through the contact's id, not the barcode. Results are
             // oldest first and capped at 1000, so a very active card shows its earliest 1000
             // transactions, not its latest.
@@ -243,11 +248,11 @@ namespace SydaBex.Services
                 // Create a new FidelityCard
                 var fidelityCardToCreateXpo = new FidelityCards(tempUnitOfWork)
                 {
-                    ContactId = contactXpo,
+                    ContactId = tempUnitOfWork.GetObjectByKey<Contacts>(unitOfWork.GetKeyValue(contactXpo)),
                     CardBarcode = newCardBarcode,
-                    ActivationStoreId = storeXpo,
+                    ActivationStoreId = tempUnitOfWork.GetObjectByKey<Stores>(unitOfWork.GetKeyValue(storeXpo)),
                     ActivationTime = DateTime.Now,
-                    FidelityCardTypeId = fidelityCardTypeXpo,
+                    FidelityCardTypeId = tempUnitOfWork.GetObjectByKey<FidelityCardTypes>(unitOfWork.GetKeyValue(fidelityCardTypeXpo)),
                     IsEnabled = true
                 };
 
@@ -325,6 +330,11 @@ namespace SydaBex.Services
             if (systemUser == null)
             {
                 throw new Exception("Configuration Error. The IPOS system administrator should define a username 'Admin' in Ipos the Users list (db table SecuritySystemUser)");
+            }
+
+            if (fidelityCardXpo.ContactId == null)
+            {
+                throw new Exception("The FidelityCard has no linked contact");
             }
 
             var availableBalance = GetAvailableBalance(fidelityCardXpo.ContactId.ContactId);
