@@ -93,7 +93,14 @@ namespace SydaBex.Services
                     // Only the row for the resolved shop is updated. The rows for other shops with
                     // the same key are left as they were.
                     notifications = notifications.Where(x => x.StoreId == storeXpo).ToList();
-                    Notifications notification = notifications.First();
+                    Notifications notification = notifications.FirstOrDefault();
+                    if (notification == null)
+                    {
+                        notification = new Notifications(this.unitOfWork);
+                        notification.NotificationId = Guid.NewGuid();
+                        notification.ExternalKey = createNotificationDto.ExternalKey;
+                        notifications.Add(notification);
+                    }
                     notification.StoreId = storeXpo;
                     CreateUpdateXpo(createNotificationDto, notification);
                 }
