@@ -27,9 +27,10 @@ namespace SydaBex.Services
             var orderXpo = await unitOfWork.Query<ZalleVel.MELRATRA.Orders>()
                     .FirstOrDefaultAsync(o => o.ExternalCode == id);
 
-            // When no order has the external code, order is null and the receipt query
-            // dereferences it, so an unknown id does not yield a null result.
+            // When no order has the external code, null is returned before the receipt query runs.
             var order = orderXpo;
+            if (order == null)
+                return null;
             var status = await unitOfWork.Query<ZalleVel.MELRATRA.Receipts>()
             .AnyAsync(r => r.OrderId == order.OrderId) ? "DELIVERED" : "ORDERED";
 
