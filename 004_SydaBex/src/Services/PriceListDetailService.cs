@@ -70,14 +70,21 @@ namespace SydaBex.Services
 
             if (!string.IsNullOrEmpty(filter.SourceStoreCode))
             {
-                // An unknown store code leaves storeEntity null and the next query dereferences
-                // it; a store with no B2C price list does the same to b2CStoreEntity.
+                // An unknown store code, or a store with no B2C price list, yields an empty list.
                 var storeEntity = await unitOfWork.Query<ZalleVel.MELRATRA.Stores>()
                         .FirstOrDefaultAsync(x => x.Code == filter.SourceStoreCode);
+                if (storeEntity == null)
+                {
+                    return new List<PriceListDetailDto>();
+                }
 
                 // Obtener la lista de precios B2C Price List ID relacionada con la tienda
                 var b2CStoreEntity = await unitOfWork.Query<ZalleVel.MELRATRA.B2CPriceLists>()
                         .FirstOrDefaultAsync(x => x.StoreId.StoreId == storeEntity.StoreId);
+                if (b2CStoreEntity == null)
+                {
+                    return new List<PriceListDetailDto>();
+                }
 
                 // Filtrar los detalles de productos según el B2C Price List ID
                 query = query.Where(x => x.PriceListId == b2CStoreEntity.PriceListId);
