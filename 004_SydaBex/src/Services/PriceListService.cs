@@ -70,8 +70,8 @@ namespace SydaBex.Services
 
         /// <summary>
         /// Resolution order: the store's B2C list first, then the default "B2C" list, and a price
-        /// of 0 if neither has a row for the product. A missing product throws. A store with no B2C
-        /// list, or an unknown store, ends in a null dereference rather than a clear error.
+        /// of 0 if neither has a row for the product. A missing product throws. An unknown store
+        /// ends in a null dereference rather than a clear error.
         /// </summary>
         public virtual async Task<PriceDto> GetByIdAndStoreAsync(string productId, int storeId)
         {
@@ -81,8 +81,8 @@ namespace SydaBex.Services
             var storeCode = await unitOfWork.Query<ZalleVel.MELRATRA.Stores>().FirstOrDefaultAsync(x => x.StoreId == storeId);
 
             var b2cPriceLists = await unitOfWork.Query<ZalleVel.MELRATRA.B2CPriceLists>().FirstOrDefaultAsync(x => x.StoreId.StoreId == storeId);
-            int b2cPriceListId = b2cPriceLists.PriceListId.PriceListId;
-            var priceListDetail = await unitOfWork.Query<ZalleVel.MELRATRA.PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListId.PriceListId == b2cPriceListId && x.ProductId.ProductId == productId);
+            int? b2cPriceListId = b2cPriceLists?.PriceListId.PriceListId;
+            ZalleVel.MELRATRA.PriceListsDetails priceListDetail = b2cPriceListId == null ? null : await unitOfWork.Query<ZalleVel.MELRATRA.PriceListsDetails>().FirstOrDefaultAsync(x => x.PriceListId.PriceListId == b2cPriceListId.Value && x.ProductId.ProductId == productId);
             // This fallback dereferences defaultB2CPriceList, so it needs the "B2C" list to have
             // existed when the service was built.
             if (priceListDetail == null)
@@ -215,9 +215,7 @@ namespace SydaBex.Services
                     details.ProductId = productXpo;
                     details.PriceListId = priceList;
                 }
-                // A missing UnitPrice stores 1. The return value below reads UnitPrice.Value,
-                // which throws in that case after the commit has already run, so the caller gets
-                // null even though the price was saved.
+                // A missing UnitPrice stores 1. The return value below reports the stored price.
                 details.Price = input.UnitPrice.GetValueOrDefault(1);
 
                 await unitOfWork.CommitChangesAsync();
@@ -225,7 +223,7 @@ namespace SydaBex.Services
                 return new PriceDto
                 {
                     ProductId = input.ProductCode,
-                    Price = input.UnitPrice.Value,
+                    Price = details.Price,
                     ModifyTime = input.LastModifiedDate
                 };
             }
