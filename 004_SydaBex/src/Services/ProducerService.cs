@@ -62,7 +62,7 @@ namespace SydaBex.Services
             var dto = new ProducerDto
             {
                 ProducerId = producer.ProducerId,
-                ExternalId = producer.ProducerId.ToString(),
+                ExternalId = producer.Code,
                 Name = producer.Name,
             };
 
@@ -70,7 +70,7 @@ namespace SydaBex.Services
             dto.ProducerLines = producer.ProducerLinesCollection?.Select(line => new ProducerLineDto
             {
                 ProducerLineId = line.ProducerLineId,
-                ExternalId = line.ProducerId.ProducerId.ToString(),
+                ExternalId = line.Code,
                 Name = line.Name,
                 Code = line.Code,
                 ProducerId = producer.ProducerId
