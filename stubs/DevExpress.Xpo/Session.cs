@@ -228,9 +228,14 @@ namespace DevExpress.Xpo
 
         public Task ReloadAsync(object obj, CancellationToken cancellationToken = default)
         {
+            Reload(obj);
+            return Task.CompletedTask;
+        }
+
+        public void Reload(object obj)
+        {
             if (obj is IAssociationCollection c) c.Reset();
             else if (obj is XPLiteObject x && !x.isNew) Reload(x);
-            return Task.CompletedTask;
         }
 
         public object GetKeyValue(object obj) => ((XPLiteObject)obj).KeyValue;

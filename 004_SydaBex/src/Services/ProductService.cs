@@ -178,13 +178,12 @@ namespace SydaBex.Services
             if (input.FromDate != null)
             {
                 query = query.Where(x => x.ModifyTime >= input.FromDate);
-                query1 = query1.Where(x => x.ModifyTime >= input.FromDate);
             }
             if (input.ToDate != null)
             {
                 query = query.Where(x => x.ModifyTime <= input.ToDate);
-                query1 = query1.Where(x => x.ModifyTime <= input.ToDate);
             }
+            query1 = query1.Where(x => x.StylesCollection.Any(s => (input.FromDate == null || s.ModifyTime >= input.FromDate) && (input.ToDate == null || s.ModifyTime <= input.ToDate)));
 
             var res = await query.OrderBy(x => x.ModifyTime).ToListAsync();
 
@@ -201,11 +200,11 @@ namespace SydaBex.Services
         {
             // Reloads styles and barcodes so the mapping below sees values the database holds, not
             // stale cached ones.
-            _ = unitOfWork.ReloadAsync(productXPO.StylesCollection);
+            unitOfWork.Reload(productXPO.StylesCollection);
 
             foreach (Styles style in productXPO.StylesCollection)
             {
-                _ = unitOfWork.ReloadAsync(style.StyleBarcodesCollection);
+                unitOfWork.Reload(style.StyleBarcodesCollection);
             }
 
             var apiModel = new ProductDto()
@@ -570,9 +569,14 @@ namespace SydaBex.Services
 
         public async Task DeleteAsync(string id)
         {
-            var product = await GetAsync(id);
+            var product = await unitOfWork.Query<Products>().FirstOrDefaultAsync(x => x.ProductId == id);
+            if (product == null)
+            {
+                throw new Exception("The Product with the specified ProductId does not exist");
+            }
 
             unitOfWork.Delete(product);
+            await unitOfWork.CommitChangesAsync();
         }
 
         #endregion
@@ -636,7 +640,12 @@ namespace SydaBex.Services
             if (productAttribute1Xpo != null) { productXpo.Attribute1Id = productAttribute1Xpo; }
             if (productAttribute2Xpo != null) { productXpo.Attribute2Id = productAttribute2Xpo; }
             if (productAttribute3Xpo != null) { productXpo.Attribute3Id = productAttribute3Xpo; }
+            if (productAttribute4Xpo != null) { productXpo.Attribute4Id = productAttribute4Xpo; }
+            if (productAttribute5Xpo != null) { productXpo.Attribute5Id = productAttribute5Xpo; }
             if (productAttribute6Xpo != null) { productXpo.Attribute6Id = productAttribute6Xpo; }
+            if (productAttribute7Xpo != null) { productXpo.Attribute7Id = productAttribute7Xpo; }
+            if (productAttribute8Xpo != null) { productXpo.Attribute8Id = productAttribute8Xpo; }
+            if (productAttribute9Xpo != null) { productXpo.Attribute9Id = productAttribute9Xpo; }
             if (storeBrandxpo != null) { productXpo.StoreBrandId = storeBrandxpo; }
             if (unitOfMeasureXpo != null) { productXpo.UnitOfMeasureId = unitOfMeasureXpo; }
             if (materialsXpo != null) { productXpo.MaterialId = materialsXpo; }
