@@ -74,9 +74,9 @@ namespace SydaBex.Services
             size.SizeClassId = sizeClassId;
             // A missing range price falls back to 1.
             size.SizeRangePrice = sizeDto.SizeRangePrice ?? 1;
-            // The order is written only when the stored order is non-null and the incoming order
-            // is above zero. In every other case the stored order stays as it is.
-            if (size.SizeOrder != null && sizeDto.SizeOrder > 0)
+            // The order is written only when the incoming order is non-null and above zero.
+            // In every other case the stored order stays as it is.
+            if (sizeDto.SizeOrder != null && sizeDto.SizeOrder > 0)
             {
                 size.SizeOrder = sizeDto.SizeOrder;
             }
