@@ -70,12 +70,13 @@ namespace SydaBex.Services
 
         private StoreVisitorDto MapXpoToDto(StoreVisitors storeVisitorXpo)
         {
-            // The entrance number is not copied to the DTO, so the rows of different entrances
-            // cannot be told apart.
+            // The entrance number is copied to the DTO, so the rows of different entrances
+            // can be told apart.
             var StoreVisitorDto = new StoreVisitorDto()
             {
                 StoreCode = storeVisitorXpo.StoreId.Code,
                 VisitorDate = storeVisitorXpo.Date,
+                EntranceNumber = storeVisitorXpo.EntranceNumber,
 
                 CountIn = storeVisitorXpo.CountIn,
                 CountOut = storeVisitorXpo.CountOut,
