@@ -289,6 +289,8 @@ namespace SydaBex.Services
                 // given by the caller.
                 if (separateSizesClass)
                     finalSizeClass = defaultSizeClass;
+                else if (finalSizeClass == null)
+                    finalSizeClass = product.SizeClassId;
 
                 if (product.SizeClassId != finalSizeClass)
                 {
