@@ -47,9 +47,9 @@ namespace SydaBex.Services
             {
                 throw new ArgumentException("UnitOfMeasureDto cannot be null");
             }
-            // Matches an existing unit by comparing Code with the dto's ExternalId, but then
-            // writes the dto's Code, so the two fields decide different things.
-            var unitOfMeasureXpo = await unitOfWork.Query<UnitsOfMeasure>().FirstOrDefaultAsync(x => x.Code == unitOfMeasureDto.ExternalId);
+            // Matches an existing unit by comparing Code with the dto's Code, the same
+            // field that is then written.
+            var unitOfMeasureXpo = await unitOfWork.Query<UnitsOfMeasure>().FirstOrDefaultAsync(x => x.Code == unitOfMeasureDto.Code);
             if(unitOfMeasureXpo == null)
             {
                 unitOfMeasureXpo = new UnitsOfMeasure(unitOfWork);
