@@ -91,8 +91,30 @@ namespace StorEvoShop
 				return true;
 			}
 
+			// A stored value in RFC2898 layout is never compared as legacy or plain text
+			if (IsRfc2898Format(storedPasswordHash))
+			{
+				return false;
+			}
+
 			// Fallback to legacy SHA512 format for backward compatibility
 			return VerifyLegacySha512(storedPasswordHash, plainTextPassword);
+		}
+
+		/// <summary>
+		/// Returns true when the value is Base64 of the 49-byte RFC2898 layout.
+		/// </summary>
+		private static Boolean IsRfc2898Format(String value)
+		{
+			try
+			{
+				Byte[] bytes = Convert.FromBase64String(value);
+				return bytes.Length == (1 + SaltSize + SubKeyLength) && bytes[0] == 0x00;
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>
