@@ -28,6 +28,18 @@ public class ServiceTests
     }
 
     [Fact]
+    public void EachCounterKeepsTheSameSlotInTheBarcodeWhateverTheRandomSuffix()
+    {
+        using var uow = TestDatabase.Open(db);
+        for (int counter = 1; counter <= 100; counter++)
+        {
+            string barcode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(uow, "FidelityCards", "04");
+            uow.CommitChanges();
+            Assert.Equal(counter.ToString("D8"), barcode[2..10]);
+        }
+    }
+
+    [Fact]
     public void ProgressivesCountSeparatelyPerTableStoreAndYear()
     {
         using var uow = TestDatabase.Open(db);
