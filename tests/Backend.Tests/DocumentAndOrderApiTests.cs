@@ -159,7 +159,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         var list = await api.Get<JsonArray>("api/OrdersStatus/filter?storeCode=S1");
         Assert.Equal("EXT-1", (string)Assert.Single(list)["externalCode"]);
 
-        Assert.Equal(HttpStatusCode.BadRequest, (await Get("api/OrdersStatus/NONE")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await Get("api/OrdersStatus/NONE")).StatusCode);
     }
 
     [Fact]
