@@ -95,6 +95,11 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         Assert.Equal(Barcode, (string)line["barcode"]);
         Assert.Equal(6m, (decimal)line["arrivedQuantity"]);
 
+        line["arrivedQuantity"] = 5m;
+        Assert.True((await api.Post("api/EntranceGoods", one)).IsSuccessStatusCode);
+        var again = await api.Get<JsonNode>($"api/EntranceGoods/{Id(listed["entranceGoodsId"])}");
+        Assert.Equal(5m, (decimal)Assert.Single(again["entranceGoodsOrderDetails"].AsArray())["arrivedQuantity"]);
+
         await Refused(Get($"api/EntranceGoods/{Guid.NewGuid()}"), "The following entranceGood does not exist");
     }
 

@@ -29,5 +29,8 @@ public class MasterDataApiTests : IClassFixture<ApiFactory>
 
         var refused = await api.Post("api/Colors", new { Code = "C02", Name = "None" });
         Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        var unknownGroup = await api.Post("api/Colors", new { Code = "C03", Name = "Nobody's", ColorGrupCode = "NONE" });
+        Assert.Equal(HttpStatusCode.BadRequest, unknownGroup.StatusCode);
+        Assert.Single(await api.Get<JsonArray>("api/Colors"));
     }
 }

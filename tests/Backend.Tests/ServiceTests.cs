@@ -62,6 +62,18 @@ public class ServiceTests
     }
 
     [Fact]
+    public async Task CardBalanceCountsTheReceiptsWhenTheCardTypeSetsNoPointsEndDate()
+    {
+        using var uow = TestDatabase.Open(db);
+        var contact = new Contacts(uow) { FirstName = "Ada" };
+        new FidelityCards(uow) { ContactId = contact, CardBarcode = "0400000000017", FidelityCardTypeId = new FidelityCardTypes(uow) { Code = "WEB" } };
+        new Receipts(uow) { ContactId = contact, Day = new DateTime(2026, 3, 5), GainedPoints = 25, TransactionSign = 1 };
+        uow.CommitChanges();
+        var card = (await new ContactService(uow).GetAsync(contact.ContactId)).FidelityCard;
+        Assert.Equal(25m, card.FidelityPointsAccount.AvailableBalance);
+    }
+
+    [Fact]
     public async Task OrderValidationFailuresCarryTheirErrorCodes()
     {
         using var uow = TestDatabase.Open(db);
