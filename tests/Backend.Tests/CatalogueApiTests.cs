@@ -123,6 +123,8 @@ public class CatalogueApiTests : IClassFixture<ApiFactory>
         }
         var producer = (await api.Get<JsonArray>("api/Producers")).Single(p => (int)p["producerId"] == id);
         Assert.Equal("Acme Ltd", (string)producer["name"]);
+        Assert.True((await api.Post("api/Producers", producer)).IsSuccessStatusCode);
+        Assert.Equal("ACME", (string)(await api.Get<JsonNode>($"api/Producers/{id}"))["externalId"]);
         var line = Assert.Single((await api.Get<JsonNode>($"api/Producers/{id}"))["producerLines"].AsArray());
         Assert.Equal("ACME-SPORT", (string)line["code"]);
 

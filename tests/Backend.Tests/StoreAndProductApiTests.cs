@@ -64,6 +64,9 @@ public class StoreAndProductApiTests : IClassFixture<ApiFactory>
         Assert.Contains(await api.Get<JsonArray>("api/Products/filter"), p => (string)p["productId"] == productId);
 
         await AssertRefused(await api.Post("api/Products", new { Code = "P2", VatCode = "99" }), "Vats with ExternalId 99 does not exist in MELRATRA");
+
+        Assert.True((await api.CreateClient().DeleteAsync($"api/Products?productId={productId}")).IsSuccessStatusCode);
+        await AssertRefused(await api.CreateClient().GetAsync($"api/Products/{productId}"), "The Product with the specified ProductId does not exist");
     }
 
     [Fact]
@@ -85,9 +88,9 @@ public class StoreAndProductApiTests : IClassFixture<ApiFactory>
             new SizeClasses(uow) { Code = "EU", Name = "European" };
             uow.CommitChanges();
         }
-        Assert.True((await api.Post("api/Sizes", new { SizeClassCode = "EU", Code = "42", Name = "Forty-two" })).IsSuccessStatusCode);
+        Assert.True((await api.Post("api/Sizes", new { SizeClassCode = "EU", Code = "42", Name = "Forty-two", SizeOrder = 3 })).IsSuccessStatusCode);
         var size = await api.Get<JsonNode>("api/Sizes/42");
-        Assert.Equal(("European", "Forty-two", 1), ((string)size["sizeClassName"], (string)size["name"], (int)size["sizeRangePrice"]));
+        Assert.Equal(("European", "Forty-two", 1, 3), ((string)size["sizeClassName"], (string)size["name"], (int)size["sizeRangePrice"], (int)size["sizeOrder"]));
         Assert.Contains(await api.Get<JsonArray>("api/Sizes"), s => (string)s["code"] == "42");
 
         await AssertRefused(await api.Post("api/Sizes", new { SizeClassCode = "XX", Code = "43" }), "Size ClassId XX not found in Ipos");
