@@ -147,6 +147,56 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
     }
 
     [Fact]
+    public async Task OrderGiftCardsFulfilmentsAndLaterRefundsAreBookedAtTheirOwnValuesOnTheOrder()
+    {
+        Reference();
+        int number;
+        Guid contactId;
+        using (var uow = api.Open())
+        {
+            var contact = new Contacts(uow) { Email = "bea@example.com", FirstName = "Bea", CountryId = uow.Query<Countries>().Single() };
+            if (!uow.Query<PosPaymentTypes>().Any(p => p.Code == "CC")) new PosPaymentTypes(uow) { Code = "CC", Name = "Card" };
+            new DiscountCauses(uow) { Code = "D1", Name = "Sale" };
+            new Vouchers(uow) { VoucherCode = "V-OLD", VoucherNumber = 1, DiscountValue = 5m, VoucherGeneratorId = new VoucherGenerators(uow) { Code = "GC", Prefix = "04", ValidityDays = 365 } };
+            uow.CommitChanges();
+            contactId = contact.ContactId;
+            number = new OrderService(uow).GetNextProgressiveAndIncrement("Orders", DateTime.Now.Year, 0, 0);
+        }
+        object Row(int row, decimal quantity, decimal discount, decimal net) => new
+        {
+            RowNumber = row, Barcode, Quantity = quantity, GrossUnitValueVatIncluded = 50m, RowDiscountValue = discount, NetRowValueVatIncluded = net,
+            VatCode = "22", VatRate = 22m, OrderDetailDiscounts = new[] { new { DiscountCauseCode = "D1", DiscountValue = discount } }
+        };
+        object Order(string email, object fulfilments, object refunds) => new
+        {
+            OrderNumber = number, CreateStoreCode = "WH", InvoiceContactEmail = email, CreateTime = DateTime.Now,
+            GrossValueVatIncluded = 200m, DiscountValue = 15m, NetValueVatIncluded = 185m,
+            OrderDetailsDto = new[]
+            {
+                Row(1, 2m, 10m, 90m), Row(2, 1m, 5m, 45m),
+                new { RowNumber = 3, Barcode, Quantity = 2m, GrossUnitValueVatIncluded = 25m, NetRowValueVatIncluded = 50m, VatCode = "22", VatRate = 22m, HasGiftCard = true },
+            },
+            OrderPaymentsDto = new[] { new { PaymentTypeCode = "CC", Amount = 185m } },
+            FulfillmentsDto = fulfilments, RefundsDto = refunds
+        };
+        await Refused(api.Post("api/Orders", Order("nobody@example.com", null, null)), "Orders.InvoiceContactExternalId 'nobody@example.com' not found in IPOS!");
+        var created = await api.Post("api/Orders", Order("bea@example.com", new[] { new { FulfillmentId = "F1", CreateTime = DateTime.Now, FulfillementOrderDetails = new[] { Row(1, 2m, 10m, 90m), Row(2, 1m, 5m, 45m) } } }, null));
+        Assert.True(created.IsSuccessStatusCode, await created.Content.ReadAsStringAsync());
+        var id = Id((await created.Content.ReadFromJsonAsync<JsonNode>())["orderId"]);
+        // The refund comes later, on its own: the order is found by its number and the row by the stored fulfilment.
+        var refunded = await api.Post("api/Orders", Order("bea@example.com", null, new[] { new { RefundId = "R1", CreateTime = DateTime.Now, RefundOrderDetails = new[] { Row(1, 1m, 5m, 45m) } } }));
+        Assert.True(refunded.IsSuccessStatusCode, await refunded.Content.ReadAsStringAsync());
+
+        using (var uow = api.Open())
+        {
+            Assert.Equal(new[] { 25m, 25m }, uow.Query<Vouchers>().Where(v => v.ContactId == contactId).Select(v => v.DiscountValue).ToArray());
+            Assert.Equal(new[] { -1, 1 }, uow.Query<Receipts>().Where(r => r.OrderId == id).Select(r => r.TransactionSign).OrderBy(s => s).ToArray());
+            var discounts = uow.Query<MovementDiscounts>().Where(d => d.MovementId.ReceiptId.OrderId == id && d.MovementId.ReceiptId.TransactionSign == 1);
+            Assert.Equal(new[] { 5m, 10m }, discounts.Select(d => d.DiscountValue).OrderBy(v => v).ToArray());
+        }
+    }
+
+    [Fact]
     public async Task OrderStatusIsDeliveredOnceAReceiptNamesTheOrderAndListsByDestinationStore()
     {
         Reference();
