@@ -39,7 +39,8 @@ public class SapFileManagerTests
         Write("IN", "S2_PRODO.txt", Fixed(product, (1, "P001"), (2, "Shirt"), (7, "TG")), Fixed(product, (1, "P002"), (2, "Trousers"), (7, "-")));
         Write("IN", "S2_PROPA.txt", Fixed([3, 20, 2, -1], (1, "P001"), (2, "04"), (3, "SHIRTS")));
         int[] style = [3, 20, 10, 5, -1];
-        Write("IN", "S2_PROBA.txt", Fixed(style, (1, "P001"), (2, "RED"), (3, "S"), (4, "8000000000011")), Fixed(style, (1, "P001"), (2, "RED"), (3, "M"), (4, "8000000000028")));
+        Write("IN", "S2_PROBA.txt", Fixed(style, (1, "P001"), (2, "RED"), (3, "S"), (4, "8000000000011")), Fixed(style, (1, "P001"), (2, "RED"), (3, "M"), (4, "8000000000028")),
+            Fixed(style, (1, "P001"), (2, "RED"), (3, "S"), (4, "8000000000035")));
         Write("IN", "S2_PROPR.txt", Fixed([3, 20, 8, 10, 5, 1, 4, 3, 8, 2, 12, -1], (1, "P001"), (5, "V"), (10, "1999")));
 
         var output = run.Run("SAPFILEMANAGER", "IMPORT-PRODUCTS");
@@ -48,7 +49,8 @@ public class SapFileManagerTests
         using var uow = run.Open();
         var shirt = Assert.Single(uow.Query<Products>().ToList());
         Assert.Equal(("P001", "SHIRTS"), (shirt.Code, shirt.ProductSubfamilyId.Code));
-        Assert.Equal([("M", "8000000000028"), ("S", "8000000000011")], shirt.StylesCollection.Select(s => (s.SizeId.Name, s.StyleBarcodesCollection.Single().Barcode)).Order());
+        Assert.Equal([("M", "8000000000028"), ("S", "8000000000011 8000000000035")],
+            shirt.StylesCollection.Select(s => (s.SizeId.Name, string.Join(" ", s.StyleBarcodesCollection.Select(b => b.Barcode).Order()))).Order());
         Assert.Equal(19.99m, uow.Query<PriceListsDetails>().Single(d => d.ProductId.Code == "P001" && d.PriceListId.Code == "B2C").Price);
         Assert.Empty(Directory.GetFiles(Folder("IN")));
         Assert.Equal(6, Directory.GetFiles(Path.Combine(Folder("IN"), "DONE")).Length);
@@ -141,6 +143,22 @@ public class SapFileManagerTests
         string[] takings = ["40SS 104.99", "50SH 86.06", "50SH 18.93"], collections = ["50SH 104.99", "40SS 19.99", "40SS 85.00"];
         Assert.Equal([.. takings, .. takings], Lines("COR", "E2FISEG").Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
         Assert.Equal([.. collections, .. collections], Lines("INC", "E2FISEG").Select(l => l.Substring(93, 4) + " " + l.Substring(107, 15).Trim()));
+    }
+
+    [Fact]
+    public void ExportVenWritesTheCauseOfADiscountWithoutPromotion()
+    {
+        Sales(run);
+        using (var uow = run.Open())
+        {
+            var movement = uow.Query<Movements>().Single(m => m.Quantity == 1);
+            new MovementDiscounts(uow) { MovementId = movement, DiscountCauseId = new DiscountCauses(uow) { Code = "SC10", Name = "Staff" }, DiscountValue = 2m };
+            uow.CommitChanges();
+        }
+
+        run.Run("SAPFILEMANAGER", "EXPORT-VEN");
+
+        Assert.Equal(["", "SC10"], Lines("VEN", "100").Select(l => l.Substring(123, 6).Trim()).Order());
     }
 
     [Fact]
