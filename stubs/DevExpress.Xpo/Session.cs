@@ -228,10 +228,17 @@ namespace DevExpress.Xpo
 
         public Task ReloadAsync(object obj, CancellationToken cancellationToken = default)
         {
-            if (obj is IAssociationCollection c) c.Reset();
-            else if (obj is XPLiteObject x && !x.isNew) Reload(x);
+            Reload(obj);
             return Task.CompletedTask;
         }
+
+        public void Reload(object obj)
+        {
+            if (obj is IAssociationCollection c) c.Reset();
+            else if (obj is XPLiteObject x && !x.isNew) Reload(x);
+        }
+
+        public object GetKeyValue(object obj) => ((XPLiteObject)obj).KeyValue;
 
         public void ExplicitBeginTransaction()
         {

@@ -28,6 +28,18 @@ public class ServiceTests
     }
 
     [Fact]
+    public void EachCounterKeepsTheSameSlotInTheBarcodeWhateverTheRandomSuffix()
+    {
+        using var uow = TestDatabase.Open(db);
+        for (int counter = 1; counter <= 100; counter++)
+        {
+            string barcode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(uow, "FidelityCards", "04");
+            uow.CommitChanges();
+            Assert.Equal(counter.ToString("D8"), barcode[2..10]);
+        }
+    }
+
+    [Fact]
     public void ProgressivesCountSeparatelyPerTableStoreAndYear()
     {
         using var uow = TestDatabase.Open(db);
@@ -47,6 +59,18 @@ public class ServiceTests
         new Products(uow) { ProductId = "00Z9", Code = "P1" };
         uow.CommitChanges();
         Assert.Equal("00ZA", products.GenerateProductId());
+    }
+
+    [Fact]
+    public async Task CardBalanceCountsTheReceiptsWhenTheCardTypeSetsNoPointsEndDate()
+    {
+        using var uow = TestDatabase.Open(db);
+        var contact = new Contacts(uow) { FirstName = "Ada" };
+        new FidelityCards(uow) { ContactId = contact, CardBarcode = "0400000000017", FidelityCardTypeId = new FidelityCardTypes(uow) { Code = "WEB" } };
+        new Receipts(uow) { ContactId = contact, Day = new DateTime(2026, 3, 5), GainedPoints = 25, TransactionSign = 1 };
+        uow.CommitChanges();
+        var card = (await new ContactService(uow).GetAsync(contact.ContactId)).FidelityCard;
+        Assert.Equal(25m, card.FidelityPointsAccount.AvailableBalance);
     }
 
     [Fact]
