@@ -45,9 +45,9 @@ namespace PrineTec.Controllers
                 List<StoreVisitorDto> storeVisitors = await _storeVisitorsService.GetListAsync(dateStoreListFilter);
                 return Ok(storeVisitors);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -67,9 +67,9 @@ namespace PrineTec.Controllers
                 await _storeVisitorsService.CreateUpdateListAsync(storeVisitors);
                 return Ok("Store visitors successfully updated.");
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 

@@ -40,9 +40,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(store);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -74,9 +74,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(stores);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
 
         }
@@ -105,9 +105,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(stores);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -131,9 +131,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(store);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -153,9 +153,9 @@ namespace PrineTec.Controllers
                 await _storeService.DeleteAsync(storeCode);
                 return Ok();
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 

@@ -32,9 +32,9 @@ namespace PrineTec.Controllers
                 SupplierDto supplier = await _supplierService.GetAsync(supplierId);
                 return Ok(supplier);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -53,9 +53,9 @@ namespace PrineTec.Controllers
                 List<SupplierDto> supplier = await _supplierService.GetListAsync(null);
                 return Ok(supplier);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -75,9 +75,9 @@ namespace PrineTec.Controllers
                 SupplierDto supplier = await _supplierService.CreateUpdateAsync(createUpdateSupplierDTO);
                 return Ok(supplier);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
     }

@@ -38,9 +38,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(uom);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -63,9 +63,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(uomList);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -85,9 +85,9 @@ namespace PrineTec.Controllers
                 UnitOfMeasureDto unitOfMeasureDto = await _unitOfMeasureService.CreateUpdateAsync(uom);
                 return Ok(unitOfMeasureDto);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 

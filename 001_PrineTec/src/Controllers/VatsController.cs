@@ -38,9 +38,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(vat);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -63,9 +63,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(vatList);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
@@ -89,9 +89,9 @@ namespace PrineTec.Controllers
                 }
                 return Ok(vat);
             }
-            catch (Exception lc)
+            catch (Exception ex)
             {
-                return BadRequest(lc.Message);
+                return BadRequest(ex.Message);
             }
         }
 
