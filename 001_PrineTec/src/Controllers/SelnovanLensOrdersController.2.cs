@@ -34,11 +34,11 @@ namespace PrineTec.Controllers
             var supplierId = (string)Request.Headers["supplierId"];
             var topicId = (string)Request.Headers["topicId"];
 
-            var pm = new SelnovanIOManager(ConfigurationHelper.MELRATRAConnectionString, user, accessKeyId,
+            var selnovanIOManager = new SelnovanIOManager(ConfigurationHelper.MELRATRAConnectionString, user, accessKeyId,
                 secretAccessKey, sendJobURL, readJobResultURL, clientSupplierId, serialNumber, companyCode,
                 supplierId, topicId);
-            await pm.SendJobAsync(json, externalSystemJobId);
-            var result = await pm.ReadJobResultWithWaitAsync(externalSystemJobId, 180);
+            await selnovanIOManager.SendJobAsync(json, externalSystemJobId);
+            var result = await selnovanIOManager.ReadJobResultWithWaitAsync(externalSystemJobId, 180);
             if (result == null)
                 return null;
 
