@@ -23,7 +23,7 @@ namespace PrineTec.Helpers
             {
                 prefix = "04";
             }
-            if (!int.TryParse(prefix, out var outppp) || prefix.Length > 3)
+            if (!int.TryParse(prefix, out var parsedPrefix) || prefix.Length > 3)
             {
                 //if prefix is not numeric or len is greater than 3 the card cannot be saved into database Fidelity card (18 char) or voucher(11)
                 throw new Exception("The configured barcode " + prefix + " is not valid. It must be numeric with a maximum of 3 characters");
