@@ -42,7 +42,7 @@ namespace PrineTec.Controllers
             if (result == null)
                 return null;
 
-            var res = new JobResultDTO
+            return new JobResultDTO
             {
                 SelnovanOrderNumber = result.SelnovanOrderNumber,
                 ElaboratedOn = result.ElaboratedOn,
@@ -52,8 +52,6 @@ namespace PrineTec.Controllers
                 ReceiptHandle = result.ReceiptHandle
 
             };
-
-            return res;
 
         }
     }

@@ -14,8 +14,7 @@ namespace PrineTec.Helpers
         {
             ReflectionDictionary dictionary = new();
             dictionary.GetDataStoreSchema(typeof(Contacts).Assembly);
-            IDataLayer layer = XpoDefault.GetDataLayer(ConfigurationHelper.MELRATRAConnectionString, dictionary, AutoCreateOption.SchemaAlreadyExists, out objectsToDisposeOnDisconnect);
-            return layer;
+            return XpoDefault.GetDataLayer(ConfigurationHelper.MELRATRAConnectionString, dictionary, AutoCreateOption.SchemaAlreadyExists, out objectsToDisposeOnDisconnect);
         }
         public static string GenerateNewCardBarcodeEAN13(UnitOfWork transactionUnitOfWork, string keyTable, string prefix)
         {
@@ -55,8 +54,7 @@ namespace PrineTec.Helpers
             }
             //EAN13 requirement
             var cardNumberWithZero = prefix + counterString.PadLeft(paddingDigitLen, '0') + externalIdCardString;
-            var qrcodeString = CalculateEan13(cardNumberWithZero);
-            return qrcodeString;
+            return CalculateEan13(cardNumberWithZero);
         }
  
         public static string CalculateEan13(string input12char)

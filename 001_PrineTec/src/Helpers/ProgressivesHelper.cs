@@ -21,8 +21,7 @@ namespace PrineTec.Helpers
         {
             ReflectionDictionary dictionary = new ReflectionDictionary();
             dictionary.GetDataStoreSchema(typeof(Contacts).Assembly);
-            IDataLayer dl = XpoDefault.GetDataLayer(ConfigurationHelper.MELRATRAConnectionString, dictionary, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists, out objectsToDisposeOnDisconnect);
-            return dl;
+            return XpoDefault.GetDataLayer(ConfigurationHelper.MELRATRAConnectionString, dictionary, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists, out objectsToDisposeOnDisconnect);
         }
 
         public static string GenerateNewCardBarcodeEAN13(UnitOfWork transactionUnitOfWork, string keyTable, string prefix)
