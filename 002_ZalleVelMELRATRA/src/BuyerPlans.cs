@@ -369,11 +369,11 @@ public class BuyerPlans : XPLiteObject {
                 // overwritten here with the final sum. Example: styles of 4 and 6 give a line
                 // first created with 4, then set to 10.
                 if (PurchaseOrder != null) {
-                    var fproducts = PurchaseOrder.PurchaseOrderProductsCollection
+                    var productLine = PurchaseOrder.PurchaseOrderProductsCollection
                         .Where(po => po.ProductId == bpProduct.ProductId)
                         .FirstOrDefault();
-                    if (fproducts != null) {
-                        fproducts.Quantity = tquantity;
+                    if (productLine != null) {
+                        productLine.Quantity = tquantity;
                     }
                 }
             }
