@@ -698,10 +698,10 @@ namespace ZalleVel.MELRATRA
             paramProductId.Size = 4;
             paramProductId.DbType = DevExpress.Xpo.DB.DBColumnType.String;
             paramProductId.Direction = SprocParameterDirection.Output;
-            SelectedData queryDateData = Session.ExecuteSprocParametrized
+            SelectedData procedureResult = Session.ExecuteSprocParametrized
                 ("MELRATRAProductsGetNextProductId", paramProductId);
 
-            return GetOutParameter(queryDateData, paramProductId.ParameterName ) as string;
+            return GetOutParameter(procedureResult, paramProductId.ParameterName ) as string;
         }
 
         /// <summary>
