@@ -270,11 +270,9 @@ public class BuyerPlans : XPLiteObject {
         }
 
 
-        IEnumerable<BuyerPlanStores> logisticStoresList = buyerPlanStores.Where(bps => bps.LogisticStoreId != null && bps.LogisticStoreId.StoreId > 0)
-                                                                          .GroupBy(bps => bps.LogisticStoreId.StoreId)
-                                                                          .Select(bps => bps.First());
-
-        return logisticStoresList;
+        return buyerPlanStores.Where(bps => bps.LogisticStoreId != null && bps.LogisticStoreId.StoreId > 0)
+                              .GroupBy(bps => bps.LogisticStoreId.StoreId)
+                              .Select(bps => bps.First());
     }
 
     /// <summary>
