@@ -281,7 +281,7 @@ public class BuyerPlans : XPLiteObject {
     /// when no designer is set.
     /// </summary>
     PurchaseOrders CreatePurchaseOrderHeader() {
-        PurchaseOrders PurchaseOrder = new PurchaseOrders(Session) {
+        return new PurchaseOrders(Session) {
             PurchaseOrderGuid = Guid.NewGuid(),
             BuyerPlanId = this,
             CreateTime = DateTime.Now,
@@ -299,7 +299,6 @@ public class BuyerPlans : XPLiteObject {
             SeasonId = this.SeasonId,
             SupplierId = this.SupplierId,
         };
-        return PurchaseOrder;
     }
 
     /// <summary>
