@@ -54,53 +54,53 @@ namespace SydaBex.Services
                     .ThenBy(x => x.RegistrationNumber)
                     .ThenBy(x => x.RowNumber);
 
-            foreach (AccountantRegistrations acRg in accountantRegistrations)
+            foreach (AccountantRegistrations accountantRegistration in accountantRegistrations)
             {
-                AccountantRegistrationDto accountantRegistrationDto = MapXpoToDto(acRg);
+                AccountantRegistrationDto accountantRegistrationDto = MapXpoToDto(accountantRegistration);
                 result.Add(accountantRegistrationDto);
             }
 
             return result;
         }
 
-        private AccountantRegistrationDto MapXpoToDto(AccountantRegistrations acRg)
+        private AccountantRegistrationDto MapXpoToDto(AccountantRegistrations accountantRegistration)
         {
             var accountantRegistrationDto = new AccountantRegistrationDto()
             {
-                InternalId = acRg.AccountantRegistrationGuid,
-                AccountantRegistrationId = acRg.AccountantRegistrationId,
-                CompanyId = acRg.CompanyId.CompanyId,
-                CompanyCode = acRg.CompanyId.Code,
-                StoreId = acRg.StoreId.StoreId,
-                StoreCode = acRg.StoreId.Code,
-                RegistrationNumber = acRg.RegistrationNumber,
-                RowNumber = acRg.RowNumber,
-                RegistrationDate = acRg.Date,
-                AccountantCause = acRg.AccountantCause,
-                AccountantCode = acRg.AccountantCode,
-                DocumentNumber = acRg.DocumentNumber,
-                DocumentDate = acRg.DocumentDate,
-                Debit = acRg.Debit,
-                Credit = acRg.Credit,
-                DebitCreditSign = acRg.DebitCreditSign,
-                ValueVatExcluded = acRg.ValueVatExcluded,
-                VatCode = acRg.VatCode,
-                VatRate = acRg.VatRate,
-                VatValue = acRg.VatValue,
-                Notes = acRg.Notes,
-                CreateTime = acRg.CreateTime,
-                RegistrationType = acRg.RegistrationType,
-                TotalDocumentValue = acRg.TotalDocumentValue,
-                TotalDocumentVatValue = acRg.TotalDocumentVatValue,
-                CurrencyId = acRg.StoreId.CountryId.CurrencyId.CurrencyId,
-                StoreExternalCode = acRg.StoreId.ExternalCode,
-                CountryVatCode = acRg.VatCode,
+                InternalId = accountantRegistration.AccountantRegistrationGuid,
+                AccountantRegistrationId = accountantRegistration.AccountantRegistrationId,
+                CompanyId = accountantRegistration.CompanyId.CompanyId,
+                CompanyCode = accountantRegistration.CompanyId.Code,
+                StoreId = accountantRegistration.StoreId.StoreId,
+                StoreCode = accountantRegistration.StoreId.Code,
+                RegistrationNumber = accountantRegistration.RegistrationNumber,
+                RowNumber = accountantRegistration.RowNumber,
+                RegistrationDate = accountantRegistration.Date,
+                AccountantCause = accountantRegistration.AccountantCause,
+                AccountantCode = accountantRegistration.AccountantCode,
+                DocumentNumber = accountantRegistration.DocumentNumber,
+                DocumentDate = accountantRegistration.DocumentDate,
+                Debit = accountantRegistration.Debit,
+                Credit = accountantRegistration.Credit,
+                DebitCreditSign = accountantRegistration.DebitCreditSign,
+                ValueVatExcluded = accountantRegistration.ValueVatExcluded,
+                VatCode = accountantRegistration.VatCode,
+                VatRate = accountantRegistration.VatRate,
+                VatValue = accountantRegistration.VatValue,
+                Notes = accountantRegistration.Notes,
+                CreateTime = accountantRegistration.CreateTime,
+                RegistrationType = accountantRegistration.RegistrationType,
+                TotalDocumentValue = accountantRegistration.TotalDocumentValue,
+                TotalDocumentVatValue = accountantRegistration.TotalDocumentVatValue,
+                CurrencyId = accountantRegistration.StoreId.CountryId.CurrencyId.CurrencyId,
+                StoreExternalCode = accountantRegistration.StoreId.ExternalCode,
+                CountryVatCode = accountantRegistration.VatCode,
             };
             // ContactId is optional on an entry; without this check a missing contact would throw
             // when the DTO is built.
-            if (acRg.ContactId != null)
+            if (accountantRegistration.ContactId != null)
             {
-                accountantRegistrationDto.ContactId = acRg.ContactId.ContactId;
+                accountantRegistrationDto.ContactId = accountantRegistration.ContactId.ContactId;
             }
 
             return accountantRegistrationDto;
