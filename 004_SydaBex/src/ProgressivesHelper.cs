@@ -61,37 +61,37 @@ namespace SydaBex
 					Counter = 1
 				};
 			}
-			int num = 1;
-			string text = progressives.Counter.ToString();
+			int checkDigitLength = 1;
+			string counter = progressives.Counter.ToString();
 			// The random suffix runs from 0 to 98 and is always 2 digits long.
-			string text2 = Random.Shared.Next(99).ToString("00");
+			string randomSuffix = Random.Shared.Next(99).ToString("00");
 			// Counter width = 13 - prefix - suffix - 1 for the check digit. For example, prefix
 			// "04" with suffix "57" gives 8, so the body is 12 digits. PadLeft does not truncate,
 			// so a longer counter makes a longer code.
-			int num2 = 13 - (prefix.Length + text2.Length + num);
-			if (num2 < 0 || num2 > 13)
+			int counterWidth = 13 - (prefix.Length + randomSuffix.Length + checkDigitLength);
+			if (counterWidth < 0 || counterWidth > 13)
 			{
 				throw new Exception("The calculate barcode lenght is invalid. Check the barcode prefix for FidelityCard/Voucher");
 			}
-			return CalculateEan13(prefix + text.PadLeft(num2, '0') + text2);
+			return CalculateEan13(prefix + counter.PadLeft(counterWidth, '0') + randomSuffix);
 		}
 
 		public static string CalculateEan13(string input12char)
 		{
-			string text = input12char;
-			int num = 0;
-			int num2 = 0;
+			string code = input12char;
+			int sum = 0;
+			int digit = 0;
 			// Positions are counted from 1 at the left. Even positions get weight 3 and odd
 			// positions weight 1, which is the EAN-13 pattern for 12 digits.
-			for (int num3 = text.Length; num3 >= 1; num3--)
+			for (int position = code.Length; position >= 1; position--)
 			{
-				num2 = Convert.ToInt32(text.Substring(num3 - 1, 1));
-				num = ((num3 % 2 != 0) ? (num + num2) : (num + num2 * 3));
+				digit = Convert.ToInt32(code.Substring(position - 1, 1));
+				sum = ((position % 2 != 0) ? (sum + digit) : (sum + digit * 3));
 			}
 			// Check digit = (10 - sum mod 10) mod 10. For example, a sum of 87 gives 3, and a sum
 			// of 90 gives 0.
-			int num4 = (10 - num % 10) % 10;
-			return $"{text}{num4}";
+			int checkDigit = (10 - sum % 10) % 10;
+			return $"{code}{checkDigit}";
 		}
 	}
 }
