@@ -149,26 +149,26 @@ namespace SydaBex.Services
         /// </summary>
         public async Task ConvertXMLToStoreVisitorTimeSlot(string xml)
         {
-            XmlSerializer nXmlSerializer = new XmlSerializer(typeof(Metrics));
+            XmlSerializer xmlSerializer = new XmlSerializer(typeof(Metrics));
 
             StringReader stringReader = new StringReader(xml);
 
-            Metrics matrics = (Metrics)nXmlSerializer.Deserialize(stringReader);
+            Metrics metrics = (Metrics)xmlSerializer.Deserialize(stringReader);
 
             // SiteId must equal a store Code.
-            var iposStoreXpo = unitOfWork.Query<Stores>().FirstOrDefault(x => x.Code == matrics.SiteId);
+            var iposStoreXpo = unitOfWork.Query<Stores>().FirstOrDefault(x => x.Code == metrics.SiteId);
             if (iposStoreXpo == null)
             {
-                throw new Exception("SiteId " + matrics.SiteId + " is incorrectly configured on the people counter. Cannot find a store with StoreCode=" + matrics.SiteId);
+                throw new Exception("SiteId " + metrics.SiteId + " is incorrectly configured on the people counter. Cannot find a store with StoreCode=" + metrics.SiteId);
             }
 
             // An empty Count list makes FirstOrDefault return null and throws here.
-            var firstHour = matrics.ReportData.Report.Object.Count.FirstOrDefault().StartTime;
+            var firstHour = metrics.ReportData.Report.Object.Count.FirstOrDefault().StartTime;
             // The report date is combined with the time of day of the first slot; for example,
             // 2024-03-05 and a first slot at 09:00 give 2024-03-05 09:00.
-            var VisitorDate = matrics.ReportData.Report.Date + firstHour.TimeOfDay;
+            var VisitorDate = metrics.ReportData.Report.Date + firstHour.TimeOfDay;
 
-            var entranceNo = Convert.ToInt16(matrics.EntranceNumber);
+            var entranceNo = Convert.ToInt16(metrics.EntranceNumber);
             var visitor = new StoreVisitorDto()
             {
                 StoreCode = iposStoreXpo.Code,
@@ -178,7 +178,7 @@ namespace SydaBex.Services
 
             // Slot counts are summed into one record; Convert.ToInt16 throws on values above
             // 32767, and a sum past that limit overflows.
-            foreach (var count in matrics.ReportData.Report.Object.Count)
+            foreach (var count in metrics.ReportData.Report.Object.Count)
             {
                 visitor.CountIn += Convert.ToInt16(count.Enters);
                 visitor.CountOut += Convert.ToInt16(count.Exits);
