@@ -82,10 +82,10 @@ namespace SydaBex.Services
         /// Style auto-generation is on by default here, while size class changes are off by
         /// default.
         /// </summary>
-        public ProductService(UnitOfWork unitOfWork, bool autoGenerateStyle = true, bool canChangeSizeCLass = false) : base(unitOfWork)
+        public ProductService(UnitOfWork unitOfWork, bool autoGenerateStyle = true, bool canChangeSizeClass = false) : base(unitOfWork)
         {
             _autoGenerateStyle = autoGenerateStyle;
-            _canChangeSizeClass = canChangeSizeCLass;
+            _canChangeSizeClass = canChangeSizeClass;
             ReadDefaults();
             LoadRegistryCollections();
         }
