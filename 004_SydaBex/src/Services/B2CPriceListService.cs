@@ -53,7 +53,7 @@ namespace SydaBex.Services
 
         private B2CPriceListDto MapXpoToDto(B2CPriceLists b2CPriceListsXpo)
         {
-            B2CPriceListDto companyDtoObj = new B2CPriceListDto()
+            return new B2CPriceListDto()
             {
                 ExternalId = b2CPriceListsXpo.ExternalCode,
                 StoreId = b2CPriceListsXpo.StoreId.StoreId,
@@ -62,8 +62,6 @@ namespace SydaBex.Services
                 EndDate = b2CPriceListsXpo.EndDate,
                 Notes = b2CPriceListsXpo.Notes,
             };
-
-            return companyDtoObj;
         }
 
         public async Task<B2CPriceListDto> CreateUpdateAsync(B2CPriceListDto b2CPriceListDto)

@@ -262,8 +262,7 @@ namespace SydaBex.Services
 
                 // The DTO is built with the outer unitOfWork although the entity belongs to
                 // tempUnitOfWork, which is disposed in the finally block once this returns.
-                var fidelityCardDtoResult = new FidelityCardDto(unitOfWork, fidelityCardToCreateXpo);
-                return fidelityCardDtoResult;
+                return new FidelityCardDto(unitOfWork, fidelityCardToCreateXpo);
             }
             catch (Exception)
             {

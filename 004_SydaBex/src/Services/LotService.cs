@@ -34,9 +34,7 @@ namespace SydaBex.Services
             var seasonsXpo = await unitOfWork.Query<Seasons>().ToListAsync();
             // Only SeasonType 0 rows are lots; the filter is never applied and all seasons are
             // loaded before filtering in memory.
-            var lotsDto = seasonsXpo.Where(s => s.SeasonType == 0).Select(x => MapXpoToDto(x)).ToList();
-
-            return lotsDto;
+            return seasonsXpo.Where(s => s.SeasonType == 0).Select(x => MapXpoToDto(x)).ToList();
         }
 
         private LotDto MapXpoToDto(Seasons lotXpo)

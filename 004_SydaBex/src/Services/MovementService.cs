@@ -232,9 +232,7 @@ namespace SydaBex.Services
 
             var movementsXpo = await query.OrderBy(x => x.ModifyTime).ToListAsync();
 
-            var movementDtos = movementsXpo.ConvertAll(x => MapXpoToDto(x));
-
-            return movementDtos;
+            return movementsXpo.ConvertAll(x => MapXpoToDto(x));
         }
 
         private void ValidateMovementDto(MovementDto movementDto)

@@ -81,9 +81,7 @@ namespace SydaBex.Services
 
             var r = sqlResult.ResultSet[1].Rows[0].Values;
 
-            var ret = Convert.ToInt32(r[0]);
-
-            return ret;
+            return Convert.ToInt32(r[0]);
         }
 
         public async Task<List<OrderDto>> GetListAsync(DateStoreListFilter filter)

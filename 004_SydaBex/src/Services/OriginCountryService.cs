@@ -36,8 +36,7 @@ namespace SydaBex.Services
                 // existence.
                 throw new Exception("The following color does not exist");
             }
-            var originCountriesDto = MapXpoToDto(originCountriesXpo);
-            return originCountriesDto;
+            return MapXpoToDto(originCountriesXpo);
         }
 
         public async Task<List<OriginCountryDto>> GetListAsync(DateListFilter filter)

@@ -32,8 +32,7 @@ namespace SydaBex.Services
             {
                 throw new Exception("The PriceListDetail with the specified PriceListDetailId does not exist");
             }
-            var PriceListDetailDto = MapXpoToDto(PriceListDetailXpo);
-            return PriceListDetailDto;
+            return MapXpoToDto(PriceListDetailXpo);
         }
 
         public async Task<PriceListDetailDto> GetAsync(int priceListId, string productId)
@@ -43,8 +42,7 @@ namespace SydaBex.Services
             {
                 throw new Exception("The PriceListDetail with the specified PriceListId or ProductId does not exist");
             }
-            var priceListDetailDto = MapXpoToDto(priceListDetailXpo);
-            return priceListDetailDto;
+            return MapXpoToDto(priceListDetailXpo);
         }
         public async Task<List<PriceListDetailDto>> GetListAsync(PriceListFilter filter)
         {

@@ -40,9 +40,7 @@ namespace SydaBex.Services
                 throw new Exception($"StoreDayClose not found for this id {id}");
             }
 
-            var storeDayCloseDto = MapXpoToDto(sdc);
-
-            return storeDayCloseDto;
+            return MapXpoToDto(sdc);
         }
 
         /// <summary>

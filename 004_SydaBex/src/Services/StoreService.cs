@@ -63,8 +63,7 @@ namespace SydaBex.Services
             GetTimeFromTableUpdate("Stores");
             var xpoData = await unitOfWork.Query<Stores>().ToListAsync();
 
-            List<StoreDto> result = xpoData.Select(x => MapXpoToDTO(x)).ToList();
-            return result;
+            return xpoData.Select(x => MapXpoToDTO(x)).ToList();
         }
 
         /// <summary>

@@ -64,8 +64,7 @@ namespace SydaBex.Services
             }
 
             var XpoDataList = await xpoData.OrderBy(x => x.Date).ToListAsync();
-            var storeVisitors = XpoDataList.Select(x => MapXpoToDto(x)).ToList();
-            return storeVisitors;
+            return XpoDataList.Select(x => MapXpoToDto(x)).ToList();
         }
 
         private StoreVisitorDto MapXpoToDto(StoreVisitors storeVisitorXpo)

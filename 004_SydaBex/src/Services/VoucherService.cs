@@ -326,9 +326,7 @@ namespace SydaBex.Services
                 if (await unitOfWork.Query<Contacts>().FirstOrDefaultAsync(x => x.ContactId == contactId) == null)
                     return null;
 
-                var query = await unitOfWork.Query<Vouchers>().Where(v => v.ContactId == contactId).Select(i => new VoucherDto(unitOfWork, i)).ToListAsync();
-
-                return query;
+                return await unitOfWork.Query<Vouchers>().Where(v => v.ContactId == contactId).Select(i => new VoucherDto(unitOfWork, i)).ToListAsync();
             }
             catch (Exception)
             {
