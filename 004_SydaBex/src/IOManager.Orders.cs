@@ -90,7 +90,7 @@ namespace SydaBex
                 // Example: ordered 5, fulfilled 2, refunded 1 gives 2 reserved. Refund movements
                 // carry negative quantities, so subtracting them raises the result; ordered 5,
                 // fulfilled 2, refunded -1 gives 4.
-                decimal ReservedQty = (decimal)(orderDetail.Quantity - fulfillmentsQuantity - refundsQuantity);
+                decimal ReservedQty = orderDetail.Quantity - fulfillmentsQuantity - refundsQuantity;
                 // Rows with nothing left open, or with a negative result, get no reservation
                 // movement.
                 if (ReservedQty > 0)
@@ -192,11 +192,11 @@ namespace SydaBex
                     Quantity = orderDetail.OrderedQuantity,
                     StyleId = orderDetail.StyleId.StyleId,
                     StyleCode = orderDetail.StyleId.Code,
-                    RowDiscountValue = (decimal)orderDetail.DiscountValue,
+                    RowDiscountValue = orderDetail.DiscountValue,
                     RowType = orderDetail.RowType,
                     VatCode = orderDetail.VatId?.Code,
-                    VatRate = (decimal)orderDetail.VatRate,
-                    VatValue = (decimal)orderDetail.VatRate * (decimal)orderDetail.NetRowValueVatIncluded,
+                    VatRate = orderDetail.VatRate,
+                    VatValue = orderDetail.VatRate * (decimal)orderDetail.NetRowValueVatIncluded,
                 };
                 orderDetailDto.OrderDetailDiscounts = new List<OrderDetailDiscountsDTO>();
                 foreach (var ordDetailDisc in orderDetail.OrderDetailDiscountsCollection)
