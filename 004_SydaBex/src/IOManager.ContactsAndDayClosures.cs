@@ -210,9 +210,7 @@ namespace SydaBex
         /// </summary>
         public Contacts GetContactByEmail(string email)
         {
-            Contacts contact = unitOfWork.FindObject<Contacts>(CriteriaOperator.Parse("Email= ?", email));
-
-            return contact;
+            return unitOfWork.FindObject<Contacts>(CriteriaOperator.Parse("Email= ?", email));
         }
 
         #endregion Customers

@@ -313,7 +313,7 @@ namespace SydaBex
         /// </summary>
         public VoucherMovements GenerateVoucherMovements(Vouchers voucher, DevExpress.Xpo.UnitOfWork unitOfWork, decimal amount)
         {
-            var movement = new VoucherMovements(unitOfWork)
+            return new VoucherMovements(unitOfWork)
             {
                 VoucherCode = voucher.VoucherCode,
                 StoreId = voucher.StoreId,
@@ -325,7 +325,6 @@ namespace SydaBex
                 Value = amount,
                 ReceiptId = null,
             };
-            return movement;
         }
 
 
@@ -340,7 +339,7 @@ namespace SydaBex
                .Max(x => x.VoucherNumber);
 
 
-            Vouchers vouchers = new Vouchers(unitOfWork)
+            return new Vouchers(unitOfWork)
             {
                 VoucherCode = code,
                 VoucherGeneratorId = voucherGenerators,
@@ -358,7 +357,6 @@ namespace SydaBex
                 CreateTime = DateTime.Now,
                 ValidityStartDate = DateTime.Now.Date
             };
-            return vouchers;
         }
 
         public Vouchers GetVoucherByVoucherCode(string VoucherCode)

@@ -573,7 +573,7 @@ namespace SydaBex
         private Movements CreateSalesMovement(Currencies currency, Receipts receipt,
             FidelityCards fidelityCard, Causes saleCause, CountryVats countryVat, OrderDetailDTO orderDetailsDTO, int orderNumber)
         {
-            var movement = new Movements(unitOfWork)
+            return new Movements(unitOfWork)
             {
                 MovementNumber = 0,
                 StoreId = receipt.StoreId,
@@ -599,7 +599,6 @@ namespace SydaBex
                 ReceiptRowIndex = orderDetailsDTO.RowNumber,
                 Barcode = orderDetailsDTO.Barcode
             };
-            return movement;
         }
 
         /// <summary>
@@ -612,7 +611,7 @@ namespace SydaBex
             var day = orderDTO.CreateTime.Date;
             // Cause 111 is the reservation cause used for these movements.
             var res_cause = unitOfWork.GetObjectByKey<Causes>(111);
-            var mov = new Movements(unitOfWork)
+            return new Movements(unitOfWork)
             {
                 MovementNumber = 0,
                 StoreId = store,
@@ -627,7 +626,6 @@ namespace SydaBex
                 CSO = 'C',
                 Notes = orderDTO.OrderNumber.ToString()
             };
-            return mov;
         }
     }
 }

@@ -367,7 +367,7 @@ namespace SydaBex
 
         public List<StoreDto> GetStores()
         {
-            var stores = (from x in new XPQuery<Stores>(unitOfWork)
+            return (from x in new XPQuery<Stores>(unitOfWork)
                                    select new StoreDto
                                    {
                                        Code = x.Code,
@@ -394,8 +394,6 @@ namespace SydaBex
                                        IsWarehouse = x.IsWarehouse,
                                        Notes = x.Notes                                       
                                    }).ToList();
-
-            return stores;
         }
 
         /// <summary>

@@ -91,8 +91,7 @@ namespace SydaBex
             SprocResult ret = unitOfWork.ExecuteSprocParametrized("GetNextProgressiveAndIncrement", paramStore, paramCashRegister, paramTableName, paramYear, paramNextProgr);
             // The first column of the second result set is turned into a string, so a numeric
             // progressive such as 42 comes back as "42".
-            string result = ret.ResultSet[1].Rows[0].Values[0].ToString();
-            return result;
+            return ret.ResultSet[1].Rows[0].Values[0].ToString();
         }
     }
 }

@@ -183,8 +183,7 @@ namespace SydaBex
         {
             // Both ends are strict: a list whose StartDate or EndDate equals the current instant
             // does not match. When several lists overlap, whichever the query returns first wins.
-            B2CPriceLists b2CPriceList = await unitOfWork.Query<B2CPriceLists>().FirstOrDefaultAsync(x => x.StoreId.StoreId == storeId && x.StartDate < DateTime.Now && x.EndDate > DateTime.Now);
-            return b2CPriceList;
+            return await unitOfWork.Query<B2CPriceLists>().FirstOrDefaultAsync(x => x.StoreId.StoreId == storeId && x.StartDate < DateTime.Now && x.EndDate > DateTime.Now);
         }
 
         public List<PriceDto> GetPrices(string storeCode, DateTime updatedBefore, DateTime updatedAfter)
@@ -211,7 +210,7 @@ namespace SydaBex
             // Each row is mapped to PricesOut by position, so the column order in the SELECT must
             // stay in step with that type's members: store code, product code, net price, modify
             // time.
-            var prices = unitOfWork.GetObjectsFromQuery<PricesOut>(exec, storeCode, updatedBefore, updatedAfter)
+            return unitOfWork.GetObjectsFromQuery<PricesOut>(exec, storeCode, updatedBefore, updatedAfter)
                 .Select(x => new PriceDto
                 {
                     StoreCode = x.StoreCode,
@@ -220,8 +219,6 @@ namespace SydaBex
                     ModifyTime=x.ModifyTime
                 })
                 .ToList();
-
-            return prices;
         }
         /// <summary>
         /// Families are matched on Code and subfamilies on ExternalId. The changes are committed
