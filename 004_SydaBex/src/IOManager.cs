@@ -159,8 +159,8 @@ namespace SydaBex
             Seasons season = await unitOfWork.Query<Seasons>().FirstOrDefaultAsync(x => x.Code == "-");
             defaultSeason=season;
 
-            Sizes ddl = await unitOfWork.Query<Sizes>().FirstOrDefaultAsync(x => x.Code == "-");
-             defaultSize=ddl;
+            Sizes size = await unitOfWork.Query<Sizes>().FirstOrDefaultAsync(x => x.Code == "-");
+             defaultSize=size;
 
             Colors color = await unitOfWork.Query<Colors>().FirstOrDefaultAsync(x => x.Code == "-");
             defaultColor=color;
@@ -168,8 +168,8 @@ namespace SydaBex
             BarcodeTypes barCode = await unitOfWork.Query<BarcodeTypes>().FirstOrDefaultAsync(x => x.Code == "E13");
            defaultBarcodeType=barCode;
 
-            Countries ddl1 = await unitOfWork.Query<Countries>().FirstOrDefaultAsync(x => x.CodeISO2 == "IT");
-             defaultCountry=ddl1;
+            Countries country = await unitOfWork.Query<Countries>().FirstOrDefaultAsync(x => x.CodeISO2 == "IT");
+             defaultCountry=country;
             // The default store is fetched by primary key 1, not by code.
             Stores store = await unitOfWork.GetObjectByKeyAsync<Stores>(1);
              defaultStore=store;
