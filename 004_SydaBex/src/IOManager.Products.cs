@@ -19,10 +19,10 @@ namespace SydaBex
             // Both bounds are exclusive, so a product modified exactly at updateAfter or
             // updateBefore is left out. Consecutive windows sharing a boundary will skip records
             // stamped on that instant.
-            var productDtos = new XPQuery<Products>(unitOfWork)
+            var products = new XPQuery<Products>(unitOfWork)
                 .Where(x => x.ModifyTime > updateAfter
                     && x.ModifyTime < updateBefore);
-            foreach (var product in productDtos)
+            foreach (var product in products)
             {
                 var productDto = new ProductDto
                 {
@@ -74,11 +74,11 @@ namespace SydaBex
             var purchaseOrderOutDto = new List<PurchaseOrderDto>();
             // Same exclusive date window as for products, so records on either boundary instant
             // are skipped.
-            var purchaseOrderDtos = new XPQuery<PurchaseOrders>(unitOfWork)
+            var purchaseOrders = new XPQuery<PurchaseOrders>(unitOfWork)
                .Where(x => x.ModifyTime > updateAfter
                    && x.ModifyTime < updateBefore);
 
-            foreach (var purchaseOrder in purchaseOrderDtos)
+            foreach (var purchaseOrder in purchaseOrders)
             {
                 PurchaseOrderDto purchaseOrderDto = new()
                 {
