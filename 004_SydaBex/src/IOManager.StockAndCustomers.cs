@@ -149,19 +149,19 @@ namespace SydaBex
             List<MovementAggregates> storeList = new List<MovementAggregates>();
             // Resolves the barcode to its style once. All aggregates below are filtered by that
             // style's id.
-            StyleBarcodes style = unitOfWork.FindObject<StyleBarcodes>(CriteriaOperator.Parse("Barcode=?", barcode));
-            if (style == null) return stocks;
+            StyleBarcodes styleBarcode = unitOfWork.FindObject<StyleBarcodes>(CriteriaOperator.Parse("Barcode=?", barcode));
+            if (styleBarcode == null) return stocks;
             if (storeCode == null)
             {
                 // Grouping by store and taking the first row yields one entry per store that has
                 // movements this year. Those rows supply only the store and ModifyTime, and the
                 // quantity is recomputed below.
-                storeList = aggregateView.Where(x => x.StyleId.StyleId == style.StyleId.StyleId && x.Year == System.DateTime.Now.Year).GroupBy(item => item.StoreId).Select(group => group.First()).ToList();
+                storeList = aggregateView.Where(x => x.StyleId.StyleId == styleBarcode.StyleId.StyleId && x.Year == System.DateTime.Now.Year).GroupBy(item => item.StoreId).Select(group => group.First()).ToList();
             }
             else
             {
                 // With a store code the result has at most one entry, for that store.
-                storeList = aggregateView.Where(x => x.StyleId.StyleId == style.StyleId.StyleId && x.StoreId.Code == storeCode && x.Year == System.DateTime.Now.Year).GroupBy(item => item.StoreId).Select(group => group.First()).ToList();
+                storeList = aggregateView.Where(x => x.StyleId.StyleId == styleBarcode.StyleId.StyleId && x.StoreId.Code == storeCode && x.Year == System.DateTime.Now.Year).GroupBy(item => item.StoreId).Select(group => group.First()).ToList();
             }
 
 
@@ -169,17 +169,17 @@ namespace SydaBex
             {
                 // ModifyTime comes from whichever aggregate row was first in its group, not
                 // necessarily the latest one.
-                StockDto stock = new StockDto() { StoreCode = item.StoreId.Code, Barcode = style.Barcode, ModifyTime = item.ModifyTime };
+                StockDto stock = new StockDto() { StoreCode = item.StoreId.Code, Barcode = styleBarcode.Barcode, ModifyTime = item.ModifyTime };
                 if (storeCode == null)
                 {
                     // Available quantity is the signed sum of this year's movements for the style
                     // in the store. For example, 10 received with sign +1 and 3 sold with sign -1
                     // gives 7.
-                    stock.AvailableQuantity = aggregateView.Where(x => x.StyleId.StyleId == style.StyleId.StyleId && x.StoreId.Code == item.StoreId.Code && x.Year == System.DateTime.Now.Year).Sum(x => x.Quantity * x.CauseGroupId.AvailableStockSign);
+                    stock.AvailableQuantity = aggregateView.Where(x => x.StyleId.StyleId == styleBarcode.StyleId.StyleId && x.StoreId.Code == item.StoreId.Code && x.Year == System.DateTime.Now.Year).Sum(x => x.Quantity * x.CauseGroupId.AvailableStockSign);
                 }
                 else
                 {
-                    stock.AvailableQuantity = aggregateView.Where(x => x.StyleId.StyleId == style.StyleId.StyleId && x.StoreId.Code == storeCode && x.Year == System.DateTime.Now.Year).Sum(x => x.Quantity * x.CauseGroupId.AvailableStockSign);
+                    stock.AvailableQuantity = aggregateView.Where(x => x.StyleId.StyleId == styleBarcode.StyleId.StyleId && x.StoreId.Code == storeCode && x.Year == System.DateTime.Now.Year).Sum(x => x.Quantity * x.CauseGroupId.AvailableStockSign);
                 }
 
                 stocks.Add(stock);
@@ -251,12 +251,12 @@ namespace SydaBex
         /// </summary>
         public string GetBarcodeFromStyle(int styleId)
         {
-            var style = new XPQuery<StyleBarcodes>(unitOfWork).Where(x => x.StyleId.StyleId == styleId).FirstOrDefault();
-            if (style == null)
+            var styleBarcode = new XPQuery<StyleBarcodes>(unitOfWork).Where(x => x.StyleId.StyleId == styleId).FirstOrDefault();
+            if (styleBarcode == null)
             {
                 return null;
             }
-            return style.Barcode;
+            return styleBarcode.Barcode;
         }
         /// <summary>
         /// Maps an internal key to its external one through ExportData rows with the given
