@@ -88,8 +88,8 @@ namespace SydaBex
         /// </summary>
         public int GetFidelityCardPoints(string cardBarcode)
         {
-            var fc2 = unitOfWork.FindObject<FidelityCards>(CriteriaOperator.Parse("CardBarcode = ?", cardBarcode));
-            if (fc2 == null)
+            var fidelityCard = unitOfWork.FindObject<FidelityCards>(CriteriaOperator.Parse("CardBarcode = ?", cardBarcode));
+            if (fidelityCard == null)
             {
                 return 0;
             }
@@ -97,7 +97,7 @@ namespace SydaBex
             var spParam = new SprocParameter()
             {
                 ParameterName = "@FidelityCardId",
-                Value = fc2.ContactId.ContactId,
+                Value = fidelityCard.ContactId.ContactId,
                 Direction = SprocParameterDirection.Input,
                 DbType = DBColumnType.Guid
             };
