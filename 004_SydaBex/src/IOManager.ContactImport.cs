@@ -78,11 +78,11 @@ namespace SydaBex
             // The card barcode is drawn inside its own unit of work and transaction on a separate
             // data layer, so the progressive counter is committed on its own and does not wait for
             // the caller's commit.
-            using var xpCollection = new UnitOfWork(ProgressivesHelper.CreateSimpleDataLayer(out var disposableObjects, ConnectionString));
+            using var transactionUnitOfWork = new UnitOfWork(ProgressivesHelper.CreateSimpleDataLayer(out var disposableObjects, ConnectionString));
             try
             {
-                await xpCollection.ExplicitBeginTransactionAsync();
-                string fidelityCardBarcodeEAN13 = ProgressivesHelper.GenerateNewCardBarcodeEAN13(xpCollection, nameof(FidelityCards), fidelityCardType.Prefix);
+                await transactionUnitOfWork.ExplicitBeginTransactionAsync();
+                string fidelityCardBarcodeEAN13 = ProgressivesHelper.GenerateNewCardBarcodeEAN13(transactionUnitOfWork, nameof(FidelityCards), fidelityCardType.Prefix);
                 // The card itself is created in the caller's unit of work, not the separate one,
                 // so it is saved only when the caller commits.
                 fc = new FidelityCards(uow)
@@ -94,13 +94,13 @@ namespace SydaBex
                     FidelityCardTypeId = fidelityCardType,
                     IsEnabled = true
                 };
-                await xpCollection.ExplicitCommitTransactionAsync();
+                await transactionUnitOfWork.ExplicitCommitTransactionAsync();
             }
             catch (Exception)
             {
                 // A failure rolls back only the separate transaction; the caller's unit of work is
                 // left as it was and the exception is passed on.
-                await xpCollection.ExplicitRollbackTransactionAsync();
+                await transactionUnitOfWork.ExplicitRollbackTransactionAsync();
                 throw;
             }
             finally
