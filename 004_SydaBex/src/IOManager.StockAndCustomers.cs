@@ -337,7 +337,7 @@ namespace SydaBex
             // Save writes immediately, so contacts saved before a failure stay saved.
             Session session0 = new Session();
             bool throwOnFirstError = true;
-            int subTot = 0;
+            int errorCount = 0;
 
             // Store key 1 and the country with ISO2 "IT" are the fallbacks when the DTO gives no
             // store or country.
@@ -515,7 +515,7 @@ namespace SydaBex
                 catch (Exception ex)
                 {
                     // Every failed contact is counted in the total logged at the end.
-                    subTot++;
+                    errorCount++;
                     LogHelper.LogError($"Could not import Customer {apiCustomer.ExternalId} {apiCustomer.FirstName} {apiCustomer.LastName}", ex);
 
                     if (!throwOnFirstError)
@@ -525,7 +525,7 @@ namespace SydaBex
                     }
                 }
             }
-            LogHelper.LogInfo($"Finished saving contacts (Error Count {subTot})");
+            LogHelper.LogInfo($"Finished saving contacts (Error Count {errorCount})");
         }
 
         /// <summary>
@@ -535,7 +535,7 @@ namespace SydaBex
         public async Task<ContactDto> SaveCustomerInDb(ContactDto apiCustomer)
         {
             bool throwOnFirstError = true;
-            int subTot = 0;
+            int errorCount = 0;
             Stores defaultStore = unitOfWork.GetObjectByKey<Stores>(1);
             Countries defaultCountry = unitOfWork.FindObject<Countries>(CriteriaOperator.Parse("CodeISO2='IT'"));
 
@@ -685,7 +685,7 @@ namespace SydaBex
             }
             catch (Exception ex)
             {
-                subTot++;
+                errorCount++;
                 LogHelper.LogError($"Could not import Customer {apiCustomer.ExternalId} {apiCustomer.FirstName} {apiCustomer.LastName}", ex);
 
                 if (throwOnFirstError)
@@ -694,7 +694,7 @@ namespace SydaBex
                     throw ex;
                 }
             }
-            LogHelper.LogInfo($"Finished saving contacts (Error Count {subTot})");
+            LogHelper.LogInfo($"Finished saving contacts (Error Count {errorCount})");
             return apiCustomer;
         }
     }
