@@ -93,7 +93,7 @@ namespace CyreFen.Connectors.Dradaren
                         // The contact on the invoice linked to the receipt wins over the receipt's
                         // own contact.
                         var contactId = unitOfWork.Query<Invoices>().FirstOrDefault(i => i.ReceiptId == receipt)?.ContactId ?? receipt.ContactId;
-                        var contact = (Contacts)contactId;
+                        var contact = contactId;
 
                         // The default country with key 1 feeds only the EU test for
                         // PIVAInternazionale. Nazione still reads the contact's own country, so it

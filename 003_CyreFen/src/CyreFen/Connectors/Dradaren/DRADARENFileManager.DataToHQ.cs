@@ -162,12 +162,12 @@ namespace CyreFen.Connectors.Dradaren
                                 //RIGA
                                 DocRif = typeCorr + movement.MovementTime.ToString("yyMMdd") + storeCodeSAP.Substring(2, 8) + "9",
                                 CodiceArticolo = movement.StyleId.ProductId.Code,
-                                Quantita = Math.Abs((decimal)movement.Quantity),
+                                Quantita = Math.Abs(movement.Quantity),
                                 CausaleRiga = movement.ReceiptId.TransactionSign == 1 ? "2" : "1",
-                                Lordo = Math.Round(movement.GrossUnitValueVatIncluded * (decimal)movement.Quantity, 2),
+                                Lordo = Math.Round(movement.GrossUnitValueVatIncluded * movement.Quantity, 2),
                                 Sconto = Math.Round(oldDiscountsNotVoucher, 2),
 
-                                PrezzoNetto = Math.Round(movement.GrossUnitValueVatIncluded * (decimal)movement.Quantity / (1 + (vatRate / 100)), 2),
+                                PrezzoNetto = Math.Round(movement.GrossUnitValueVatIncluded * movement.Quantity / (1 + (vatRate / 100)), 2),
                                 ScontoNetto = Math.Round(oldDiscountsNotVoucher / (1 + (vatRate / 100)), 2),
                                 ImponibileNetto = Math.Round((movement.NetRowValueVatIncluded + oldDiscountsVoucher) / (1 + (vatRate / 100)), 2),
 
@@ -195,7 +195,7 @@ namespace CyreFen.Connectors.Dradaren
                                             // The whole advance value goes out as a single
                                             // negative row with quantity 1, under article
                                             // ZANTICIPO.
-                                            var prezzoAnticipoUnitario = (decimal)order.AdvancePayedValue;
+                                            var prezzoAnticipoUnitario = order.AdvancePayedValue;
 
                                             allCorrRow.Add(new CorrispettiviExportRow
                                             {
@@ -288,7 +288,7 @@ namespace CyreFen.Connectors.Dradaren
                             // voucher code no longer matches a voucher throws and stops the run.
                             var unitVm = await unitOfWork.Query<Vouchers>().FirstOrDefaultAsync(x => x.VoucherCode == vm.VoucherCode);
 
-                            var prezzoNetto = Math.Round((decimal)vm.Value, 2);
+                            var prezzoNetto = Math.Round(vm.Value, 2);
 
                             allCorrRow.Add(new CorrispettiviExportRow
                             {
