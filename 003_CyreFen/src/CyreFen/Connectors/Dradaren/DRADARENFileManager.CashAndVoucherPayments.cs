@@ -122,8 +122,7 @@ namespace CyreFen.Connectors.Dradaren
 				.Where(rp => receiptIds.Contains(rp.ReceiptId.ReceiptId) && rp.VoucherGeneratorId.HasValue && voucherGeneratorsWithStyle.Contains(rp.VoucherGeneratorId.Value))
 				.SumAsync(rp => rp.Amount);
 
-			var cashAndVoucherPayments = cash.Values.Sum() + monetaryLoyaltyUsage.Values.Sum() + (sumAdvPayments + sumVGPaymentsWithStyle);
-			return cashAndVoucherPayments;
+			return cash.Values.Sum() + monetaryLoyaltyUsage.Values.Sum() + (sumAdvPayments + sumVGPaymentsWithStyle);
 		}
     }
 }
