@@ -332,9 +332,9 @@ namespace CyreFen.Connectors.Dradaren
                 
                 while (fromDirect < receiptsToExport.Count)
                 {
-                    decimal auxVariable = directTotalReceipts;
+                    decimal totalBeforeBatch = directTotalReceipts;
                     var directTotal = await CalculateTotalValueAsync(receiptsToExport.Skip(fromDirect).Take(1000).Select(x => x.ReceiptId).ToList());
-                    directTotalReceipts = auxVariable + directTotal;
+                    directTotalReceipts = totalBeforeBatch + directTotal;
                     fromDirect += 1000;
                 }
 
