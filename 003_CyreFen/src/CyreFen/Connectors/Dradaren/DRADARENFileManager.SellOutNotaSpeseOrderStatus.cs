@@ -75,7 +75,7 @@ namespace CyreFen.Connectors.Dradaren
                 {
                     var fileName = "E090_sellout_";
                     var list = group.ToList();
-                    // The on-demand flag goes in as the unitTest argument, which sends both the
+                    // The on-demand flag goes in as the onDemand argument, which sends both the
                     // main and the save copy into the on-demand folder.
                     await CreateCsv(list, fileName, group.Key, _onDemandFrom.HasValue);
                 }
@@ -269,7 +269,7 @@ namespace CyreFen.Connectors.Dradaren
             }
         }
 
-        private async Task CreateCsv<T>(List<T> exportRows, string fileName, DateTime? date = null, bool unitTest = false)
+        private async Task CreateCsv<T>(List<T> exportRows, string fileName, DateTime? date = null, bool onDemand = false)
         {
             var config = CsvConfiguration.FromAttributes<T>();
             // If no date is passed, the file is named after today.
@@ -286,14 +286,14 @@ namespace CyreFen.Connectors.Dradaren
             string exportFileName = $"{fileName}_{exportDate}_{exportTime}.csv";
 
             // Scrive nella cartella principale
-            using (var writer = new StreamWriter(Path.Combine(!unitTest ? _exportFilePath : _onDemandExportFilePath, exportFileName), false, Encoding.ASCII))
+            using (var writer = new StreamWriter(Path.Combine(!onDemand ? _exportFilePath : _onDemandExportFilePath, exportFileName), false, Encoding.ASCII))
             using (var csv = new CsvWriter(writer, config))
             {
                 await csv.WriteRecordsAsync(exportRows);
             }
 
             // Scrive nella cartella save
-            using (var writer = new StreamWriter(Path.Combine(!unitTest ? _saveExportFilePath : _onDemandExportFilePath, exportFileName), false, Encoding.ASCII))
+            using (var writer = new StreamWriter(Path.Combine(!onDemand ? _saveExportFilePath : _onDemandExportFilePath, exportFileName), false, Encoding.ASCII))
             using (var csv = new CsvWriter(writer, config))
             {
                 await csv.WriteRecordsAsync(exportRows);
