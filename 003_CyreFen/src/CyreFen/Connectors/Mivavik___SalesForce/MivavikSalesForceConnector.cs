@@ -186,7 +186,7 @@ public class MivavikSalesForceConnector : BravadorConnector
             
             // Queue keys that do not parse as a Guid are dropped silently and stay in the queue,
             // because only parsed ids are ever removed or marked failed.
-            var wiaa = receiptsQueueItems.Select(x => new
+            var queuedReceipts = receiptsQueueItems.Select(x => new
                 {
                     ReceiptId = Guid.TryParse(x.InternalKey, out var parsedId)
                         ? parsedId
@@ -195,13 +195,13 @@ public class MivavikSalesForceConnector : BravadorConnector
                 .Where(x =>  x.ReceiptId != Guid.Empty)
                 .ToList();
 
-            if (!wiaa.Any())
+            if (!queuedReceipts.Any())
             {
                 LogHelper.LogInfo("Queue is empty");
                 return;
             }
             
-            var receiptIds = wiaa.Select(q => q.ReceiptId).ToList();
+            var receiptIds = queuedReceipts.Select(q => q.ReceiptId).ToList();
             var receipt_s = GetReceipts(receiptIds);
 
             if (receipt_s.Count == 0)
