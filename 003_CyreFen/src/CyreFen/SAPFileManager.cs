@@ -1254,12 +1254,12 @@ namespace CyreFen
                             ExportINCRegistration(storeDay.AccountantRegistrations, progressiveNumber);
                         }
                     }
-                    catch (Exception se)
+                    catch (Exception ex)
                     {
                         errors++;
-                        LogHelper.LogError($"Error exporting Accountant registrations for Store {storeDay.StoreCode} Day {storeDay.DocumentDate}, skipping this day.", se);
-                        if (se.InnerException != null)
-                            LogHelper.LogError(se.InnerException.Message);
+                        LogHelper.LogError($"Error exporting Accountant registrations for Store {storeDay.StoreCode} Day {storeDay.DocumentDate}, skipping this day.", ex);
+                        if (ex.InnerException != null)
+                            LogHelper.LogError(ex.InnerException.Message);
                     }
                 }
 
