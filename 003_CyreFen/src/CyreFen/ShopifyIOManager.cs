@@ -649,7 +649,7 @@ namespace CyreFen
         /// </summary>
         private bool? GetMetafieldValueAsBool(string key, ListResult<MetaField> customerMetafields)
         {
-            var metafield = customerMetafields.Items.FirstOrDefault(mfMarketing => mfMarketing.Key == key);
+            var metafield = customerMetafields.Items.FirstOrDefault(mf => mf.Key == key);
             if (metafield == null)
             {
                 return null;
