@@ -1008,7 +1008,7 @@ namespace CyreFen
             // Positional record layout: the segment name is padded to 63, then each field follows
             // at its fixed width. Reservation and instance count appear twice on purpose, at the
             // end as well.
-            var ret = "E2J3XYI".PadRight(63) +
+            return "E2J3XYI".PadRight(63) +
                           cpudf.PadRight(1) +
                           handleunitexidintern.PadRight(1) +
                           material.PadRight(18) +
@@ -1110,7 +1110,6 @@ namespace CyreFen
                           noonuse34.PadRight(6) +
                           reservation.PadRight(8) +
                           Numero_massimo_di_istanze.PadRight(16);
-            return ret;
         }
         private string GetLinesForINCandCORFile(SapAccountantRegistrationRow row)
         {
@@ -1157,7 +1156,7 @@ namespace CyreFen
                 row.RegistrationType == 'V' ? "MWS" + row.StoreExternalCode :
                 row.RegistrationType == 'F' ? row.AccountantCode.PadRight(5) + row.StoreExternalCode.PadLeft(10, '0') : "";
 
-            var ret = headerPosition.PadRight(63) +
+            return headerPosition.PadRight(63) +
                       position.PadLeft(3) +
                       spaces.PadRight(27) +
                       bschl.PadRight(2) +
@@ -1189,8 +1188,6 @@ namespace CyreFen
                       spaces.PadRight(43) +
                       eParten1.PadRight(20) +
                       spaces.PadRight(122);
-
-            return ret;
         }
 
         private void ExportAccountantRegistrationToSAP()
@@ -1456,22 +1453,18 @@ namespace CyreFen
             // ExportData, keyed by id text and export type.
             var storeDayClose = unitOfWork.Query<StoreDayCloses>().ToList();
             var exportDataQuery = unitOfWork.Query<ExportData>();
-            var documentsNotExported = storeDayClose.Where(sdc => !exportDataQuery.Any(x => x.InternalKey == sdc.StoreDayCloseId.ToString() && x.ExportType == type)
+            return storeDayClose.Where(sdc => !exportDataQuery.Any(x => x.InternalKey == sdc.StoreDayCloseId.ToString() && x.ExportType == type)
                                             && sdc.StoreId.StoreId == storeId && sdc.ReceivedTime != null
                                             && sdc.CashRegister == 1
                                             ).ToList();
-
-            return documentsNotExported;
         }
 
         private List<DeliveryDocuments> GetDeliveryDocuments(int storeId)
         {
             var deliveryDocuments = unitOfWork.Query<DeliveryDocuments>().ToList();
             var exportDataQuery = unitOfWork.Query<ExportData>();
-            var documentsNotExported = deliveryDocuments.Where(dd => !exportDataQuery.Any(x => x.InternalKey == dd.DeliveryDocumentId.ToString() && x.ExportType == "MOV-DDT")
+            return deliveryDocuments.Where(dd => !exportDataQuery.Any(x => x.InternalKey == dd.DeliveryDocumentId.ToString() && x.ExportType == "MOV-DDT")
                                             && dd.StoreId.StoreId == storeId && dd.CertifyTime != null && dd.ReceiveTime != null).ToList();
-
-            return documentsNotExported;
         }
 
         private List<EntranceGoods> GetEntranceGoods(int storeId, string type)

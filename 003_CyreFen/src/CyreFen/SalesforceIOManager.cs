@@ -977,11 +977,9 @@ namespace CyreFen
         /// </summary>
         private int? GetAvailableBalance(UnitOfWork uow, Guid fidelityCardId)
         {
-            var balance = uow.Query<Receipts>()
+            return uow.Query<Receipts>()
                 .Where(r => r.FidelityCardId == fidelityCardId)
                 .Sum(r => ((r.GainedPoints ?? 0) * r.TransactionSign) - (r.UsedPoints ?? 0));
-
-            return balance;
         }
 
 

@@ -233,9 +233,7 @@ namespace CyreFen
 
             var result = await customerService.SearchAsync(filter);
 
-            var orderedCustomerList = result.Items.OrderBy(x => x.UpdatedAt);
-
-            return orderedCustomerList;
+            return result.Items.OrderBy(x => x.UpdatedAt);
         }
 
         /// <summary>
@@ -1239,8 +1237,7 @@ namespace CyreFen
             {
 
                 LogHelper.LogDebug($"Get the variant from Shopify for the variantId  : {variantId}");
-                var productVariant = await productVariantService.GetAsync(variantId);
-                return productVariant;
+                return await productVariantService.GetAsync(variantId);
             }
             catch (Exception ex)
             {

@@ -720,9 +720,7 @@ public class MivavikSalesForceConnector : BravadorConnector
         string jobId,
         SalesforceAuthContext auth)
     {
-        var csvContent = await GetJobCsvResult(jobId, "failedResults", auth);
-        
-        return csvContent;
+        return await GetJobCsvResult(jobId, "failedResults", auth);
     }
     
     private async Task<string> GetUnprocessedRecords(

@@ -28,8 +28,7 @@ namespace CyreFen.Connectors.Mivavik___SalesForce
                     csv.WriteRecords<T>(records);
                     // The text is read before the writer is disposed, while still inside its using
                     // block.
-                    string result = stringWriter.ToString();
-                    return result;
+                    return stringWriter.ToString();
                 }
             }
 
