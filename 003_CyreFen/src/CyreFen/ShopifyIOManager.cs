@@ -846,7 +846,7 @@ namespace CyreFen
 
                 od.StyleCode = null;
                 od.ProductCode = null;
-                od.Quantity = (int)li.Quantity.Value;
+                od.Quantity = li.Quantity.Value;
                 od.GrossUnitValueVatIncluded = li.LineItem.Price.Value;
 
                 if (li.LineItem.TaxLines.Count() == 0)

@@ -317,8 +317,8 @@ namespace CyreFen.Connectors.StoreOrdersExporter
 
                         var row = new B_LExportRow()
                         {
-                            Bill_To = (string)parameter_BillTo,
-                            Ship_To = (string)parameter_ShipTo,
+                            Bill_To = parameter_BillTo,
+                            Ship_To = parameter_ShipTo,
                             SKU = detail.StyleId.ExternalCode,
                             Quantity = detail.OrderedQuantity.ToString(),
                             Currency = currencyCode,
