@@ -19,10 +19,13 @@ public class SyncApiTests : IClassFixture<ApiFactory>
         {
             new Countries(uow) { Code = "IT", CodeISO2 = "IT", Name = "Italia", CurrencyId = new Currencies(uow) { CurrencyId = "EUR" } };
             new Countries(uow) { Code = "FR", CodeISO2 = "FR", Name = "France" };
+            new CompanyTypes(uow) { Code = "SUP" };
             uow.CommitChanges();
         }
         var countries = await api.Get<JsonArray>("api/SyncCountries");
         Assert.Equal(["EUR", null], countries.OrderBy(c => (string)c["code"] == "IT" ? 0 : 1).Select(c => (string)c["currencyIdCurrencyId"]));
+        var companyType = (await api.Get<JsonArray>("api/SyncCompanyTypes")).Single(t => (string)t["code"] == "SUP").AsObject();
+        Assert.Equal(["companyTypeId", "code"], companyType.Select(p => p.Key));
     }
 
     [Fact]

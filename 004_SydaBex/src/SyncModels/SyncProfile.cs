@@ -31,9 +31,7 @@ namespace SydaBex.SyncModels
             CreateMap<ColorGroups, SyncColorGroupDto>();
             CreateMap<Colors, SyncColorDto>();
             CreateMap<Companies, SyncCompanyDto>();
-            // The company types endpoint serves SyncCompanyDto rows: Code by name, the type's id as TypeCompanyTypeId.
-            CreateMap<CompanyTypes, SyncCompanyDto>(MemberList.None)
-                .ForMember(d => d.TypeCompanyTypeId, o => o.MapFrom(s => s.CompanyTypeId));
+            CreateMap<CompanyTypes, SyncCompanyTypeDto>();
             CreateMap<Compositions, SyncCompositionDto>();
             CreateMap<ContactClusters, SyncContactClusterDto>();
             CreateMap<Countries, SyncCountryDto>();

@@ -5,7 +5,7 @@ using SydaBex.SyncModels;
 
 namespace PrineTec.Controllers.Sync
 {
-    public class SyncCompanyTypesController : SyncBaseController<CompanyTypes, SyncCompanyDto>
+    public class SyncCompanyTypesController : SyncBaseController<CompanyTypes, SyncCompanyTypeDto>
     {
         public SyncCompanyTypesController(UnitOfWork unitOfWork, IMapper mapper) : base(unitOfWork, mapper)
         {
