@@ -49,10 +49,7 @@ namespace ZalleVel.MELRATRA  {
         /// </summary>
         [Association("ContactClusterDetailsReferencesContactClusters"), Aggregated]
         public XPCollection<ContactClusterDetails> ContactClusterDetailsCollection { get { return GetCollection<ContactClusterDetails>("ContactClusterDetailsCollection"); } }
-        /// <summary>
-        /// Has no Association attribute, unlike the other collection, so its link to Promotions
-        /// rests on XPO's defaults rather than a named pairing.
-        /// </summary>
+        [Association("PromotionsReferencesContactClusters")]
         public XPCollection<Promotions> PromotionsCollection { get { return GetCollection<Promotions>("PromotionsCollection"); } }
         public ContactClusters(Session session) : base(session) { }
         public override void AfterConstruction() {

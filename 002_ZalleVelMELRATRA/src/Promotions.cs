@@ -607,11 +607,8 @@ namespace ZalleVel.MELRATRA
 
 
 
-        /// <summary>
-        /// No Association attribute, so there is no back-collection on ContactClusters for this
-        /// reference.
-        /// </summary>
         ContactClusters fContactClusterId;
+        [Association(@"PromotionsReferencesContactClusters")]
         public ContactClusters ContactClusterId
         {
             get

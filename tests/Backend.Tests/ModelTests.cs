@@ -17,6 +17,7 @@ public class ModelTests
         {
             var italy = new Countries(uow) { Code = "IT", CodeISO2 = "IT" };
             new Stores(uow) { Code = "S01", Name = "Milano", CountryId = italy };
+            new Promotions(uow) { Code = "P1", ContactClusterId = new ContactClusters(uow) { Code = "VIP" } };
             uow.CommitChanges();
         }
         using (var uow = TestDatabase.Open(db))
@@ -24,6 +25,7 @@ public class ModelTests
             var store = uow.Query<Stores>().Single(s => s.Code == "S01");
             Assert.Equal("IT", store.CountryId.CodeISO2);
             Assert.Same(store, Assert.Single(store.CountryId.StoresCollection));
+            Assert.Equal("P1", Assert.Single(uow.Query<ContactClusters>().Single().PromotionsCollection).Code);
         }
     }
 
