@@ -51,12 +51,9 @@ namespace CyreFen.Connectors.BusinessCentral.Alvenex___BusinessCentral.Models
         public string? RemainingAmount { get; set; }
         public string? DiscountAmount { get; set; }
         public bool DiscountAppliedBeforeTax { get; set; }
-        /// <summary>
-        /// Totals are whole numbers, so any fractional amount is lost when it is assigned here.
-        /// </summary>
-        public int TotalAmountExcludingTax { get; set; }
-        public int TotalTaxAmount { get; set; }
-        public int TotalAmountIncludingTax { get; set; }
+        public decimal TotalAmountExcludingTax { get; set; }
+        public decimal TotalTaxAmount { get; set; }
+        public decimal TotalAmountIncludingTax { get; set; }
         public string? Status { get; set; }
         public DateTime LastModifiedDateTime { get; set; }
         public string? PhoneNumber { get; set; }
