@@ -19,12 +19,8 @@ namespace CyreFen.Connectors.BusinessCentral.Models
         [JsonProperty("systemId")]
         public Guid SystemId { get; set; }
 
-        /// <summary>
-        /// Declared as int, so a fractional rate in the JSON cannot be stored as given by this
-        /// property.
-        /// </summary>
         [JsonProperty("vatPercentage")]
-        public int VatPercentage { get; set; }
+        public decimal VatPercentage { get; set; }
 
         /// <summary>
         /// Bound by the attribute, so the lower-case property name does not affect deserialization.
