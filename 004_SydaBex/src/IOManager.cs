@@ -191,8 +191,7 @@ namespace SydaBex
 
             // The WHERE clause compares the store code with the storeCode argument bound as @p0; a
             // null storeCode drops the store filter and returns prices for every store. Rows are
-            // kept only when ModifyTime lies between @p1 (updatedBefore) and @p2 (updatedAfter),
-            // so the caller must pass the earlier bound first or BETWEEN matches nothing.
+            // kept only when ModifyTime lies between @p1 (updatedAfter) and @p2 (updatedBefore).
             string exec = @"
                     select s.Code,P.Code,pld.Price,pld.ModifyTime
                     from B2CPriceLists b2cp
@@ -210,7 +209,7 @@ namespace SydaBex
             // Each row is mapped to PricesOut by position, so the column order in the SELECT must
             // stay in step with that type's members: store code, product code, net price, modify
             // time.
-            return unitOfWork.GetObjectsFromQuery<PricesOut>(exec, storeCode, updatedBefore, updatedAfter)
+            return unitOfWork.GetObjectsFromQuery<PricesOut>(exec, storeCode, updatedAfter, updatedBefore)
                 .Select(x => new PriceDto
                 {
                     StoreCode = x.StoreCode,
