@@ -81,15 +81,15 @@ namespace SydaBex
                 {
                     foreach (RefundsDTO refundsDTO in orderDto.RefundsDto)
                     {
-                        refundsQuantity += refundsDTO.RefundOrderDetails.Where(x => x.RowNumber == orderDetail.RowNumber).Sum(x => x.Quantity);
+                        refundsQuantity += refundsDTO.RefundOrderDetails.Where(x => x.RowNumber == orderDetail.RowNumber).Sum(x => Math.Abs(x.Quantity));
                     }
                 }
 
                 // Reserved quantity is what is still open on this row: ordered minus everything
                 // fulfilled minus everything refunded, summed across all fulfilments and refunds.
-                // Example: ordered 5, fulfilled 2, refunded 1 gives 2 reserved. Refund movements
-                // carry negative quantities, so subtracting them raises the result; ordered 5,
-                // fulfilled 2, refunded -1 gives 4.
+                // Example: ordered 5, fulfilled 2, refunded 1 gives 2 reserved. Refunds read back
+                // from movements carry negative quantities, so refunded quantities are summed
+                // without their sign; refunded -1 gives 2 as well.
                 decimal ReservedQty = orderDetail.Quantity - fulfillmentsQuantity - refundsQuantity;
                 // Rows with nothing left open, or with a negative result, get no reservation
                 // movement.
@@ -287,8 +287,8 @@ namespace SydaBex
                     RefundId = receipt.ReceiptId.ToString(),
                     RefundOrderDetails = new List<OrderDetailDTO>()
                 };
-                // Refund rows keep their negative quantity, which the reservation calculation
-                // relies on.
+                // Refund rows keep their negative quantity; the reservation calculation sums
+                // refunded quantities without their sign, so either sign lowers the reservation.
                 foreach (Movements movement in receipt.MovementsCollection.Where(x => x.Quantity < 0).ToList())
                 {
                     OrderDetailDTO refundsOrderDetDTO = new OrderDetailDTO()

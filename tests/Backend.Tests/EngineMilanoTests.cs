@@ -137,4 +137,23 @@ public class EngineMilanoTests
         using var after = run.Open();
         Assert.Equal(new[] { (number + 1).ToString(), (number + 2).ToString() }, after.Query<DeliveryDocuments>().Where(d => d.DestinationStoreId.Code == Code("S")).Select(d => d.DocumentNumber).OrderBy(n => n).ToArray());
     }
+
+    [Fact]
+    public async Task AnOrderReadBackWithItsRefundAndSavedAgainKeepsTheRefundOffTheReservation()
+    {
+        var orderId = await Records();
+        var row = new OrderDetailDTO { RowNumber = 1, StyleCode = Code("P") + "-M", Quantity = 1m, GrossUnitValueVatIncluded = 10m, NetRowValueVatIncluded = 10m, VatCode = "22", VatRate = 22m };
+        using (var uow = run.Open())
+        {
+            var service = new OrderService(uow);
+            var order = await service.GetAsync(orderId);
+            order.FulfillmentsDto.Add(new FulfillmentDto { FulfillmentId = "F1", CreateTime = DateTime.Now, FulfillementOrderDetails = new() { row } });
+            order.RefundsDto.Add(new RefundsDTO { RefundId = "R1", CreateTime = DateTime.Now, RefundOrderDetails = new() { row } });
+            await service.CreateUpdateAsync(order);
+        }
+        using var again = run.Open();
+        // Read back and saved again as IMPORT-ORDERS does: the refund now has its movement's negative quantity.
+        await new OrderService(again).CreateUpdateAsync(await new OrderService(again).GetAsync(orderId));
+        Assert.Equal(1m, again.Query<Movements>().Single(m => m.CauseId.CauseId == 111).Quantity);
+    }
 }

@@ -1114,7 +1114,7 @@ namespace SydaBex.Services
                     {
                         totalQtyInRefunds += refund.RefundOrderDetails
                         .Where(x => x.RowNumber == orderDetailDto.RowNumber)
-                        .Sum(x => x.Quantity);
+                        .Sum(x => Math.Abs(x.Quantity));
                     }
                 }
 
