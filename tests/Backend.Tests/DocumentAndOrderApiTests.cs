@@ -61,6 +61,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         var line = Assert.Single(one["deliveryDocumentDetails"].AsArray());
         Assert.Equal(Barcode, (string)line["barcode"]);
         Assert.Equal(1, (int)line["rowNumber"]);
+        Assert.Equal(100m, (decimal)line["netUnitValueVatExcluded"]);
         using (var uow = api.Open())
         {
             var stored = uow.GetObjectByKey<DeliveryDocuments>(id);
