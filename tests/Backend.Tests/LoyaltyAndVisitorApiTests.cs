@@ -85,7 +85,7 @@ public class LoyaltyAndVisitorApiTests : IClassFixture<ApiFactory>
         Assert.True(planResponse.IsSuccessStatusCode, await planResponse.Content.ReadAsStringAsync());
         int planId = (int)(await planResponse.Content.ReadFromJsonAsync<JsonNode>())["buyerPlanId"];
 
-        var first = await api.Post($"api/BuyerPlans/{planId}/products", new { BuyerPlanId = planId, ProductCode = "SHIRT", Code = "S-1", Name = "Shirt", Quantity = 12, Colors = new[] { new { BuyerPlanColorCode = "RED" } } });
+        var first = await api.Post($"api/BuyerPlans/{planId}/products", new { BuyerPlanId = planId, ProductCode = "SHIRT", Code = "S-1", Name = "Shirt", Quantity = 12, Colors = new[] { new { BuyerPlanColorCode = "RED" } }, Sizes = new[] { new { SizeCode = "NONE" } } });
         Assert.True(first.IsSuccessStatusCode, await first.Content.ReadAsStringAsync());
         int productId = (int)(await first.Content.ReadFromJsonAsync<JsonNode>())["buyerPlanProductId"];
         var second = await api.Post("api/BuyerPlanProducts", new { BuyerPlanId = planId, ProductId = "0001", Code = "S-2", Name = "Shirt, long sleeves", Quantity = 4 });
@@ -94,6 +94,7 @@ public class LoyaltyAndVisitorApiTests : IClassFixture<ApiFactory>
         var product = await api.Get<JsonNode>($"api/BuyerPlanProducts/{productId}");
         Assert.Equal("0001", (string)product["productId"]);
         Assert.Equal("RED", (string)product["colors"][0]["buyerPlanColorCode"]);
+        Assert.Null((string)product["sizes"][0]["sizeCode"]);
         Assert.Equal(12, (int)(await api.Get<JsonNode>($"api/BuyerPlans/{planId}/products/{productId}"))["quantity"]);
         Assert.Equal(2, (await api.Get<JsonArray>($"api/BuyerPlanProducts?buyerPlanId={planId}")).Count);
         Assert.Equal(2, (await api.Get<JsonNode>($"api/BuyerPlans/{planId}"))["products"].AsArray().Count);

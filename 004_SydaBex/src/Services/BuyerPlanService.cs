@@ -693,7 +693,7 @@ namespace SydaBex.Services
             dto.Sizes = x.BuyerPlanSizesCollection
                 ?.Select(c => new BuyerPlanSizeDto
                 {
-                    SizeCode = c.SizeId.Code,
+                    SizeCode = c.SizeId?.Code,
                     WeightRatio = c.WeightRatio
                 })
                 .ToList() ?? new();
