@@ -143,7 +143,7 @@ public partial class MivavikSAPConnector : BravadorConnector
 
                 tenderVoucher.Voucher = new VoucherType
                 {
-                    TypeCode = p.PosPaymentTypeId.Code == "TICKET" ? "dtv:GiftShoppingCenterCert" : "VOUCHER",
+                    TypeCode = isTicket ? "dtv:GiftShoppingCenterCert" : "VOUCHER",
                     ExpirationDateSpecified = isVoucher,
                     ExpirationDate = voucher?.ExpireDate ?? DateTime.Now.AddDays(30),
                     FaceValueAmountSpecified = true,
