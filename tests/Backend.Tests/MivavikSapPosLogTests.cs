@@ -23,12 +23,15 @@ public class MivavikSapPosLogTests
             var cash = new PosPaymentTypes(uow) { Code = "CASH", CategoryCode = "CASH", ExternalCode = "CASH" };
             var card = new PosPaymentTypes(uow) { Code = "EFT", CategoryCode = "EFT", ExternalCode = "CARD" };
             var ticket = new PosPaymentTypes(uow) { Code = "TKT", CategoryCode = "TICKET", ExternalCode = "TKT" };
+            var voucher = new PosPaymentTypes(uow) { Code = "VCH", CategoryCode = "VOUCHER", ExternalCode = "VCH" };
+            new Vouchers(uow) { VoucherCode = "V017", DiscountValue = 30m }; // no generator
             Styles shirt = Style(uow, "S017", "SHIRT-M"), belt = Style(uow, "B017", "BELT-U"), set = Style(uow, "T017", "TIE&PIN");
             Receipt(uow, 1701, 1, [(shirt, 2, 50m), (belt, 1, 30m)], [(cash, 100m), (card, 30m)]);
             Receipt(uow, 1702, -1, [(shirt, 1, 50m)], [(cash, 50m)]);
             var refused = Receipt(uow, 1703, 1, [], [(cash, 20m)]);
             Receipt(uow, 1704, 1, [(set, 1, 40m)], [(cash, 40m)]);
             Receipt(uow, 1705, 1, [(belt, 1, 30m)], [(ticket, 30m)]);
+            Receipt(uow, 1706, 1, [(belt, 1, 30m)], [(voucher, 30m)]).ReceiptPaymentsCollection.Single().VoucherCode = "V017";
             uow.CommitChanges();
             empty = refused.ReceiptId;
         }
@@ -46,6 +49,7 @@ public class MivavikSapPosLogTests
         Assert.Null(await Posted(1703));
         Assert.Equal(("TIE&PIN", 1m, 40m), Line(Assert.Single((await Posted(1704)).Descendants(ix + "Sale"))));
         Assert.Equal("dtv:GiftShoppingCenterCert", Assert.Single((await Posted(1705)).Descendants(ix + "Voucher")).Attribute("TypeCode").Value);
+        Assert.Equal(30m, Number(Assert.Single((await Posted(1706)).Descendants(ix + "Tender")), "Amount"));
 
         var files = Directory.GetFiles(Path.Combine(run.Root, "data", "connectors", "OUT")).Select(Path.GetFileName);
         Assert.All(new[] { 1701, 1702, 1703 }, n => Assert.Single(files, f => f.StartsWith($"PosLog.001.1.{n}.")));

@@ -169,9 +169,9 @@ public partial class MivavikSAPConnector : BravadorConnector
                 
                 body.Tender.SerialNumber = isTicket? p.CheckNo : voucher?.VoucherCode;
 
-                // A store credit issue line is added only for a found voucher whose generator is
-                // not GFT, and only when the store credit receipt is a sale (positive sign).
-                if (voucher != null && voucher.VoucherGeneratorId.Code != "GFT" && receiptStoreCreditVoucher != null && receiptStoreCreditVoucher.TransactionSign > 0)
+                // A store credit issue line is added only for a found voucher without a GFT generator,
+                // and only when the store credit receipt is a sale (positive sign).
+                if (voucher != null && voucher.VoucherGeneratorId?.Code != "GFT" && receiptStoreCreditVoucher != null && receiptStoreCreditVoucher.TransactionSign > 0)
                 {
                     lineItem = CreteVoucherIssueBody(receiptProducts, retailTransaction, voucher, voucherValue);
                 }
