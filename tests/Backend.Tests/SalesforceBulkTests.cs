@@ -39,8 +39,8 @@ public class SalesforceBulkTests
 
         var order = Assert.Single(Soql($"Select Id,Total_Amount__c From Order__c where External_Order_ID__c='{sent}'"));
         Assert.Equal("40.00", order["Total_Amount__c"].ToString());
-        var item = Assert.Single(Soql($"Select Id,Name,Order__c From Order_Item__c where External_Order_ID__c='{line}'"));
-        Assert.Equal(("P1-Round", order["Id"].ToString()), (item["Name"].ToString(), item["Order__c"].ToString()));
+        var item = Assert.Single(Soql($"Select Id,Name,Order__c,Unit_Price__c From Order_Item__c where External_Order_ID__c='{line}'"));
+        Assert.Equal(("P1-Round", order["Id"].ToString(), "45.00"), (item["Name"].ToString(), item["Order__c"].ToString(), item["Unit_Price__c"].ToString()));
         Assert.Equal("-5.00", Assert.Single(Soql($"Select Amount__c From Order_Item_Adjustment__c where Order_Item__c='{item["Id"]}'"))["Amount__c"].ToString());
         Assert.Equal("40.00", Assert.Single(Soql($"Select Amount__c From Payment__c where Order__c='{order["Id"]}'"))["Amount__c"].ToString());
         using var uow = run.Open();

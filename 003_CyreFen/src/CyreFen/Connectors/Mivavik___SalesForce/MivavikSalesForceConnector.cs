@@ -900,8 +900,7 @@ public class MivavikSalesForceConnector : BravadorConnector
                             var subfamily = product.ProductSubfamilyId;
                             var family = subfamily?.ProductFamilyId;
 
-                            // Null discount collections and null entries count as zero, so a line
-                            // without discounts has the same unit price and net price basis.
+                            // Null discount collections and null entries count as zero.
                             var sumDiscounts =
                                 rl.MovementDiscountsCollection?
                                     .Sum(x => x?.DiscountValue ?? 0)
@@ -927,7 +926,7 @@ public class MivavikSalesForceConnector : BravadorConnector
                                     : string.Empty,
                                 Shape__c = product.ProductTypeId?.Code ?? string.Empty,
                                 Quantity__c = r.TransactionSign == 1 ? rl.Quantity : null,
-                                Unit_Price__c = rl.GrossUnitValueVatIncluded + sumDiscounts,
+                                Unit_Price__c = rl.GrossUnitValueVatIncluded,
                                 Discount_Amount__c = sumDiscounts,
                                 Net_Unit_Price__c = rl.NetUnitValueVatIncluded,
                                 Line_Total__c = rl.NetRowValueVatIncluded,

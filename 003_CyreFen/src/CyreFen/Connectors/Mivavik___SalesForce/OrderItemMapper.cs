@@ -14,8 +14,7 @@ namespace CyreFen.Connectors.Mivavik___SalesForce
     {
         /// <summary>
         /// On a sale only Quantity is set; on a return only Returned_Quantity is set, as the
-        /// absolute value. The unit price has the line's discounts added back to the gross unit
-        /// value.
+        /// absolute value. The unit price is the gross unit value, before the line's discounts.
         /// </summary>
         public IEnumerable<SalesforceOrderItem> Map(List<Receipts> receipts)
         {
@@ -29,7 +28,7 @@ namespace CyreFen.Connectors.Mivavik___SalesForce
                 Shape__c = rl.StyleId.ProductId.ProductTypeId.Code, 
                 Season__c = rl.StyleId.ProductId.SeasonId.SeasonType == 1 ? "AI" : rl.StyleId.ProductId.SeasonId.SeasonType == 2 ? "PE" : string.Empty,
                 Quantity__c = r.TransactionSign != 1 ? new Decimal?() : new Decimal?(rl.Quantity),
-                Unit_Price__c = rl.GrossUnitValueVatIncluded + rl.MovementDiscountsCollection.Sum<MovementDiscounts>(x => x.DiscountValue), 
+                Unit_Price__c = rl.GrossUnitValueVatIncluded, 
                 Discount_Amount__c = rl.MovementDiscountsCollection.Sum<MovementDiscounts>(x => x.DiscountValue), 
                 Returned_Quantity__c = r.TransactionSign != -1 ? new Decimal?() : new Decimal?(Math.Abs(rl.Quantity)), 
                 Is_Returned__c = r.TransactionSign == -1, 
