@@ -137,8 +137,9 @@ namespace SydaBex.Services
                     UnitOfMeasure = deliveryDetailXpo.StyleId.ProductId.UnitOfMeasureId?.Code,
                     LotCode = season?.Code,
                     GrossUnitValueVatExcluded = deliveryDetailXpo.GrossUnitValueVatExcluded,
-                    // Price is stored with VAT, so it is taken back by the rate of the same country VAT the writer used.
-                    NetUnitValueVatExcluded = Math.Round(deliveryDetailXpo.Price / (1 + Convert.ToDecimal(countryVatsXpo.First(x => x.VatId == deliveryDetailXpo.StyleId.ProductId.VatId && x.CountryId == deliveryDocumentXpo.StoreId.CompanyId.CountryId).Rate) / 100M), 2),
+                    // Price is stored with VAT, so it is taken back by the rate of the same country VAT the
+                    // writer used; with no such row it is read as it is.
+                    NetUnitValueVatExcluded = Math.Round(deliveryDetailXpo.Price / (1 + Convert.ToDecimal(countryVatsXpo.FirstOrDefault(x => x.VatId == deliveryDetailXpo.StyleId.ProductId.VatId && x.CountryId == deliveryDocumentXpo.StoreId.CompanyId.CountryId)?.Rate ?? 0) / 100M), 2),
                 };
 
                 deliveryDocumentDto.DeliveryDocumentDetails.Add(deliveryDocumentDetail);
