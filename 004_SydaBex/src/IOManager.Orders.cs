@@ -229,7 +229,7 @@ namespace SydaBex
 
             orderDto.FulfillmentsDto = new List<FulfillmentDto>();
             // Receipts with TransactionSign 1 are fulfilments. Their notes become the fulfilment
-            // id, whereas refunds use the receipt id.
+            // id, as the refund id for refunds.
             foreach (Receipts receipt in unitOfWork.Query<Receipts>().Where(x => x.OrderId == order.OrderId && x.TransactionSign == 1).ToList())
             {
                 FulfillmentDto fulfillment = new FulfillmentDto()
@@ -284,7 +284,7 @@ namespace SydaBex
                 RefundsDTO refunds = new RefundsDTO()
                 {
                     CreateTime = receipt.CreateTime,
-                    RefundId = receipt.ReceiptId.ToString(),
+                    RefundId = receipt.Notes,
                     RefundOrderDetails = new List<OrderDetailDTO>()
                 };
                 // Refund rows keep their negative quantity; the reservation calculation sums

@@ -155,5 +155,6 @@ public class EngineMilanoTests
         // Read back and saved again as IMPORT-ORDERS does: the refund now has its movement's negative quantity.
         await new OrderService(again).CreateUpdateAsync(await new OrderService(again).GetAsync(orderId));
         Assert.Equal(1m, again.Query<Movements>().Single(m => m.CauseId.CauseId == 111).Quantity);
+        Assert.Single(again.Query<Receipts>().Where(r => r.OrderId == orderId && r.TransactionSign == -1));
     }
 }

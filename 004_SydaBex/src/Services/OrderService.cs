@@ -292,7 +292,7 @@ namespace SydaBex.Services
                 RefundsDTO refundsDto = new RefundsDTO
                 {
                     CreateTime = entrance.CreateTime,
-                    RefundId = entrance.ReceiptId.ToString(),
+                    RefundId = entrance.Notes,
                     RefundOrderDetails = new List<OrderDetailDTO>(),
                 };
 
