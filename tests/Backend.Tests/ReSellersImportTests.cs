@@ -34,6 +34,9 @@ public class ReSellersImportTests
         await Post("/PostFamily", new { Code = "SHOES", Name = "Shoes", ProductSubfamilies = new[] { new { Code = "BOOTS", Name = "Boots" } } });
         await Post("api/Products", new { Code = "BOOT1", Name = "Hiking boot", SubfamilyCode = "BOOTS", Barcodes = new[] { new { Barcode = "8001234567897", IsDefault = true } } });
         await Post("api/Products", new { Code = "BOOT2", Name = "City boot", SubfamilyCode = "BOOTS", Barcodes = new[] { new { Barcode = "8001234567880", IsDefault = true } } });
+        var style = new[] { new { ExternalId = "S1", ColorCode = "-", SizeCode = "-" } };
+        await Post("api/Products", new { Code = "BOOT3", Name = "Old boot", SubfamilyCode = "BOOTS", SizeClassCode = "-", Styles = style });
+        await Post("api/Products", new { Code = "BOOT4", Name = "New boot", SubfamilyCode = "BOOTS", SizeClassCode = "-", Styles = style }); // takes S1: BOOT3 has no style left
         await Post("api/PriceListDetails", new { PriceListCode = "B2C", ProductCode = "BOOT2", Price = 79.90m });
         await Post("api/DeliveryDocuments", new[] { new { DocumentNumber = "D-1", SourceStoreCode = "WH", DestinationStoreCode = "001",
             DeliveryDocumentDetails = new[] { new { Barcode = "8001234567897", Quantity = 4m, GrossUnitValueVatExcluded = 50m } } } });
@@ -46,7 +49,8 @@ public class ReSellersImportTests
 
         using var uow = run.Open();
         var products = uow.Query<Products>().Where(p => p.ProductSubfamilyId.Code == "BOOTS").OrderBy(p => p.Code).ToList();
-        Assert.Equal(new[] { ("BOOT1", "Hiking boot", "0001"), ("BOOT2", "City boot", "0002") }, products.Select(p => (p.Code, p.Name, p.ExternalCode)));
+        Assert.Equal(new[] { ("BOOT1", "Hiking boot", "0001"), ("BOOT2", "City boot", "0002"), ("BOOT3", "Old boot", "0003"), ("BOOT4", "New boot", "0004") },
+            products.Select(p => (p.Code, p.Name, p.ExternalCode)));
         Assert.Equal("8001234567880", products[1].StylesCollection.Single().StyleBarcodesCollection.Single().Barcode);
         var price = uow.Query<PriceListsDetails>().Single(d => d.PriceListId.Code == "B2C");
         Assert.Equal(("BOOT2", 79.90m), (price.ProductId.Code, price.Price));

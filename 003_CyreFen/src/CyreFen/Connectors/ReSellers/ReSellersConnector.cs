@@ -228,8 +228,8 @@ namespace CyreFen.Connectors.ReSellers
                     {
                         productsCount++;
                         LogHelper.LogDebug($"{product.ProductId} {product.Name}");
-                        // Products with no styles are logged here, but reading Styles[0] below
-                        // then throws, and the catch ends the whole product import.
+                        // Only a product with styles logs its first style; one with none is still
+                        // imported, with no size class code.
                         if (product.Styles.Count > 0)
                             LogHelper.LogDebug($"{product.Styles[0].StyleId.ToString()}");
 
@@ -255,7 +255,7 @@ namespace CyreFen.Connectors.ReSellers
                             Name = product.Name,
                             UnitOfMeasureCode = product.UnitOfMeasureCode,
                             SubfamilyCode = product.ProductSubfamilyCode,
-                            SizeClassCode = product.Styles[0].Size,
+                            SizeClassCode = product.Styles.FirstOrDefault()?.Size,
                             Styles = new List<StyleDto>(),
 
                         };
