@@ -58,5 +58,13 @@ public class ReSellersImportTests
         Assert.Equal(("D-1", "WH", "001"), (document.DocumentNumber, document.StoreId.Code, document.DestinationStoreId.Code));
         var line = document.DeliveryDocumentDetailsCollection.Single();
         Assert.Equal(("BOOT1", 4m), (line.StyleId.ProductId.Code, line.Quantity));
+
+        // Changes within the same minute reach the next run.
+        await Post("api/Products", new { Code = "BOOT1", Name = "Hiking boot 2", SubfamilyCode = "BOOTS" });
+        await Post("api/PriceListDetails", new { PriceListCode = "B2C", ProductCode = "BOOT2", Price = 69.90m });
+        await Task.Delay(1000);
+        run.Run("RESALLE", "IMPORT-ALL");
+        using var after = run.Open();
+        Assert.Equal(("Hiking boot 2", 69.90m), (after.Query<Products>().Single(p => p.Code == "BOOT1").Name, after.Query<PriceListsDetails>().Single(d => d.PriceListId.Code == "B2C").Price));
     }
 }

@@ -324,11 +324,12 @@ namespace CyreFen.Connectors.ReSellers
                         await productService.CreateUpdateAsync(product);
                     }
 
-                    // With no dated products the timestamp stays unchanged. The extra minute skips
-                    // records stamped within a minute after the newest one seen, e.g. a newest
-                    // time of 10:15:00 stores 10:16:00.
+                    // With no dated products the timestamp stays unchanged. The window ends are sent
+                    // to the second, so the next window starts at the second after that of the
+                    // newest product seen, e.g. a newest time of 10:15:00.4 stores 10:15:01.4, sent
+                    // as 10:15:01.
                     if (maxModifyTime != DateTimeOffset.MinValue)
-                        SetTimestamp(ApiEntity.Products, maxModifyTime.AddMinutes(1));
+                        SetTimestamp(ApiEntity.Products, maxModifyTime.AddSeconds(1));
 
                     LogHelper.LogInfo("Finished import of products and categories" + Environment.NewLine);
 
@@ -512,7 +513,7 @@ namespace CyreFen.Connectors.ReSellers
                     }
 
                     if (maxModifyTime != DateTimeOffset.MinValue)
-                        SetTimestamp(ApiEntity.PriceListDetails, maxModifyTime.AddMinutes(1));
+                        SetTimestamp(ApiEntity.PriceListDetails, maxModifyTime.AddSeconds(1));
                 }
                 catch (Exception ex)
                 {
