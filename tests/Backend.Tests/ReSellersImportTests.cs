@@ -62,9 +62,12 @@ public class ReSellersImportTests
         // Changes within the same minute reach the next run.
         await Post("api/Products", new { Code = "BOOT1", Name = "Hiking boot 2", SubfamilyCode = "BOOTS" });
         await Post("api/PriceListDetails", new { PriceListCode = "B2C", ProductCode = "BOOT2", Price = 69.90m });
+        await Post("api/DeliveryDocuments", new[] { new { DocumentNumber = "D-2", SourceStoreCode = "WH", DestinationStoreCode = "001",
+            DeliveryDocumentDetails = new[] { new { Barcode = "8001234567897", Quantity = 2m, GrossUnitValueVatExcluded = 50m } } } });
         await Task.Delay(1000);
         run.Run("RESALLE", "IMPORT-ALL");
         using var after = run.Open();
         Assert.Equal(("Hiking boot 2", 69.90m), (after.Query<Products>().Single(p => p.Code == "BOOT1").Name, after.Query<PriceListsDetails>().Single(d => d.PriceListId.Code == "B2C").Price));
+        Assert.Equal(new[] { "D-1", "D-2" }, after.Query<DeliveryDocuments>().Select(d => d.DocumentNumber).OrderBy(n => n).ToList());
     }
 }

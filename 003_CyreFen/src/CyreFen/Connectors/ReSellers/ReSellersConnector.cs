@@ -604,7 +604,7 @@ namespace CyreFen.Connectors.ReSellers
                     await s.CreateUpdateListAsync(deliveryDocuments);
 
                     if (maxModifyTime != DateTimeOffset.MinValue)
-                        SetTimestamp(ApiEntity.DeliveryDocumentsIn, maxModifyTime.AddMinutes(1));
+                        SetTimestamp(ApiEntity.DeliveryDocumentsIn, maxModifyTime.AddSeconds(1));
 
                     LogHelper.LogInfo("Finished import of DeliveryDocuments");
                 }
