@@ -101,6 +101,12 @@ public class LoyaltyAndVisitorApiTests : IClassFixture<ApiFactory>
         var plan = Assert.Single(await api.Get<JsonArray>("api/BuyerPlans"));
         Assert.Equal("Winter buys", (string)plan["name"]);
         Assert.Equal("COP01", (string)plan["supplier"]["code"]);
+        Assert.Equal("COP01", (string)plan["supplierCode"]);
+        var noSupplierCode = await api.Post("api/BuyerPlans", new { Supplier = new { Code = "COP01", Name = "P01", VatNumber = "IT01" }, Name = "Summer buys", Season = new { ExternalId = "FW26" } });
+        Assert.True(noSupplierCode.IsSuccessStatusCode, await noSupplierCode.Content.ReadAsStringAsync());
+        var readBack = await api.Get<JsonNode>($"api/BuyerPlans/{(int)(await noSupplierCode.Content.ReadFromJsonAsync<JsonNode>())["buyerPlanId"]}");
+        Assert.Equal("COP01", (string)readBack["supplier"]["code"]);
+        Assert.Null((string)readBack["supplierCode"]);
 
         var noCode = await api.Post("api/BuyerPlanProducts", new { BuyerPlanId = planId, ProductCode = "SHIRT", Name = "Shirt" });
         Assert.Equal("Code is mandatory", await noCode.Content.ReadAsStringAsync());

@@ -544,13 +544,14 @@ namespace SydaBex.Services
         {
 
             var companyService = new CompanyService(unitOfWork);
-            var supplier = companyService.MapXpoToDto(x.SupplierId);
+            var supplier = companyService.MapXpoToDto(x.CompanyId);
             var seasonService = new SeasonService(unitOfWork);
             var season = seasonService.MapXpoToDto(x.SeasonId);
             return new BuyerPlanDto
             {
                 BuyerPlanId = x.BuyerPlanId,
                 Supplier = supplier,
+                SupplierCode = x.SupplierId?.Code,
                 Season = season,
                 Name = x.Name,
 
