@@ -1,3 +1,4 @@
+using System.Globalization;
 using DevExpress.Xpo;
 using Xunit;
 using ZalleVel.MELRATRA;
@@ -34,8 +35,16 @@ public class ClickAndCollectTests
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order2.csv"), [$"CCAC1;WEB2;20261211;{customer};002;P001;1;19.99;", $"BLAC1;WEB2;20261211;{customer};002;P001;1;19.99;"]);
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order3.csv"), [$"BLAC1;WEB3;20261211;{customer};002;P001;1;19.99;"]);
 
-        var output = run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
-        run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
+        // A server whose culture writes decimals with a comma reads the files' dot decimals all the same.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+        string output;
+        try
+        {
+            output = run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
+            run.Run("CLICKANDCOLLECTIOMANAGER", "IMPORT-CCORDERS");
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
 
         Assert.Contains("Unknown record type: CCXX9", output);
         Assert.Contains("The order for delivery BLAC1 was not found", output);

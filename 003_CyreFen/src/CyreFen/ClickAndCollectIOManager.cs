@@ -91,11 +91,11 @@ namespace CyreFen
                         Guid? contactId = Guid.TryParse(csv.GetField(3), out var contactGuidId) ? contactGuidId : null;
                         string storeCode = csv.GetField(4);
                         string productCode = csv.GetField(5);
-                        // Quantity and price parse with the current culture, not the invariant
-                        // culture set on the reader, and become 0 when unparsable, so a bad number
-                        // yields a zero-value line instead of an error.
-                        decimal quantity = decimal.TryParse(csv.GetField(6), out var qty) ? qty : 0;
-                        decimal unitPrice = decimal.TryParse(csv.GetField(7), out var price) ? price : 0;
+                        // Quantity and price parse with the invariant culture (dot decimals), as
+                        // the reader does, and become 0 when unparsable, so a bad number yields a
+                        // zero-value line instead of an error.
+                        decimal quantity = decimal.TryParse(csv.GetField(6), NumberStyles.Number, CultureInfo.InvariantCulture, out var qty) ? qty : 0;
+                        decimal unitPrice = decimal.TryParse(csv.GetField(7), NumberStyles.Number, CultureInfo.InvariantCulture, out var price) ? price : 0;
                         string note = csv.GetField(8);
 
                         // New progressive order number

@@ -384,11 +384,11 @@ namespace CyreFen.Connectors.Dradaren
                     var storeCode = csv.GetField(4);
                     var productCode = csv.GetField(5);
 
-                    // Quantity and price are parsed with the current thread culture, not the
-                    // invariant culture used by the reader. An unparsable value counts as 0, which
-                    // adds nothing to totals.
-                    decimal quantity = decimal.TryParse(csv.GetField(6), out var qty) ? qty : 0;
-                    decimal price = decimal.TryParse(csv.GetField(7), out var prc) ? prc : 0;
+                    // Quantity and price are parsed with the invariant culture (dot decimals),
+                    // as used by the reader. An unparsable value counts as 0, which adds nothing
+                    // to totals.
+                    decimal quantity = decimal.TryParse(csv.GetField(6), NumberStyles.Number, CultureInfo.InvariantCulture, out var qty) ? qty : 0;
+                    decimal price = decimal.TryParse(csv.GetField(7), NumberStyles.Number, CultureInfo.InvariantCulture, out var prc) ? prc : 0;
 
                     var notes = csv.GetField(8);
 
