@@ -291,19 +291,28 @@ namespace SydaBex
         public async Task<Vouchers> CreateVoucher(decimal discoutValue, Currencies currency, Contacts contact, Stores store, int voucherGeneratorId)
         {
             Vouchers voucher;
+            IDisposable[] disposableObjectsOfSimpleDataLayer = null;
 
-            using (var transactionUnitOfWork = new DevExpress.Xpo.UnitOfWork(ProgressivesHelper.CreateSimpleDataLayer(out IDisposable[] disposableObjectsOfSimpleDataLayer, ConnectionString)))
+            try
             {
-                transactionUnitOfWork.ExplicitBeginTransaction();
+                using (var transactionUnitOfWork = new DevExpress.Xpo.UnitOfWork(ProgressivesHelper.CreateSimpleDataLayer(out disposableObjectsOfSimpleDataLayer, ConnectionString)))
+                {
+                    transactionUnitOfWork.ExplicitBeginTransaction();
 
-                var vouchersGenerator = (VoucherGenerators)unitOfWork.FindObject(typeof(VoucherGenerators), DevExpress.Data.Filtering.CriteriaOperator.Parse("VoucherGeneratorId = ?", voucherGeneratorId));
-                // The creating user is always the account named Admin.
-                var user = (SecuritySystemUser)unitOfWork.FindObject(typeof(SecuritySystemUser), DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Admin'"));
-                voucher = GenerateVoucher(discoutValue, transactionUnitOfWork, unitOfWork, vouchersGenerator, currency, user, contact, store);
-                // The opening movement carries the full discount value of the voucher.
-                GenerateVoucherMovements(voucher, unitOfWork, voucher.DiscountValue);
-                await transactionUnitOfWork.ExplicitCommitTransactionAsync();
-                return voucher;
+                    var vouchersGenerator = (VoucherGenerators)unitOfWork.FindObject(typeof(VoucherGenerators), DevExpress.Data.Filtering.CriteriaOperator.Parse("VoucherGeneratorId = ?", voucherGeneratorId));
+                    // The creating user is always the account named Admin.
+                    var user = (SecuritySystemUser)unitOfWork.FindObject(typeof(SecuritySystemUser), DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Admin'"));
+                    voucher = GenerateVoucher(discoutValue, transactionUnitOfWork, unitOfWork, vouchersGenerator, currency, user, contact, store);
+                    // The opening movement carries the full discount value of the voucher.
+                    GenerateVoucherMovements(voucher, unitOfWork, voucher.DiscountValue);
+                    await transactionUnitOfWork.ExplicitCommitTransactionAsync();
+                    return voucher;
+                }
+            }
+            finally
+            {
+                if (disposableObjectsOfSimpleDataLayer != null)
+                    Array.ForEach(disposableObjectsOfSimpleDataLayer, (o) => o.Dispose());
             }
         }
 

@@ -232,6 +232,7 @@ namespace SydaBex.Services
         /// </summary>
         public async Task<Vouchers> CreateVoucher(decimal discoutValue, Currencies currencyXpo, Contacts contactXpo, Stores storeXpo, int voucherGeneratorId)
         {
+            IDisposable[] disposableObjects = null;
             try
             {
                 var propertyInfo = unitOfWork.Connection.GetType().GetProperty("ConnectionOptions", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -242,7 +243,7 @@ namespace SydaBex.Services
 
                 var pass = unitOfWork.Connection.ConnectionString + ";" + "Password=" + passwordValue;
 
-                IDataLayer dataLayer = ProgressivesHelper.CreateSimpleDataLayer(out var disposableObjects, pass);
+                IDataLayer dataLayer = ProgressivesHelper.CreateSimpleDataLayer(out disposableObjects, pass);
                 using UnitOfWork transactionUnitOfWork = new UnitOfWork(dataLayer);
 
                 transactionUnitOfWork.ExplicitBeginTransaction();
@@ -262,6 +263,11 @@ namespace SydaBex.Services
             catch (Exception ex)
             {
                 throw new Exception(ex.ToString());
+            }
+            finally
+            {
+                if (disposableObjects != null)
+                    Array.ForEach(disposableObjects, (o) => o.Dispose());
             }
         }
 
