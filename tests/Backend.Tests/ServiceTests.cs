@@ -74,6 +74,33 @@ public class ServiceTests
     }
 
     [Fact]
+    public async Task VouchersCreatedByTheServiceAreSavedReturnedWithTheirCodeAndKeepItWhenUpdated()
+    {
+        using (var uow = TestDatabase.Open(db))
+        {
+            new Stores(uow) { Code = "S1", Name = "Shop" };
+            new VoucherGenerators(uow) { Code = "GC", Prefix = "04" };
+            new Promotions(uow) { PromotionId = 1, Code = "PR" };
+            new Currencies(uow) { CurrencyId = "EUR" };
+            new Vouchers(uow) { VoucherCode = "V-OLD", VoucherNumber = 1 };
+            uow.CommitChanges();
+        }
+        SydaBex.Models.VoucherDto created, updated;
+        using (var uow = TestDatabase.Open(db))
+            created = await new VoucherService(uow).CreateUpdateAsync(new() { VoucherGeneratorCode = "GC", StoreCode = "S1", PromotionCode = "PR", CurrencyId = "EUR", DiscountValue = 25m, ValidityStartDate = DateTime.Today });
+        Assert.Equal(2, created.VoucherNumber);
+        created.ExpireDate = DateTime.Today.AddYears(1);
+        using (var uow = TestDatabase.Open(db))
+            updated = await new VoucherService(uow).CreateUpdateAsync(created);
+        Assert.Equal((created.VoucherCode, 2), (updated.VoucherCode, updated.VoucherNumber));
+        using (var uow = TestDatabase.Open(db))
+        {
+            Assert.Equal(DateTime.Today.AddYears(1), uow.GetObjectByKey<Vouchers>(created.VoucherCode).ExpireDate);
+            Assert.Equal(25m, uow.Query<VoucherMovements>().Where(m => m.VoucherCode == created.VoucherCode).Sum(m => m.Value));
+        }
+    }
+
+    [Fact]
     public async Task OrderValidationFailuresCarryTheirErrorCodes()
     {
         using var uow = TestDatabase.Open(db);

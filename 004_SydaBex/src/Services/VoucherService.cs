@@ -159,24 +159,27 @@ namespace SydaBex.Services
                 int lastVoucherNumber = GetLastVoucherNumber();
                 SecuritySystemUser createUserId = GetAdminUser();
 
-                // A matching code is loaded and overwritten, so calling this on an existing
-                // voucher also gives it a new code and number.
+                // A matching code is loaded and updated; it keeps its code, number and opening
+                // movement, as only a new voucher has no code yet.
                 var voucherXpo = await unitOfWork.Query<Vouchers>()
                 .FirstOrDefaultAsync(x => x.VoucherCode == voucherDto.VoucherCode) ?? new Vouchers(unitOfWork);
+                bool isNewVoucher = voucherXpo.VoucherCode == null;
 
                 // Map properties to XPO entity
                 MapVoucherDetails(voucherXpo, voucherDto, storeXpo, voucherGeneratorXpo, promotionXpo, currencyXpo, voucherCode, lastVoucherNumber, createUserId);
 
 
                 // Generate voucher movement
-                GenerateVoucherMovements(voucherXpo, unitOfWork, voucherDto.DiscountValue);
+                if (isNewVoucher)
+                    GenerateVoucherMovements(voucherXpo, unitOfWork, voucherDto.DiscountValue);
 
-                // Only the second unit of work is committed here; the voucher and movement belong
-                // to the injected unit of work.
+                // The second unit of work holds the progressive; the voucher and movement belong
+                // to the injected unit of work, committed after it.
                 await transactionUnitOfWork.CommitChangesAsync();
+                await unitOfWork.CommitChangesAsync();
 
-                // Returns the input DTO unchanged, without the generated code or number.
-                return voucherDto;
+                // Returns the saved voucher, with its code and number.
+                return MapXpoToDto(voucherXpo);
             }
             catch (Exception ex)
             {
@@ -208,9 +211,13 @@ namespace SydaBex.Services
         private void MapVoucherDetails(Vouchers voucherXpo, VoucherDto voucherDto, Stores storeXpo, VoucherGenerators voucherGeneratorXpo, Promotions promotionXpo, Currencies currencyXpo, string voucherCode, int lastVoucherNumber, SecuritySystemUser createUserId)
         {
             voucherXpo.StoreId = storeXpo;
-            voucherXpo.VoucherCode = voucherCode;
-            // Example: with a current maximum of 41 the voucher gets 42.
-            voucherXpo.VoucherNumber = lastVoucherNumber + 1;
+            // A stored voucher keeps its code and number.
+            if (voucherXpo.VoucherCode == null)
+            {
+                voucherXpo.VoucherCode = voucherCode;
+                // Example: with a current maximum of 41 the voucher gets 42.
+                voucherXpo.VoucherNumber = lastVoucherNumber + 1;
+            }
             voucherXpo.VoucherGeneratorId = voucherGeneratorXpo;
             voucherXpo.PromotionId = promotionXpo;
             voucherXpo.CurrencyId = currencyXpo;
