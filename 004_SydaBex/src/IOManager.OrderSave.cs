@@ -549,11 +549,10 @@ namespace SydaBex
                 }
             }
 
-            // This dereferences OrderPaymentsDto without a null check, so an order with
-            // fulfilments or refunds must carry a payment list. Every payment row gets the receipt
-            // total rather than its own amount, which is consistent only because SaveOrderInDb
-            // allows at most one payment.
-            var listOfPayments = orderDto.OrderPaymentsDto.Select(
+            // An order without a payment list gets a receipt without payments. Every payment row
+            // gets the receipt total rather than its own amount, which is consistent only because
+            // SaveOrderInDb allows at most one payment.
+            var listOfPayments = (orderDto.OrderPaymentsDto ?? new List<PaymentDTO>()).Select(
                 op =>
                 {
                     var receiptPayment = new ReceiptPayments(unitOfWork);

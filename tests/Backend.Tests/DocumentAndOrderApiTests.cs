@@ -145,6 +145,18 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         await Refused(api.Post("api/Orders", Order(2, "XX", 140m)), "Orders.CreateStoreCode XX not found in IPOS!");
         await Refused(api.Post("api/Orders", Order(2, "S1", 100m)), "Orders.OrderPayments value must be equal with the value of the order!");
         await Refused(Get($"api/Orders/{Guid.NewGuid()}"), "Order not found");
+
+        // Shipped at once and sent without a payment list: the order is saved with its receipt.
+        var row = new { RowNumber = 1, Barcode, Quantity = 1m, GrossUnitValueVatIncluded = 50m, NetRowValueVatIncluded = 50m, VatCode = "22", VatRate = 22m };
+        var unpaid = await api.Post("api/Orders", new
+        {
+            OrderNumber = number, CreateStoreCode = "WH", InvoiceContactEmail = "ada@example.com", CreateTime = DateTime.Now, GrossValueVatIncluded = 50m, NetValueVatIncluded = 50m,
+            OrderDetailsDto = new[] { row }, OrderPaymentsDto = (object)null, FulfillmentsDto = new[] { new { FulfillmentId = "F1", CreateTime = DateTime.Now, FulfillementOrderDetails = new[] { row } } }
+        });
+        Assert.True(unpaid.IsSuccessStatusCode, await unpaid.Content.ReadAsStringAsync());
+        var unpaidId = Id((await unpaid.Content.ReadFromJsonAsync<JsonNode>())["orderId"]);
+        using (var uow = api.Open())
+            Assert.Equal(50m, uow.Query<Receipts>().Single(r => r.OrderId == unpaidId).TotalAmount);
     }
 
     [Fact]

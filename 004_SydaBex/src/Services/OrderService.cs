@@ -500,7 +500,7 @@ namespace SydaBex.Services
                 orderDto.CurrencyCode = "EUR";
             }
             // 8) Payment checks
-            if (orderDto.OrderPaymentsDto.Count > 1)
+            if (orderDto.OrderPaymentsDto != null && orderDto.OrderPaymentsDto.Count > 1)
             {
                 throw new AppException("ERR_MAX_ONE_PAYMENT_ALLOWED", $"Orders.OrderPayments can't contain more than one Payment!");
             }
@@ -854,7 +854,7 @@ namespace SydaBex.Services
                 }
             }
 
-            var orderPaymentsXpo = orderDto.OrderPaymentsDto.Select(op => new ReceiptPayments(unitOfWork)
+            var orderPaymentsXpo = (orderDto.OrderPaymentsDto ?? new List<PaymentDTO>()).Select(op => new ReceiptPayments(unitOfWork)
             {
                 ReceiptId = receiptXpo,
                 ReceiptPaymentId = Guid.NewGuid(),
