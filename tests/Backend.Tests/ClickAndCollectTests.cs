@@ -17,7 +17,7 @@ public class ClickAndCollectTests
     {
         var product = new Products(uow) { ProductId = "0001", Code = "P001", Name = "Shirt" };
         new Styles(uow) { ProductId = product, ColorId = uow.GetObjectByKey<Colors>(1), SizeId = uow.GetObjectByKey<Sizes>(1) };
-        return (new Stores(uow) { Code = "002", CompanyId = uow.GetObjectByKey<Companies>(1) }, new Contacts(uow) { FirstName = "Anna" });
+        return (new Stores(uow) { Code = "002", CompanyId = uow.GetObjectByKey<Companies>(1) }, new Contacts(uow) { FirstName = "Anna", CountryId = uow.GetObjectByKey<Countries>(1) });
     }
 
     [Fact]
@@ -54,6 +54,8 @@ public class ClickAndCollectTests
             orders.Select(o => (o.ExternalCode, o.SaleState, o.NetValueVatIncluded.Value, o.CreateTime)));
         Assert.Equal((2m, "gift", customer), (orders[0].OrderDetailsCollection.Single().OrderedQuantity, orders[0].Notes, orders[0].CreateContactId.ContactId));
         Assert.Equal("SPE", orders[1].OrderActionsCollection.Single().ActionType);
+        var service = new SydaBex.Services.OrderService(check);
+        Assert.Equal(["VLD", "SPE"], orders.Select(o => service.GetAsync(o.OrderId).Result.ActionType));
         Assert.Empty(Directory.GetFiles(Folder("ImportOrders")));
         Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder("ImportOrders"), "DONE")).Length);
     }

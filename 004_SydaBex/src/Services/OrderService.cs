@@ -129,7 +129,7 @@ namespace SydaBex.Services
             orderDto.DiscountValue = orderXpo.DiscountValue;
             orderDto.NetValueVatIncluded = orderXpo.NetValueVatIncluded;
             orderDto.CurrencyCode = orderXpo.CurrencyId?.CurrencyId;
-            orderDto.ActionType = orderDto.Name == "ClickAndCollect" ? orderDto.SaleState == 1 ? "VLD" : orderDto.SaleState == 2 ? "SPE" : "RVS" : "RVS";
+            orderDto.ActionType = orderXpo.Name == "ClickAndCollect" ? (int)orderXpo.SaleState == 1 ? "VLD" : (int)orderXpo.SaleState == 2 ? "SPE" : "RVS" : "RVS";
             orderDto.Notes = orderXpo.Notes;
             orderDto.SaleState = (int)orderXpo.SaleState;
             orderDto.InvoiceContactCode = orderXpo.CreateContactId.ExternalCode;
