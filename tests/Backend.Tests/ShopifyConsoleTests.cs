@@ -184,10 +184,11 @@ public class ShopifyConsoleTests
         using (var uow = run.Open())
         {
             var product = Product(uow, "K1");
-            Styles style = Style(uow, product, "8000000000401", "S"), unmapped = Style(uow, product, "8000000000402", "M");
-            foreach (var s in new[] { style, unmapped })
+            Styles gone = Style(uow, product, "8000000000403", "L"), style = Style(uow, product, "8000000000401", "S"), unmapped = Style(uow, product, "8000000000402", "M");
+            foreach (var s in new[] { gone, style, unmapped })
                 new Movements(uow) { StoreId = uow.GetObjectByKey<Stores>(1), Year = (short)DateTime.Now.Year, StyleId = s, CauseId = uow.GetObjectByKey<Causes>(15), Quantity = 7 };
             uow.CommitChanges();
+            Map(uow, "Styles", gone.StyleId, 999999999); // a variant the shop no longer has
             Map(uow, "Styles", style.StyleId, variant["id"]);
             uow.CommitChanges();
         }

@@ -1205,11 +1205,23 @@ namespace CyreFen
                         continue;
                     }
 
-                    // GetVariant returns null when the lookup fails, and the InventoryItemId
-                    // access would then throw into the outer catch.
+                    // GetVariant returns null when the lookup fails (it logs the error). That
+                    // style is skipped, as is one without an inventory level, so the other
+                    // styles are still exported.
                     var variant = await GetVariant(variantId);
+                    if (variant == null)
+                    {
+                        continue;
+                    }
 
-                    var inventoryLevelList = await GetInvetoryLevel(variant.InventoryItemId.Value, location.Id.Value);
+                    ListResult<InventoryLevel> inventoryLevelList;
+                    try
+                    { inventoryLevelList = await GetInvetoryLevel(variant.InventoryItemId.Value, location.Id.Value); }
+                    catch (Exception ex)
+                    {
+                        LogHelper.LogError($"Skipping Style {style.StyleId}: {ex.Message}");
+                        continue;
+                    }
 
                     foreach (var iventoryLevel in inventoryLevelList.Items)
                     {
@@ -1247,8 +1259,8 @@ namespace CyreFen
         }
 
         /// <summary>
-        /// Throws when Shopify has no inventory level for that item at that location, and this ends
-        /// the whole stock export.
+        /// Throws when Shopify has no inventory level for that item at that location, and
+        /// ExportStocks then skips that style.
         /// </summary>
         private async Task<ListResult<InventoryLevel>> GetInvetoryLevel(long inventoryItemId, long location)
         {
