@@ -110,8 +110,10 @@ public class ShopifyConsoleTests
     public async Task ExportCustomersWritesTheContactToTheShopCustomerOfItsEmail()
     {
         var fabio = await shop.Customer("Fabio", "fabio@example.com");
+        var hugo = await shop.Customer("Hugo", "hugo@example.com");
         using (var uow = run.Open())
         {
+            Contact(uow, "Hugo", null, "0400000000055"); // made in the back office: no Shopify id
             Contact(uow, "Fabio", fabio["id"].ToString(), "0400000000017").StreetName = "Via Po";
             Contact(uow, "Gina", "7999999999999", "0400000000024");
             uow.CommitChanges();
@@ -121,6 +123,9 @@ public class ShopifyConsoleTests
         var customer = (await shop.Send(HttpMethod.Get, $"customers/{fabio["id"]}.json"))["customer"];
         Assert.Equal(("Via Po", "IT"), ((string)customer["default_address"]["address1"], (string)customer["default_address"]["country_code"]));
         Assert.Contains(await shop.Metafields(fabio["id"]), m => (string)m["key"] == "fidelity_card" && (string)m["value"] == "0400000000017");
+        Assert.DoesNotContain(await shop.Metafields(hugo["id"]), m => (string)m["key"] == "fidelity_card");
+        using var check = run.Open();
+        Assert.True(check.Query<IntegrationTimestamps>().Any(t => t.Partner == "SHPAP" && t.EntityName == "CustomersOut"));
     }
 
     [Fact]

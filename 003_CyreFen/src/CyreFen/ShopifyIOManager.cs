@@ -944,10 +944,11 @@ namespace CyreFen
                             sfCustomer.Phone = iposCustomer.Mobile;
                             await customerService.UpdateAsync(sfCustomer.Id.Value, sfCustomer);
 
-                            // ExternalId must be the numeric Shopify customer id, because
-                            // Convert.ToInt64 throws otherwise. The metafields go to that id, not
-                            // to the sfCustomer found by email.
-                            await UpdateCustomerMetaFields(iposCustomer.FidelityCard.CardBarcode, Convert.ToInt64(iposCustomer.ExternalId), metaFieldService, iposCustomer.Email);
+                            // The metafields are written only when the contact's ExternalId is the
+                            // id of the sfCustomer found by email. A contact with no ExternalId or
+                            // another one, e.g. made in the back office, gets none.
+                            if (iposCustomer.ExternalId == sfCustomer.Id.ToString())
+                                await UpdateCustomerMetaFields(iposCustomer.FidelityCard.CardBarcode, sfCustomer.Id.Value, metaFieldService, iposCustomer.Email);
 
                         }
                     }
