@@ -73,6 +73,17 @@ public class ShopifyWebhookApiTests : IClassFixture<ApiFactory>
         var line = order.OrderDetailsCollection.Single();
         Assert.Equal(("SHIRT-BLUE", 2m, 0.22m), (line.StyleId.Code, line.OrderedQuantity, line.VatRate));
         Assert.False(check.Query<Orders>().Any(o => o.ExternalCode == unmapped.ToString()));
+
+        // 2 at 40 less a 10.00 line discount, both shipped, then 1 refunded: the refund is 35.00
+        var discounted = new { variant_id = (long)variants[0]["id"], price = "40.00", quantity = 2, tax_lines = new[] { new { rate = 0.22m, price = "12.62" } }, discount_allocations = new[] { new { amount = "10.00" } } };
+        long refunded = (long)(await shop.Send(HttpMethod.Post, "orders.json", new { order = new { customer = new { id = (long)customer["id"] }, shipping_address = customer["default_address"], line_items = new[] { discounted },
+            fulfillments = new[] { new { line_items = new[] { new { discounted.variant_id, discounted.quantity } } } }, refunds = new[] { new { refund_line_items = new[] { new { quantity = 1, line_item = discounted } } } } } }))["order"]["id"];
+        using (var uow = api.Open()) { if (!uow.Query<DiscountCauses>().Any(d => d.Code == "-4")) new DiscountCauses(uow) { Code = "-4", Name = "Shop discount" }; uow.CommitChanges(); }
+        posted = await api.Post("api/ShopifyOrders", new { id = refunded });
+        Assert.True(posted.IsSuccessStatusCode, await posted.Content.ReadAsStringAsync());
+        using var refund = api.Open();
+        var refundedOrder = refund.Query<Orders>().Single(o => o.ExternalCode == refunded.ToString());
+        Assert.Equal(35m, refund.Query<Receipts>().Single(r => r.OrderId == refundedOrder.OrderId && r.TransactionSign == -1).TotalAmount);
     }
 }
 

@@ -829,8 +829,8 @@ namespace CyreFen
 
         /// <summary>
         /// Same mapping as order lines, but the quantity is the refunded quantity and the price,
-        /// tax and discounts come from the original line. The full line discount is subtracted even
-        /// on a partial refund. Gift card flags are not set here.
+        /// tax and discounts come from the original line. A partial refund takes the line discount
+        /// in the share of the refunded quantity. Gift card flags are not set here.
         /// </summary>
         public List<OrderDetailDTO> GetOrderDetailsFromRefunds(Order sfOrder, Refund refund)
         {
@@ -863,11 +863,13 @@ namespace CyreFen
                     od.VatValue = taxLine.Price ?? 0;
                 }
 
+                // Each discount of the line is taken in the share of the refunded quantity, e.g.
+                // 1 of 2 refunded from a line with a 10.00 discount takes 5.00.
                 od.OrderDetailDiscounts = li.LineItem.DiscountAllocations.
                     Select(da => new OrderDetailDiscountsDTO()
                     {
                         DiscountCauseCode = "-4",
-                        DiscountValue = Convert.ToDecimal(da.Amount, CultureInfo.InvariantCulture)
+                        DiscountValue = Math.Round(Convert.ToDecimal(da.Amount, CultureInfo.InvariantCulture) * li.Quantity.Value / li.LineItem.Quantity.Value, 2)
 
                     }).ToList();
                 od.RowDiscountValue = od.OrderDetailDiscounts.Sum(x => x.DiscountValue);
