@@ -946,11 +946,11 @@ namespace CyreFen
                             sfCustomer.Phone = iposCustomer.Mobile;
                             await customerService.UpdateAsync(sfCustomer.Id.Value, sfCustomer);
 
-                            // The metafields are written only when the contact's ExternalId is the
-                            // id of the sfCustomer found by email. A contact with no ExternalId or
-                            // another one, e.g. made in the back office, gets none.
-                            if (iposCustomer.ExternalId == sfCustomer.Id.ToString())
-                                await UpdateCustomerMetaFields(iposCustomer.FidelityCard.CardBarcode, sfCustomer.Id.Value, metaFieldService, iposCustomer.Email);
+                            // The metafields go to the numeric Shopify customer id in ExternalId,
+                            // not to the sfCustomer found by email. A contact with no ExternalId or
+                            // a non-numeric one, e.g. made in the back office, gets none.
+                            if (long.TryParse(iposCustomer.ExternalId, out long shopifyCustomerId))
+                                await UpdateCustomerMetaFields(iposCustomer.FidelityCard.CardBarcode, shopifyCustomerId, metaFieldService, iposCustomer.Email);
 
                         }
                     }
