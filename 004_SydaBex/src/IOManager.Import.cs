@@ -331,18 +331,20 @@ namespace SydaBex
 
                 try
                 {
+                    unitOfWork.ExplicitBeginTransaction();
                     CreateDeliveryDocumentDetails(ddt, validationResult.SourceStore, deliveryDocument);
                     // The header and all its lines are committed before certification, so the
                     // certify procedure sees them in the database.
                     await unitOfWork.CommitChangesAsync();
-                    // Certification runs after the commit. If it throws, the document and its
-                    // lines are already saved but not certified, and ReloadChangedObjects has
-                    // nothing pending to undo.
+                    // Certification runs after the commit, in the same explicit transaction. If it
+                    // throws, the document and its lines are rolled back with it.
                     CertifyDeliveryDocument(deliveryDocument);
+                    unitOfWork.ExplicitCommitTransaction();
                 }
                 catch (Exception ex)
                 {
                     LogHelper.LogError("Skipping document number: " + ddt.DocumentNumber + "." + ex.Message);
+                    unitOfWork.ExplicitRollbackTransaction();
                     // This discards the unsaved header and lines of the failed document. Without
                     // it, they would be committed together with the next document that succeeds.
                     unitOfWork.ReloadChangedObjects();

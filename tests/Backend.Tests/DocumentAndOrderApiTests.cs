@@ -76,6 +76,22 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         await Refused(api.Post("api/DeliveryDocuments", new[] { document with { SourceStoreCode = "S1" } }), "is not a Warehouse");
         await Refused(Get("api/DeliveryDocuments/filter?destinationStoreCode=XX"), "Destination Store Code does not exist");
         await Refused(Get($"api/DeliveryDocuments/{Guid.NewGuid()}"), "not found");
+
+        // A document whose certification fails is not kept, so it can be sent again.
+        using (var uow = api.Open())
+        {
+            new Causes(uow) { Name = "Transfer", ExternalCode = "TRF", CauseGroupId = new CauseGroups(uow) { Code = "DDT" } };
+            uow.CommitChanges();
+        }
+        object Transfer(decimal quantity) => new { ExternalId = "T-101", DocumentNumber = "D-101", CauseExternalId = "TRF", SourceStoreCode = "WH", DestinationStoreCode = "S1",
+            DeliveryDocumentDetails = new[] { new { Barcode, Quantity = quantity, NetUnitValueVatExcluded = 100m, GrossUnitValueVatExcluded = 100m } } };
+        await Refused(api.Post("api/DeliveryDocuments", new[] { Transfer(3_000_000_000m) }), "too large");
+        Assert.True((await api.Post("api/DeliveryDocuments", new[] { Transfer(4m) })).IsSuccessStatusCode);
+        using (var uow = api.Open())
+        {
+            var transfer = uow.Query<DeliveryDocuments>().Single(d => d.ExternalCode == "T-101");
+            Assert.NotNull(transfer.CertifyTime);
+        }
     }
 
     [Fact]

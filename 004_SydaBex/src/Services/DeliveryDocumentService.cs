@@ -167,12 +167,21 @@ namespace SydaBex.Services
             await CreateDeliveryDocumentDetails(deliveryDocumentDto, validationResult.SourceStore, deliveryDocumentXpo);
 
             // Commit changes to get default values
-            await unitOfWork.CommitChangesAsync();
+            await unitOfWork.ExplicitBeginTransactionAsync();
+            try
+            {
+                await unitOfWork.CommitChangesAsync();
 
-            // Certification runs after the commit and outside the unit of work. If it throws, the
-            // uncertified document is already saved, and a later retry is rejected as a duplicate
-            // by ValidateDeliveryDocument.
-            CertifyDeliveryDocument(deliveryDocumentDto);
+                // Certification runs after the commit, in the same explicit transaction. If it
+                // throws, the document is rolled back too, so a later retry can save it again.
+                CertifyDeliveryDocument(deliveryDocumentDto);
+                await unitOfWork.ExplicitCommitTransactionAsync();
+            }
+            catch
+            {
+                await unitOfWork.ExplicitRollbackTransactionAsync();
+                throw;
+            }
 
             return deliveryDocumentDto;
         }
