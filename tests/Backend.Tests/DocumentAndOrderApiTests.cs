@@ -77,7 +77,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         await Refused(Get("api/DeliveryDocuments/filter?destinationStoreCode=XX"), "Destination Store Code does not exist");
         await Refused(Get($"api/DeliveryDocuments/{Guid.NewGuid()}"), "not found");
 
-        // A document whose certification fails is not kept, so it can be sent again.
+        // A document whose certification fails is not kept, so it can be sent again; a deleted one can be sent again once.
         using (var uow = api.Open())
         {
             new Causes(uow) { Name = "Transfer", ExternalCode = "TRF", CauseGroupId = new CauseGroups(uow) { Code = "DDT" } };
@@ -91,7 +91,11 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         {
             var transfer = uow.Query<DeliveryDocuments>().Single(d => d.ExternalCode == "T-101");
             Assert.NotNull(transfer.CertifyTime);
+            transfer.DeleteTime = DateTime.Now;
+            uow.CommitChanges();
         }
+        Assert.True((await api.Post("api/DeliveryDocuments", new[] { Transfer(4m) })).IsSuccessStatusCode);
+        await Refused(api.Post("api/DeliveryDocuments", new[] { Transfer(4m) }), "already exists");
     }
 
     [Fact]

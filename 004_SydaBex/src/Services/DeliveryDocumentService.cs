@@ -241,8 +241,8 @@ namespace SydaBex.Services
             // check if this document is already present and not deleted
             DeliveryDocuments deliveryDocument;
             // Duplicate lookup order: by DeliveryDocumentId if one is set, otherwise by
-            // ExternalId, otherwise by source store, destination store and DocumentNumber. Each
-            // lookup returns only the first match.
+            // ExternalId, otherwise by source store, destination store and DocumentNumber. The last
+            // two skip deleted documents. Each lookup returns only the first match.
             if (deliveryDocumentDto.DeliveryDocumentId != System.Guid.Empty)
             {
                 // Search by DeliveryDocumentId
@@ -255,7 +255,7 @@ namespace SydaBex.Services
             }
             else if (deliveryDocumentDto.ExternalId != null)
             {
-                deliveryDocument = await unitOfWork.Query<DeliveryDocuments>().FirstOrDefaultAsync(x => x.ExternalCode == deliveryDocumentDto.ExternalId);
+                deliveryDocument = await unitOfWork.Query<DeliveryDocuments>().FirstOrDefaultAsync(x => x.ExternalCode == deliveryDocumentDto.ExternalId && !x.DeleteTime.HasValue);
                 // Search by ExternalCode of the header
             }
             else
@@ -263,7 +263,7 @@ namespace SydaBex.Services
                 // Search by Store, Destination and DocumentNumber
                 deliveryDocument = await unitOfWork.Query<DeliveryDocuments>().FirstOrDefaultAsync(x => x.StoreId.StoreId == sourceStore.StoreId
      && x.DestinationStoreId.StoreId == destStore.StoreId
-     && x.DocumentNumber == deliveryDocumentDto.DocumentNumber);
+     && x.DocumentNumber == deliveryDocumentDto.DocumentNumber && !x.DeleteTime.HasValue);
             }
 
             // A match with DeleteTime set counts as deleted, so the document can be imported
