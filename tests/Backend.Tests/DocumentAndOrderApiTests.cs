@@ -58,6 +58,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
 
         var one = await api.Get<JsonNode>($"api/DeliveryDocuments/{id}");
         Assert.Equal("D-100", (string)one["documentNumber"]);
+        Assert.Equal(new DateTime(2026, 3, 2), (DateTime)one["documentDate"]);
         var line = Assert.Single(one["deliveryDocumentDetails"].AsArray());
         Assert.Equal(Barcode, (string)line["barcode"]);
         Assert.Equal(1, (int)line["rowNumber"]);

@@ -38,7 +38,7 @@ public class ReSellersImportTests
         await Post("api/Products", new { Code = "BOOT3", Name = "Old boot", SubfamilyCode = "BOOTS", SizeClassCode = "-", Styles = style });
         await Post("api/Products", new { Code = "BOOT4", Name = "New boot", SubfamilyCode = "BOOTS", SizeClassCode = "-", Styles = style }); // takes S1: BOOT3 has no style left
         await Post("api/PriceListDetails", new { PriceListCode = "B2C", ProductCode = "BOOT2", Price = 79.90m });
-        await Post("api/DeliveryDocuments", new[] { new { DocumentNumber = "D-1", SourceStoreCode = "WH", DestinationStoreCode = "001",
+        await Post("api/DeliveryDocuments", new[] { new { DocumentNumber = "D-1", DocumentDate = new DateTime(2026, 3, 5), SourceStoreCode = "WH", DestinationStoreCode = "001",
             DeliveryDocumentDetails = new[] { new { Barcode = "8001234567897", Quantity = 4m, GrossUnitValueVatExcluded = 50m } } } });
         await Task.Delay(1000); // the run asks for what changed up to the current second
 
@@ -55,7 +55,7 @@ public class ReSellersImportTests
         var price = uow.Query<PriceListsDetails>().Single(d => d.PriceListId.Code == "B2C");
         Assert.Equal(("BOOT2", 79.90m), (price.ProductId.Code, price.Price));
         var document = uow.Query<DeliveryDocuments>().Single();
-        Assert.Equal(("D-1", "WH", "001"), (document.DocumentNumber, document.StoreId.Code, document.DestinationStoreId.Code));
+        Assert.Equal(("D-1", "WH", "001", new DateTime(2026, 3, 5)), (document.DocumentNumber, document.StoreId.Code, document.DestinationStoreId.Code, document.DepartDate));
         var line = document.DeliveryDocumentDetailsCollection.Single();
         Assert.Equal(("BOOT1", 4m), (line.StyleId.ProductId.Code, line.Quantity));
 

@@ -108,7 +108,7 @@ namespace SydaBex.Services
                 DocumentNumber = deliveryDocumentXpo.DocumentNumber.ToString(),
                 SourceStoreCode = deliveryDocumentXpo.StoreId.Code,
                 DestinationStoreCode = deliveryDocumentXpo.DestinationStoreId.Code,
-                DocumentDate = deliveryDocumentXpo.CreateTime,
+                DocumentDate = deliveryDocumentXpo.DepartDate,
                 PackageCount = deliveryDocumentXpo.PackageCount,
                 Discount = deliveryDocumentXpo.Discount,
                 Notes = deliveryDocumentXpo.Notes,
@@ -397,7 +397,7 @@ namespace SydaBex.Services
             deliveryDocumentXpo.DepartDate = deliveryDocumentDto.DocumentDate;
             deliveryDocumentXpo.PackageCount = deliveryDocumentDto.PackageCount;
             // CreateTime is the import time and not the document date. GetListAsync filters on
-            // this value and maps it as DocumentDate.
+            // this value.
             deliveryDocumentXpo.CreateTime = DateTime.Now;
             deliveryDocumentXpo.Discount = deliveryDocumentDto.Discount;
             deliveryDocumentXpo.Notes = deliveryDocumentDto.Notes;
