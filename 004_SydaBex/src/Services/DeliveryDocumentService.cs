@@ -329,9 +329,8 @@ namespace SydaBex.Services
                 try
                 {
                     // The lot is matched to a season by Name. When no season exists, one is
-                    // created through LotService, but that new season is not linked to this line,
-                    // so SeasonId stays unset. Any failure here is only logged, and the line is
-                    // still created.
+                    // created through LotService and then linked to this line. Any failure here is
+                    // only logged, and the line is still created.
                     Seasons? seasonXpo = unitOfWork.FindObject<Seasons>(CriteriaOperator.Parse("Name=?", deliveryDocumentDetailsDto.LotCode));
                     if (seasonXpo == null)
                     {
@@ -345,6 +344,7 @@ namespace SydaBex.Services
                             EndDate = null
                         };
                         await lotService.CreateUpdateAsync(lotDto);
+                        deliveryDocumentDetailXpo.SeasonId = unitOfWork.FindObject<Seasons>(CriteriaOperator.Parse("Name=?", deliveryDocumentDetailsDto.LotCode)).SeasonId;
                     }
                     else
                     {
