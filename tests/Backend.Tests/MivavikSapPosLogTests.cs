@@ -27,11 +27,15 @@ public class MivavikSapPosLogTests
             new Vouchers(uow) { VoucherCode = "V017", DiscountValue = 30m }; // no generator
             Styles shirt = Style(uow, "S017", "SHIRT-M"), belt = Style(uow, "B017", "BELT-U"), set = Style(uow, "T017", "TIE&PIN");
             Receipt(uow, 1701, 1, [(shirt, 2, 50m), (belt, 1, 30m)], [(cash, 100m), (card, 30m)]);
-            Receipt(uow, 1702, -1, [(shirt, 1, 50m)], [(cash, 50m)]);
+            var returned = Receipt(uow, 1702, -1, [(shirt, 1, 50m)], [(cash, 50m)]);
+            var earlier = Receipt(uow, 1707, 1, [(shirt, 1, 50m)], [(cash, 50m)]);
+            (earlier.CashRegister, earlier.Day) = (2, DateTime.Today.AddDays(-1)); // the returned shirt: sold the day before at register 2
             var refused = Receipt(uow, 1703, 1, [], [(cash, 20m)]);
             Receipt(uow, 1704, 1, [(set, 1, 40m)], [(cash, 40m)]);
             Receipt(uow, 1705, 1, [(belt, 1, 30m)], [(ticket, 30m)]);
             Receipt(uow, 1706, 1, [(belt, 1, 30m)], [(voucher, 30m)]).ReceiptPaymentsCollection.Single().VoucherCode = "V017";
+            uow.CommitChanges();
+            returned.MovementsCollection.Single().ReturnProductMovementId = earlier.MovementsCollection.Single().MovementId;
             uow.CommitChanges();
             empty = refused.ReceiptId;
         }
@@ -44,6 +48,9 @@ public class MivavikSapPosLogTests
         var refund = await Posted(1702);
         Assert.Equal(("SHIRT-M", -1m, 50m), Line(Assert.Single(refund.Descendants(ix + "Return"))));
         Assert.Equal(-50m, Number(Assert.Single(refund.Descendants(ix + "Tender")), "Amount"));
+        var link = Assert.Single(refund.Descendants(ix + "TransactionLink"));
+        Assert.Equal(new[] { "001", "2", "1707", "1", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") },
+            new[] { "RetailStoreID", "WorkstationID", "SequenceNumber", "LineItemSequenceNumber", "BusinessDayDate" }.Select(n => link.Element(ix + n).Value));
         var vat = Assert.Single(refund.Descendants(ix + "LineItem").Elements(ix + "Tax"));
         Assert.Equal((50m, 9.02m), (Number(vat, "TaxableAmount"), Number(vat, "Amount")));
         Assert.Null(await Posted(1703));

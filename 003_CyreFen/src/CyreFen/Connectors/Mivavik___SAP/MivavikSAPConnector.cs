@@ -380,11 +380,11 @@ public partial class MivavikSAPConnector : BravadorConnector
                 lineItem.Return.TransactionLink = new TransactionLinkType
                 {
                     ReasonCode = "Return",
-                    RetailStoreId = receipt.StoreId.Code,
-                    WorkstationId = receipt.CashRegister.ToString(),
+                    RetailStoreId = returnedItem.ReceiptId.StoreId.Code,
+                    WorkstationId = returnedItem.ReceiptId.CashRegister.ToString(),
                     SequenceNumber = returnedItem.ReceiptNumber.ToString(),
                     LineItemSequenceNumber = returnedItem.ReceiptRowIndex.ToString(),
-                    BusinessDayDate = receipt.Day
+                    BusinessDayDate = returnedItem.ReceiptId.Day
                 };
                 lineItem.Return.LineItemProperty.Add(new LineItemPropertyType
                     { LineItemPropertyCode = "ORIGINAL_TLOG_SEQUENCE", LineItemPropertyTypeProperty = "STRING", LineItemPropertyValue = "1" });
