@@ -497,9 +497,8 @@ namespace CyreFen.Connectors.ReSellers
                     };
 
                     pricelistdetails.Add(pricelistdetail);
-                    // The cast throws when ModifyTime is null, and the outer catch then skips all
-                    // remaining price details.
-                    if (maxModifyTime < (DateTimeOffset)pricelistdetail.ModifyTime)
+                    // A price detail without ModifyTime is saved but does not move the timestamp.
+                    if (pricelistdetail.ModifyTime != null && maxModifyTime < (DateTimeOffset)pricelistdetail.ModifyTime)
                         maxModifyTime = (DateTimeOffset)pricelistdetail.ModifyTime;
                 }
                 LogHelper.LogInfo($"Downloaded {productsCount} price list details");
