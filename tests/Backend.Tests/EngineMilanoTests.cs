@@ -131,6 +131,21 @@ public class EngineMilanoTests
             Assert.Equal(((number + 1).ToString(), 2, 4m), (delivery.DocumentNumber, delivery.PackageCount, delivery.DeliveryDocumentDetailsCollection.Single().Quantity));
         }
 
+        // An order shipped in two notes: a fulfilment for each, the rest reserved until the second, however often the notes of the day are read.
+        var split = await Order(number + 3);
+        run.Run("ENG", "EXPORT-ORDERS");
+        foreach (var (offset, quantity, reserved) in new[] { (3, 1, new[] { 2m }), (4, 2, new decimal[0]) })
+        {
+            await Virgo("importdati/importdocumento", new { FlTipoDocumento = 0, Numero = number + offset, DataDocumento = DateTime.Now, IdCliente = "C" + Code("K"),
+                Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = quantity, KeyDocT = split.ToString(), KeyDocR = "1" } } });
+            run.Run("ENG", "IMPORT-ORDERS");
+            run.Run("ENG", "IMPORT-ORDERS");
+            using var uow = run.Open();
+            Assert.Equal(reserved, uow.Query<Movements>().Where(m => m.CauseId.CauseId == 111).Select(m => m.Quantity).ToArray());
+        }
+        using (var uow = run.Open())
+            Assert.Equal(new[] { 9m, 18m }, uow.Query<Receipts>().Where(r => r.OrderId == split).Select(r => r.TotalAmount).OrderBy(a => a).ToArray());
+
         // A second run reads the notes of the day again: the one imported is skipped, a new one is imported.
         await Virgo("importdati/importdocumento", new { FlTipoDocumento = 0, Numero = number + 2, DataDocumento = DateTime.Now, IdCliente = "S" + Code("S"), Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 1 } } });
         run.Run("ENG", "IMPORT-ENTRANCEGOODS");

@@ -494,6 +494,12 @@ namespace CyreFen
                 {
                     throw new Exception("Invalid KeyDocT. Received a DDT with KeyDocT that could not be found in Orders.OrderId");
                 }
+
+                // The request reads again from the day of the last run: a note imported then is skipped.
+                if (order.FulfillmentsDto.Any(x => x.FulfillmentId == documento.KTestaDoc.ToString()))
+                {
+                    continue;
+                }
                 
                 var fulfillment = new FulfillmentDto
                 {
@@ -503,10 +509,8 @@ namespace CyreFen
                 };
 
                 var id = 0;
-                // The order total is reset and then rebuilt only from the rows of this document.
-                // After the update it reflects the last imported document, not the sum of every
-                // fulfilment.
-                order.NetValueVatIncluded = 0;
+                // The order total stays the order's own: the fulfilment's receipt takes its total
+                // from the rows of this document.
 
                 foreach (var rigaDocumento in documento.Righe.Where(x => x.TipoRigo == 1))
                 {
@@ -536,8 +540,6 @@ namespace CyreFen
                         orderDetailDto.NetRowValueVatIncluded = orderDetailDto.GrossUnitValueVatIncluded * orderDetailDto.Quantity - orderDetailDto.RowDiscountValue;
 
                         fulfillment.FulfillementOrderDetails.Add(orderDetailDto);
-
-                        order.NetValueVatIncluded += orderDetailDto.NetRowValueVatIncluded;
                     }
                 }
                 
