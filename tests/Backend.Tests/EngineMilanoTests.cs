@@ -44,14 +44,14 @@ public class EngineMilanoTests
     }
 
     /// <summary>The contact's order of 3 P{n} at 10, 3 off the row, delivered at another address.</summary>
-    async Task<Guid> Order(int orderNumber)
+    async Task<Guid> Order(int orderNumber, bool atAnotherAddress = true)
     {
         using var uow = run.Open();
         var created = await new OrderService(uow).CreateUpdateAsync(new OrderDto
         {
             OrderNumber = orderNumber, CreateStoreCode = "001", InvoiceContactEmail = Code("k") + "@example.com", CreateTime = DateTime.Now,
             GrossValueVatIncluded = 30m, NetValueVatIncluded = 27m,
-            DeliveryAddressDto = new DeliveryAddressDTO { ExternalId = Code("A"), Name = "Ada at work", StreetName = "Via Roma", StreetNumber = "1", PostalCode = "20100", City = "Milano", RegionCode = "MI", CountryCode = "IT", Phone = "02", ContactEmail = "ada@example.com" },
+            DeliveryAddressDto = !atAnotherAddress ? null : new DeliveryAddressDTO { ExternalId = Code("A"), Name = "Ada at work", StreetName = "Via Roma", StreetNumber = "1", PostalCode = "20100", City = "Milano", RegionCode = "MI", CountryCode = "IT", Phone = "02", ContactEmail = "ada@example.com" },
             OrderDetailsDto = new() { new OrderDetailDTO { RowNumber = 1, StyleCode = Code("P") + "-M", Quantity = 3m, GrossUnitValueVatIncluded = 10m, RowDiscountValue = 3m, NetRowValueVatIncluded = 27m, VatCode = "22", VatRate = 22m } },
             OrderPaymentsDto = new() { new PaymentDTO { PaymentTypeCode = "CC", Amount = 27m } },
         });
@@ -89,8 +89,10 @@ public class EngineMilanoTests
 
         // An order made later under the picking list's number: the service numbers each cause apart.
         var later = await Order((int)picking["Numero"]);
+        var atHome = await Order(number + 1000000, atAnotherAddress: false);
         run.Run("ENG", "EXPORT-ORDERS");
         Assert.Contains(await Documents(2, "C" + Code("K")), d => (string)d["KeyDocT"] == later.ToString());
+        Assert.Contains(await Documents(2, "C" + Code("K")), d => (string)d["KeyDocT"] == atHome.ToString() && (int)d["IdDestinazione"] == 0);
     }
 
     [Fact]

@@ -417,8 +417,10 @@ namespace CyreFen
             foreach (var order in orders)
             {
                 await this.ExportContact(order.InvoiceContactId);
-                // Throws if DeliveryAddressDto is null.
-                await this.ExportAlternativeAddress(order.DeliveryAddressDto.DeliveryAddressId);
+                // Throws if DeliveryAddressDto is null. An order without an address of its own goes
+                // to the contact's main address (0), which ExportContact has sent.
+                if (order.DeliveryAddressDto.DeliveryAddressId != 0)
+                    await this.ExportAlternativeAddress(order.DeliveryAddressDto.DeliveryAddressId);
                 LogHelper.LogDebug($"Mapping order {order.OrderNumber}.");
 
                 var documento = new DatiDocumento();
