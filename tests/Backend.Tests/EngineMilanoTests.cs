@@ -148,6 +148,20 @@ public class EngineMilanoTests
         using (var uow = run.Open())
             Assert.Equal(new[] { 9m, 18m }, uow.Query<Receipts>().Where(r => r.OrderId == split).Select(r => r.TotalAmount).OrderBy(a => a).ToArray());
 
+        // A note for the second row of an order of two: that row's reservation is released, the first row's stays.
+        OrderDetailDTO Row(short row, decimal quantity) => new() { RowNumber = row, StyleCode = Code("P") + "-M", Quantity = quantity, GrossUnitValueVatIncluded = 10m, NetRowValueVatIncluded = 10m * quantity, VatCode = "22", VatRate = 22m };
+        Guid twoRows;
+        using (var uow = run.Open())
+            twoRows = (await new OrderService(uow).CreateUpdateAsync(new OrderDto { OrderNumber = number + 5, CreateStoreCode = "001", InvoiceContactEmail = Code("k") + "@example.com", CreateTime = DateTime.Now,
+                GrossValueVatIncluded = 40m, NetValueVatIncluded = 40m, OrderDetailsDto = new() { Row(1, 3m), Row(2, 1m) },
+                DeliveryAddressDto = new DeliveryAddressDTO { Name = "Ada", StreetName = "Via Roma", StreetNumber = "1", PostalCode = "20100", City = "Milano", RegionCode = "MI", CountryCode = "IT", Phone = "02", ContactEmail = "ada@example.com" }, OrderPaymentsDto = new() { new PaymentDTO { PaymentTypeCode = "CC", Amount = 40m } } })).OrderId;
+        run.Run("ENG", "EXPORT-ORDERS");
+        await Virgo("importdati/importdocumento", new { FlTipoDocumento = 0, Numero = number + 5, DataDocumento = DateTime.Now, IdCliente = "C" + Code("K"),
+            Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 1, KeyDocT = twoRows.ToString(), KeyDocR = "2" } } });
+        run.Run("ENG", "IMPORT-ORDERS");
+        using (var uow = run.Open())
+            Assert.Equal(new[] { 3m }, uow.Query<Movements>().Where(m => m.CauseId.CauseId == 111).Select(m => m.Quantity).ToArray());
+
         // A second run reads the notes of the day again: the one imported is skipped, a new one is imported.
         await Virgo("importdati/importdocumento", new { FlTipoDocumento = 0, Numero = number + 2, DataDocumento = DateTime.Now, IdCliente = "S" + Code("S"), Righe = new[] { new { TipoRigo = 1, IdProdotto = Code("P"), Quantita = 1 } } });
         run.Run("ENG", "IMPORT-ENTRANCEGOODS");

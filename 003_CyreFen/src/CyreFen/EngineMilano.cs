@@ -532,7 +532,8 @@ namespace CyreFen
                             ProductCode = rigaDocumento.IdProdotto,
                             Quantity = rigaDocumento.Quantita,
                             Notes = rigaDocumento.NoteOrdine,
-                            RowNumber = (short)++id,
+                            // The order row's number: the service releases the reservation of that row.
+                            RowNumber = rigaOrdine.RowNumber,
                             GrossUnitValueVatIncluded = rigaOrdine.GrossUnitValueVatIncluded,
                             RowDiscountValue = Math.Round(rigaOrdine.RowDiscountValue / rigaOrdine.Quantity * rigaDocumento.Quantita, 2),
                             Barcode = rigaOrdine.Barcode,
