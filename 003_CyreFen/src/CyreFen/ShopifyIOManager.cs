@@ -303,7 +303,7 @@ namespace CyreFen
                     {
                         c.Email = contactDTO.Email;
                     }
-                    else if (c.Email.Trim().ToLower() != contactDTO.Email.Trim().ToLower())
+                    else if (c.Email.Trim().ToLower() != contactDTO.Email?.Trim().ToLower())
                         contactDTO.FidelityCard.CardBarcode = null;
                 }
                 else
