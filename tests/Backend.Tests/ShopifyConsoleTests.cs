@@ -60,18 +60,22 @@ public class ShopifyConsoleTests
         var carla = await shop.Customer("Carla", "carla@example.com");
         await shop.Send(HttpMethod.Post, $"customers/{carla["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key = "fidelity_card", value = "0499999999999", type = "single_line_text_field" } });
         var dario = await shop.Customer("Dario", "dario@example.com");
+        foreach (var (key, value) in new[] { ("store_code", "002") })
+            await shop.Send(HttpMethod.Post, $"customers/{dario["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key, value, type = "single_line_text_field" } });
         var ugo = (await shop.Send(HttpMethod.Post, "customers.json", new { customer = new { first_name = "Ugo", last_name = "Neri", addresses = dario["addresses"] } }))["customer"];
         await shop.Send(HttpMethod.Post, $"customers/{ugo["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key = "fidelity_card", value = "0400000000062", type = "single_line_text_field" } });
         await shop.Send(HttpMethod.Post, "customers.json", new { customer = new { first_name = "Nameless", email = "nameless@example.com" } });
         using (var setup = run.Open())
         {
             Contact(setup, "Gino", "7999999999998", "0400000000062");
+            new Stores(setup) { Code = "002", CompanyId = setup.GetObjectByKey<Companies>(1) };
             setup.CommitChanges();
         }
 
         Run("IMPORT-CUSTOMERS");
         using var uow = run.Open();
         Assert.Equal(new[] { null, "carla@example.com", "dario@example.com", "gino@example.com" }, uow.Query<Contacts>().Select(c => c.Email).OrderBy(e => e));
+        Assert.Equal("002", uow.Query<Contacts>().Single(c => c.FirstName == "Dario").CreateStoreId.Code);
         Assert.NotEqual("0400000000062", uow.Query<Contacts>().Single(c => c.FirstName == "Ugo").FidelityCardsCollection.Single().CardBarcode);
         var card = uow.Query<Contacts>().Single(c => c.FirstName == "Carla").FidelityCardsCollection.Single().CardBarcode;
         Assert.NotEqual("0499999999999", card);

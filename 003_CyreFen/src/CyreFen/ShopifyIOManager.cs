@@ -570,12 +570,14 @@ namespace CyreFen
                 c.BirthdayChild1 = GetMetafieldValueAsDate(META_birth_date_child1, customerMetafields);
                 c.BirthdayChild2 = GetMetafieldValueAsDate(META_birth_date_child2, customerMetafields);
                 c.BirthdayChild3 = GetMetafieldValueAsDate(META_birth_date_child3, customerMetafields);
-                // When the metafield has a value, StoreCode is not assigned here and stays at its
-                // DTO default.
                 string store_code = GetMetafieldValueAsString(META_store_code, customerMetafields);
                 if (store_code == null)
                 {
                     c.StoreCode = _shpapStoreCode;
+                }
+                else
+                {
+                    c.StoreCode = store_code;
                 }
                 c.FidelityCard = new FidelityCardDto
                 {
