@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.Json.Nodes;
 using DevExpress.Xpo;
 using Xunit;
@@ -60,7 +61,7 @@ public class ShopifyConsoleTests
         var carla = await shop.Customer("Carla", "carla@example.com");
         await shop.Send(HttpMethod.Post, $"customers/{carla["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key = "fidelity_card", value = "0499999999999", type = "single_line_text_field" } });
         var dario = await shop.Customer("Dario", "dario@example.com");
-        foreach (var (key, value) in new[] { ("store_code", "002") })
+        foreach (var (key, value) in new[] { ("store_code", "002"), ("birthday", "05/03/1990"), ("auth_updated_at_time", "03/05/2024 14:30:00") })
             await shop.Send(HttpMethod.Post, $"customers/{dario["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key, value, type = "single_line_text_field" } });
         var ugo = (await shop.Send(HttpMethod.Post, "customers.json", new { customer = new { first_name = "Ugo", last_name = "Neri", addresses = dario["addresses"] } }))["customer"];
         await shop.Send(HttpMethod.Post, $"customers/{ugo["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key = "fidelity_card", value = "0400000000062", type = "single_line_text_field" } });
@@ -72,11 +73,15 @@ public class ShopifyConsoleTests
             setup.CommitChanges();
         }
 
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a server whose dates are day first
         Run("IMPORT-CUSTOMERS");
+        CultureInfo.CurrentCulture = culture;
         using var uow = run.Open();
         Assert.Equal(new[] { null, "carla@example.com", "dario@example.com", "gino@example.com" }, uow.Query<Contacts>().Select(c => c.Email).OrderBy(e => e));
         Assert.Equal("002", uow.Query<Contacts>().Single(c => c.FirstName == "Dario").CreateStoreId.Code);
         Assert.NotEqual("0400000000062", uow.Query<Contacts>().Single(c => c.FirstName == "Ugo").FidelityCardsCollection.Single().CardBarcode);
+        Assert.Equal(new[] { "002", "05/03/1990", "03/05/2024 14:30:00" }, (await shop.Metafields(dario["id"])).Take(3).Select(m => (string)m["value"]));
         var card = uow.Query<Contacts>().Single(c => c.FirstName == "Carla").FidelityCardsCollection.Single().CardBarcode;
         Assert.NotEqual("0499999999999", card);
         Assert.Contains(await shop.Metafields(carla["id"]), m => (string)m["key"] == "fidelity_card" && (string)m["value"] == card);

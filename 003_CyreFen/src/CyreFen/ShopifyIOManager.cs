@@ -373,27 +373,27 @@ namespace CyreFen
                 // GetMetafieldValueAsDate parses on import.
                 var contact = await new ContactService(unitOfWork).GetByEmail(email);
                 
-                if (contact.BirthDate != null && !metafields.Items.Where(mf => mf.Key == META_birthday && mf.Value.ToString() == contact.BirthDate?.ToString("dd/MM/yyyy")).Any())
+                if (contact.BirthDate != null && !metafields.Items.Where(mf => mf.Key == META_birthday && mf.Value.ToString() == contact.BirthDate?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)).Any())
                 {
-                    await UpdateDateMetaFields(contact.BirthDate?.ToString("dd/MM/yyyy"), customerId, metaFieldService, META_birthday);
+                    await UpdateDateMetaFields(contact.BirthDate?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), customerId, metaFieldService, META_birthday);
                     LogHelper.LogDebug($"Birth date  '{contact.BirthDate.ToString()}' update ");
                 }
                 
-                if (contact.BirthdayChild1 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child1 && mf.Value.ToString() == contact.BirthdayChild1?.ToString("dd/MM/yyyy")).Any())
+                if (contact.BirthdayChild1 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child1 && mf.Value.ToString() == contact.BirthdayChild1?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)).Any())
                 {
-                    await UpdateDateMetaFields(contact.BirthdayChild1?.ToString("dd/MM/yyyy"), customerId, metaFieldService, META_birth_date_child1);
+                    await UpdateDateMetaFields(contact.BirthdayChild1?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), customerId, metaFieldService, META_birth_date_child1);
                     LogHelper.LogDebug($"Birth date child 1 '{contact.BirthdayChild1.ToString()}' update ");
                 }
 
-                if (contact.BirthdayChild2 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child2 && mf.Value.ToString() == contact.BirthdayChild2?.ToString("dd/MM/yyyy")).Any())
+                if (contact.BirthdayChild2 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child2 && mf.Value.ToString() == contact.BirthdayChild2?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)).Any())
                 {
-                    await UpdateDateMetaFields(contact.BirthdayChild2?.ToString("dd/MM/yyyy"), customerId, metaFieldService, META_birth_date_child2);
+                    await UpdateDateMetaFields(contact.BirthdayChild2?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), customerId, metaFieldService, META_birth_date_child2);
                     LogHelper.LogDebug($"Birth date child 2 '{contact.BirthdayChild2.ToString()}' update ");
                 }
 
-                if (contact.BirthdayChild3 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child3 && mf.Value.ToString() == contact.BirthdayChild3?.ToString("dd/MM/yyyy")).Any())
+                if (contact.BirthdayChild3 != null && !metafields.Items.Where(mf => mf.Key == META_birth_date_child3 && mf.Value.ToString() == contact.BirthdayChild3?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture)).Any())
                 {
-                    await UpdateDateMetaFields(contact.BirthdayChild3?.ToString("dd/MM/yyyy"), customerId, metaFieldService, META_birth_date_child3);
+                    await UpdateDateMetaFields(contact.BirthdayChild3?.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), customerId, metaFieldService, META_birth_date_child3);
                     LogHelper.LogDebug($"Birth date child 3 '{contact.BirthdayChild3.ToString()}' update ");
                 }
 
@@ -409,12 +409,10 @@ namespace CyreFen
                     LogHelper.LogDebug($"Authorization for  third parties analysis '{contact.AuthThirdPartiesAnalysis.ToString()}' update ");
                 }
 
-                // AuthSignTime is written with the default ToString of the current culture, while
-                // import parses MM/dd/yyyy HH:mm:ss. The two agree only when the current culture's
-                // format matches that pattern.
-                if (contact.AuthSignTime != null && !metafields.Items.Where(mf => mf.Key == META_privacy_signed_time && mf.Value.ToString() == contact.AuthSignTime.ToString()).Any())
+                // AuthSignTime is written as MM/dd/yyyy HH:mm:ss, the pattern import parses.
+                if (contact.AuthSignTime != null && !metafields.Items.Where(mf => mf.Key == META_privacy_signed_time && mf.Value.ToString() == contact.AuthSignTime?.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture)).Any())
                 {
-                    await UpdateDateMetaFields(contact.AuthSignTime.ToString(), customerId, metaFieldService, META_privacy_signed_time);
+                    await UpdateDateMetaFields(contact.AuthSignTime?.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture), customerId, metaFieldService, META_privacy_signed_time);
                     LogHelper.LogDebug($"Authorization for  third parties analysis '{DateTime.Now.ToString()}' update ");
                 }
 
