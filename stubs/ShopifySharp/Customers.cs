@@ -12,6 +12,8 @@ namespace ShopifySharp
 
         public Task<ListResult<Customer>> SearchAsync(CustomerSearchListFilter filter) => GetListAsync<Customer>("customers/search", "customers", filter?.ToQuery());
 
+        public Task<ListResult<Customer>> SearchAsync(ListFilter<Customer> filter) => GetListAsync<Customer>("customers/search", "customers", filter?.ToQuery());
+
         public Task<Customer> UpdateAsync(long customerId, Customer customer) =>
             SendItemAsync<Customer>(HttpMethod.Put, $"customers/{customerId}", "customer", customer, "customer");
     }

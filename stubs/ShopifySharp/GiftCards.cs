@@ -16,6 +16,9 @@ namespace ShopifySharp
         public Task<ListResult<GiftCard>> SearchAsync(GiftCardSearchFilter filter) =>
             GetListAsync<GiftCard>("gift_cards/search", "gift_cards", filter?.ToQuery());
 
+        public Task<ListResult<GiftCard>> SearchAsync(ListFilter<GiftCard> filter) =>
+            GetListAsync<GiftCard>("gift_cards/search", "gift_cards", filter?.ToQuery());
+
         public Task<GiftCard> CreateAsync(GiftCard giftCard) =>
             SendItemAsync<GiftCard>(HttpMethod.Post, "gift_cards", "gift_card", giftCard, "gift_card");
     }

@@ -58,6 +58,8 @@ public class ShopifyConsoleTests
     [Fact]
     public async Task ImportCustomersSavesTheNamedShopCustomersAndWritesTheirCardsBack()
     {
+        for (var i = 0; i < 50; i++) // a full first page of the shop's search before the named customers
+            await shop.Send(HttpMethod.Post, "customers.json", new { customer = new { first_name = "Nameless", email = $"nameless{i}@example.com" } });
         var carla = await shop.Customer("Carla", "carla@example.com");
         await shop.Send(HttpMethod.Post, $"customers/{carla["id"]}/metafields.json", new { metafield = new { @namespace = "custom", key = "fidelity_card", value = "0499999999999", type = "single_line_text_field" } });
         var dario = await shop.Customer("Dario", "dario@example.com");
@@ -114,13 +116,26 @@ public class ShopifyConsoleTests
             uow.CommitChanges();
         }
         JsonNode elio = await shop.Customer("Elio", "elio@example.com"), nina = await shop.Customer("Nina", "nina@example.com");
-        long first = await shop.Order(elio, variants[0], 2), second = await shop.Order(nina, variants[0], 1);
-        await shop.Order(elio, variants[1], 1);
+        long first = await shop.Order(elio, variants[0], 2), second = await shop.Order(nina, variants[0], 1), third = await shop.Order(elio, variants[1], 1);
+        await Task.Delay(1000); // the shop's times are to the second: this run starts after the orders
 
         Assert.Contains("No mapping found in ExportData for ExportType=SHPAP-Styles", Run("IMPORT-ALL"));
         using var check = run.Open();
         var orders = check.Query<Orders>().OrderBy(o => o.OrderNumber).ToList().Select(o => (o.ExternalCode, o.CreateContactId.Email, o.AlternativeAddressId.Email, (decimal)o.NetValueVatIncluded));
         Assert.Equal(new[] { (first.ToString(), "elio@example.com", "elio@example.com", 80m), (second.ToString(), "nina@example.com", "nina@example.com", 40m) }, orders);
+
+        // Once the second variant is mapped, the next run takes the order it stopped at.
+        using (var uow = run.Open())
+        {
+            var style = Style(uow, Product(uow, "G1"), "8000000000102");
+            uow.CommitChanges();
+            Map(uow, "Styles", style.StyleId, variants[1]["id"]);
+            uow.CommitChanges();
+        }
+        Run("IMPORT-ALL");
+        using var after = run.Open();
+        Assert.Equal(3, after.Query<Orders>().Count());
+        Assert.Single(after.Query<Orders>(), o => o.ExternalCode == third.ToString());
     }
 
     [Fact]
@@ -246,9 +261,12 @@ public class ShopifyConsoleTests
     {
         using (var uow = run.Open())
         {
-            new Vouchers(uow) { VoucherCode = "GIFT000001", StoreId = uow.GetObjectByKey<Stores>(1), DiscountValue = 50 };
+            for (var i = 1; i <= 51; i++)
+                new Vouchers(uow) { VoucherCode = $"GIFT{i:D6}", StoreId = uow.GetObjectByKey<Stores>(1), DiscountValue = 50 };
             uow.CommitChanges();
         }
+        for (var i = 2; i <= 51; i++) // a full first page of the shop's search before the card spent
+            await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = $"GIFT{i:D6}", initial_value = "50.00" } });
         var card = (await shop.Send(HttpMethod.Post, "gift_cards.json", new { gift_card = new { code = "GIFT000001", initial_value = "50.00" } }))["gift_card"]["id"];
         foreach (var amount in new[] { -10m, 5m, -5m })
             await shop.Send(HttpMethod.Post, $"gift_cards/{card}/adjustments.json", new { adjustment = new { amount } });

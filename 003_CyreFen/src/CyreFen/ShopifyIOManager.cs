@@ -160,12 +160,13 @@ namespace CyreFen
         }
 
         /// <summary>
-        /// The timestamp is set to now inside the loop, after each conversion and before the save.
-        /// If the run stops partway, the timestamp may already be past orders that were not saved.
-        /// When there are no orders, the timestamp does not move.
+        /// The start time is captured before the search and stored only after every order was
+        /// saved, so a run that stops partway leaves the timestamp unchanged and its orders are
+        /// fetched again next time.
         /// </summary>
         private async Task ImportOrders()
         {
+            var startOfImport = DateTime.Now;
             var ts = GetTimestamp(ApiEntity.Orders);
             var orderService = new ShopifySharp.OrderService(_shpapURL, _shpapApiKey);
 
@@ -176,11 +177,12 @@ namespace CyreFen
             foreach (var sfOrder in orders.Result)
             {
                 var order = ConvertToOrderDTO(sfOrder);
-                SetTimestamp(ApiEntity.Orders, DateTime.Now);
                 var orderService2 = new SydaBex.Services.OrderService(unitOfWork);
                 await orderService2.CreateUpdateAsync(order);
                 await ProcessCustomer(sfOrder.Customer);
             }
+
+            SetTimestamp(ApiEntity.Orders, startOfImport);
         }
         #endregion
 
@@ -221,7 +223,7 @@ namespace CyreFen
 
         /// <summary>
         /// The Shopify search query uses an ISO 8601 timestamp with offset, for example
-        /// updated_at:&gt;'2024-03-05T14:30:00+01:00'. Only the first page of results is read.
+        /// updated_at:&gt;'2024-03-05T14:30:00+01:00'. Every page of results is read.
         /// Results are sorted by UpdatedAt so older changes are applied first.
         /// </summary>
         private async Task<IEnumerable<Customer>> GetCustomersUpdatedAfter(DateTime ts)
@@ -232,12 +234,18 @@ namespace CyreFen
             filter.Query = "updated_at:>'" + ts.ToString("yyyy-MM-ddTHH:mm:sszzz") + "'";
 
             var result = await customerService.SearchAsync(filter);
+            var customers = result.Items.ToList();
+            while (result.HasNextPage)
+            {
+                result = await customerService.SearchAsync(result.GetNextPageFilter());
+                customers.AddRange(result.Items);
+            }
 
-            return result.Items.OrderBy(x => x.UpdatedAt);
+            return customers.OrderBy(x => x.UpdatedAt);
         }
 
         /// <summary>
-        /// Returns a single page of orders, sorted ascending by UpdatedAt.
+        /// Returns every page of orders, sorted ascending by UpdatedAt.
         /// </summary>
         private async Task<IEnumerable<Order>> GetOrdersUpdatedAfter(DateTime ts)
         {
@@ -247,7 +255,13 @@ namespace CyreFen
             filter.CreatedAtMin = ts;
             filter.Status = "any";
 
-            var resultsOrders = (await ordersService.ListAsync(filter)).Items;
+            var result = await ordersService.ListAsync(filter);
+            var resultsOrders = result.Items.ToList();
+            while (result.HasNextPage)
+            {
+                result = await ordersService.ListAsync(result.GetNextPageFilter());
+                resultsOrders.AddRange(result.Items);
+            }
 
             return resultsOrders.OrderBy(x => x.UpdatedAt);
         }
@@ -1493,11 +1507,17 @@ namespace CyreFen
             var voucherDto = new SydaBex.Services.VoucherService(unitOfWork);
             var shopifyModifiedGiftCards = await GetModifiedGiftCards(giftCardService, ts);
             await SyncGiftCardToIpos(giftCardladjustmentService, shopifyModifiedGiftCards);
+            while (shopifyModifiedGiftCards.HasNextPage)
+            {
+                shopifyModifiedGiftCards = await giftCardService.SearchAsync(shopifyModifiedGiftCards.GetNextPageFilter());
+                await SyncGiftCardToIpos(giftCardladjustmentService, shopifyModifiedGiftCards);
+            }
             SetTimestamp(ApiEntity.Vouchers, startOfImport);
         }
 
         /// <summary>
-        /// Same query form as the customer search. Only the first page of results is read.
+        /// Same query form as the customer search. Returns the first page of results; SyncVouchers
+        /// reads the next ones.
         /// </summary>
         private async Task<ListResult<GiftCard>> GetModifiedGiftCards(GiftCardService giftCardService, DateTime ts)
         {
