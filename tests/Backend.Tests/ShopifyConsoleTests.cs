@@ -124,18 +124,21 @@ public class ShopifyConsoleTests
         var orders = check.Query<Orders>().OrderBy(o => o.OrderNumber).ToList().Select(o => (o.ExternalCode, o.CreateContactId.Email, o.AlternativeAddressId.Email, (decimal)o.NetValueVatIncluded));
         Assert.Equal(new[] { (first.ToString(), "elio@example.com", "elio@example.com", 80m), (second.ToString(), "nina@example.com", "nina@example.com", 40m) }, orders);
 
-        // Once the second variant is mapped, the next run takes the order it stopped at.
+        // Once the second variant is mapped, as the gift card, the next run takes the order it stopped at.
         using (var uow = run.Open())
         {
-            var style = Style(uow, Product(uow, "G1"), "8000000000102");
+            var giftCard = Style(uow, Product(uow, "G1"), "8000000000102");
+            new Vouchers(uow) { VoucherCode = "V-OLD", VoucherNumber = 1, VoucherGeneratorId = new VoucherGenerators(uow) { Code = "GFT", Prefix = "05", ValidityDays = 365 } };
             uow.CommitChanges();
-            Map(uow, "Styles", style.StyleId, variants[1]["id"]);
+            Map(uow, "Styles", giftCard.StyleId, variants[1]["id"]);
             uow.CommitChanges();
+            run.SetParameter("IposConnectorShopifyGiftCardStyleID", giftCard.StyleId.ToString());
         }
         Run("IMPORT-ALL");
         using var after = run.Open();
         Assert.Equal(3, after.Query<Orders>().Count());
-        Assert.Single(after.Query<Orders>(), o => o.ExternalCode == third.ToString());
+        Assert.Equal("GFT", after.Query<OrderDetails>().Single(d => d.OrderId.ExternalCode == third.ToString()).RowType);
+        Assert.Equal(2, after.Query<Vouchers>().Count());
     }
 
     [Fact]

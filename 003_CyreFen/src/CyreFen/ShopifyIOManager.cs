@@ -79,6 +79,10 @@ namespace CyreFen
                 {
                     _shpapFidelityCardTypeId = unitOfWork.Query<StoreSetup>().FirstOrDefault(o => o.ParameterName == "IposConnectorShopifyFidelityCardTypeID").ParameterValue;
                 }
+                // The gift card style and its voucher generator are optional. Without them no
+                // order line is taken as a gift card.
+                _shpapGiftCard = Convert.ToInt32(GetStoreSetupParameterValue("IposConnectorShopifyGiftCardStyleID", "0"));
+                _shpapVoucherGeneratorId = Convert.ToInt32(GetStoreSetupParameterValue("IposConnectorShopifyVoucherGeneratorID", "0"));
             }
             catch (Exception ex)
             {
