@@ -34,6 +34,7 @@ public class ClickAndCollectTests
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order1.csv"), [$"CCAC1;WEB1;20261210;{customer};002;P001;2;19.99;gift", $"CCXX9;WEB1;20261210;{customer};002;P001;1;19.99;"]);
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order2.csv"), [$"CCAC1;WEB2;20261211;{customer};002;P001;1;19.99;", $"BLAC1;WEB2;20261211;{customer};002;P001;1;19.99;"]);
         File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order3.csv"), [$"BLAC1;WEB3;20261211;{customer};002;P001;1;19.99;"]);
+        File.WriteAllLines(Path.Combine(Folder("ImportOrders"), "order4.csv"), [$"CCAC1;WEB4;20261211;{customer};XX;P001;1;19.99;"]); // a shop the back office doesn't know
 
         // A server whose culture writes decimals with a comma reads the files' dot decimals all the same.
         var culture = CultureInfo.CurrentCulture;
@@ -57,7 +58,7 @@ public class ClickAndCollectTests
         var service = new SydaBex.Services.OrderService(check);
         Assert.Equal(["VLD", "SPE"], orders.Select(o => service.GetAsync(o.OrderId).Result.ActionType));
         Assert.Empty(Directory.GetFiles(Folder("ImportOrders")));
-        Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder("ImportOrders"), "DONE")).Length);
+        Assert.Equal(4, Directory.GetFiles(Path.Combine(Folder("ImportOrders"), "DONE")).Length);
     }
 
     [Fact]

@@ -44,10 +44,20 @@ namespace CyreFen
                             // Aggiungi l'ordine alla lista
                             orders.Add(order);
 
-                            // Save the order
+                            // Save the order. A file whose order fails to save is logged and, like the
+                            // others, moves to DONE below, so no saved order is imported a second time.
                             LogHelper.LogInfo("Start save Orders!");
                             var orderService = new OrderService(unitOfWork);
-                            await orderService.CreateUpdateAsync(order);
+                            try
+                            {
+                                await orderService.CreateUpdateAsync(order);
+                            }
+                            catch (Exception ex)
+                            {
+                                LogHelper.LogError(ex);
+                                // Discards what the failed order left unsaved, which the next order's commit would save.
+                                unitOfWork.ReloadChangedObjects();
+                            }
                         }
 
                         LogHelper.LogInfo("Start moving files to Done!");
