@@ -183,7 +183,7 @@ public class ShopifyConsoleTests
     [Fact]
     public async Task MapStylesMapsEachShopVariantToTheStyleOfItsBarcode()
     {
-        var variants = (await shop.Product("Shirt", "8000000000201", "8000000000202", "8000000000299"))["variants"];
+        var variants = (await shop.Product("Shirt", null, "8000000000201", "8000000000202", "8000000000299"))["variants"]; // the first without a barcode
         using (var uow = run.Open())
         {
             var product = Product(uow, "M1");
@@ -196,7 +196,7 @@ public class ShopifyConsoleTests
         using var check = run.Open();
         var maps = check.Query<ExportData>().Where(e => e.ExportType == "SHPAP-Styles").ToList();
         Assert.Equal(new[] { "S", "M" }, maps.Select(m => check.GetObjectByKey<Styles>(int.Parse(m.InternalKey)).SizeId.Code));
-        Assert.Equal(variants.AsArray().Take(2).Select(v => v["id"].ToString()), maps.Select(m => m.ExportKey));
+        Assert.Equal(variants.AsArray().Skip(1).Take(2).Select(v => v["id"].ToString()), maps.Select(m => m.ExportKey));
     }
 
     [Fact]

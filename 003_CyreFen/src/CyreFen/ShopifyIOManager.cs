@@ -1069,8 +1069,8 @@ namespace CyreFen
                         var style = productServiceConnector.GetStyleFromBarcode(variant.Barcode);
                         // The gift card comparison runs before the null check on style. A variant
                         // whose barcode matches the gift card style's barcode must also resolve to
-                        // a style, or style.StyleId throws.
-                        if (variant.Barcode == productServiceConnector.GetBarcodeFromStyle(_shpapGiftCard))
+                        // a style, or style.StyleId throws; a variant without a barcode matches none.
+                        if (variant.Barcode != null && variant.Barcode == productServiceConnector.GetBarcodeFromStyle(_shpapGiftCard))
                         {
                             utilityServices.MapKeys(ApiEntity.GiftCard, style.StyleId.ToString(), variant.Id.ToString(), false);
                         }
