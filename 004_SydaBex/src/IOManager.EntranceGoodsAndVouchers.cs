@@ -343,9 +343,9 @@ namespace SydaBex
             // The EAN-13 code comes from the "Voucher" progressive, with the generator's prefix.
             var code = ProgressivesHelper.GenerateNewCardBarcodeEAN13(transactionUnitOfWork, "Voucher", voucherGenerators.Prefix);
             // VoucherNumber is the current maximum plus one. For example, if the highest existing
-            // number is 41, the new voucher gets 42.
+            // number is 41, the new voucher gets 42; the first voucher gets 1.
             int max = new XPQuery<Vouchers>(unitOfWork)
-               .Max(x => x.VoucherNumber);
+               .Max(x => (int?)x.VoucherNumber) ?? 0;
 
 
             return new Vouchers(unitOfWork)

@@ -191,7 +191,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
             var contact = new Contacts(uow) { Email = "bea@example.com", FirstName = "Bea", CountryId = uow.Query<Countries>().Single() };
             if (!uow.Query<PosPaymentTypes>().Any(p => p.Code == "CC")) new PosPaymentTypes(uow) { Code = "CC", Name = "Card" };
             new DiscountCauses(uow) { Code = "D1", Name = "Sale" };
-            new Vouchers(uow) { VoucherCode = "V-OLD", VoucherNumber = 1, DiscountValue = 5m, VoucherGeneratorId = new VoucherGenerators(uow) { Code = "GC", Prefix = "04", ValidityDays = 365 } };
+            new VoucherGenerators(uow) { Code = "GC", Prefix = "04", ValidityDays = 365 }; // no voucher yet
             uow.CommitChanges();
             contactId = contact.ContactId;
             number = new OrderService(uow).GetNextProgressiveAndIncrement("Orders", DateTime.Now.Year, 0, 0);

@@ -196,8 +196,8 @@ namespace SydaBex.Services
         // Helper method to get the last voucher number
         private int GetLastVoucherNumber()
         {
-            // Max over all vouchers, not per store or generator.
-            return unitOfWork.Query<Vouchers>().Max(x => x.VoucherNumber);
+            // Max over all vouchers, not per store or generator; 0 when there is none yet.
+            return unitOfWork.Query<Vouchers>().Max(x => (int?)x.VoucherNumber) ?? 0;
         }
 
         // Helper method to get admin user
@@ -281,8 +281,9 @@ namespace SydaBex.Services
         public async Task<Vouchers> GenerateVoucher(decimal discountValue, UnitOfWork transactionUnitOfWork, VoucherGenerators voucherGeneratorsXpo, Currencies currencyPaymentXpo, SecuritySystemUser adminUserXpo, Contacts contactXpo, Stores storeXpo)
         {
             string voucherCode = ProgressivesHelper.GenerateNewCardBarcodeEAN13(transactionUnitOfWork, "Voucher", voucherGeneratorsXpo.Prefix);
-            // Read through the injected unit of work; the new voucher is this maximum plus one.
-            int maxNumber = await unitOfWork.Query<Vouchers>().MaxAsync(x => x.VoucherNumber);
+            // Read through the injected unit of work; the new voucher is this maximum plus one
+            // (1 when there is none yet).
+            int maxNumber = await unitOfWork.Query<Vouchers>().MaxAsync(x => (int?)x.VoucherNumber) ?? 0;
 
             // Active from now, valid from today's midnight, expiring ValidityDays after now;
             // ValidityDays must have a value.
