@@ -153,7 +153,7 @@ public class DocumentAndOrderApiTests : IClassFixture<ApiFactory>
         var id = Id((await created.Content.ReadFromJsonAsync<JsonNode>())["orderId"]);
 
         var one = await api.Get<JsonNode>($"api/Orders/{id}");
-        Assert.Equal(number, (int)one["orderNumber"]);
+        Assert.Equal((number, "WEB-1"), ((int)one["orderNumber"], (string)one["externalId"]));
         Assert.Equal("S1", (string)one["deliveryStoreCode"]);
         var lines = one["orderDetailsDto"].AsArray();
         Assert.Equal(new[] { 90m, 50m }, lines.Select(l => (decimal)l["netRowValueVatIncluded"]));

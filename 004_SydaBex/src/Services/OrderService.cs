@@ -121,6 +121,7 @@ namespace SydaBex.Services
 
             orderDto.OrderId = orderXpo.OrderId;
             orderDto.OrderNumber = orderXpo.OrderNumber;
+            orderDto.ExternalId = orderXpo.ExternalCode;
             orderDto.CreateStoreCode = orderXpo.CreateStoreId?.Code;
             orderDto.DeliveryStoreCode = orderXpo.DeliveryStoreId?.Code;
             orderDto.OrderType = "ECM";
