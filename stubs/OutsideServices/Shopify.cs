@@ -183,7 +183,7 @@ public static class Shopify
 
     /// <summary>
     /// An order of the shop's own customers and variants (a line's name and price default to its variant's); the shop
-    /// numbers it and computes its totals; the lines of its fulfillments are its own lines.
+    /// numbers it and computes its totals; the lines of its fulfillments and refunds are its own lines.
     /// </summary>
     static IResult CreateOrder(JsonObject sent)
     {
@@ -227,6 +227,14 @@ public static class Shopify
             if (line == null) return Refused("fulfillments", "line items must be the order's");
             foreach (var (key, value) in line.AsObject().Where(p => p.Key != "quantity" || fulfilled["quantity"] == null))
                 fulfilled[key] = value?.DeepClone();
+        }
+        // A refund's lines name the order's lines of the variants refunded (line_item_id and line_item).
+        foreach (var refunded in order["refunds"].AsArray().SelectMany(r => r["refund_line_items"]?.AsArray() ?? new JsonArray()))
+        {
+            var line = order["line_items"].AsArray().FirstOrDefault(l => (long?)l["variant_id"] == (long?)refunded["line_item"]?["variant_id"]);
+            if (line == null) return Refused("refunds", "line items must be the order's");
+            refunded["line_item_id"] = line["id"]?.DeepClone();
+            refunded["line_item"] = line.DeepClone();
         }
         s.orders.Add(order);
         return One("order", OrderOut(Touch(order)));

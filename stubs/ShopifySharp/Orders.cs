@@ -33,6 +33,7 @@ namespace ShopifySharp
 
     public class LineItem
     {
+        public long? Id { get; set; }
         public long? VariantId { get; set; }
         public string Name { get; set; }
         public int? Quantity { get; set; }

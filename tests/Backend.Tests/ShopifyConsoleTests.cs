@@ -139,6 +139,26 @@ public class ShopifyConsoleTests
         Assert.Equal(3, after.Query<Orders>().Count());
         Assert.Equal("GFT", after.Query<OrderDetails>().Single(d => d.OrderId.ExternalCode == third.ToString()).RowType);
         Assert.Equal(2, after.Query<Vouchers>().Count());
+
+        // Line 1 is 1 of A; line 2, 2 of B less 10.00: 1 of line 2 ships and 1 is refunded, so line 1 stays reserved and each receipt takes 5.00 off.
+        var more = (await shop.Product("Trousers", "8000000000103", "8000000000104"))["variants"];
+        using (var uow = run.Open())
+        {
+            var a = Style(uow, Product(uow, "A3"), "8000000000103"); var b = Style(uow, Product(uow, "A4"), "8000000000104");
+            new DiscountCauses(uow) { Code = "-4", Name = "Shop discount" };
+            uow.CommitChanges();
+            Map(uow, "Styles", a.StyleId, more[0]["id"]); Map(uow, "Styles", b.StyleId, more[1]["id"]);
+            uow.CommitChanges();
+        }
+        var line2 = new { variant_id = (long)more[1]["id"], price = "40.00", quantity = 2, tax_lines = new[] { new { rate = 0.22m, price = "12.62" } }, discount_allocations = new[] { new { amount = "10.00" } } };
+        int number = (int)(await shop.Send(HttpMethod.Post, "orders.json", new { order = new { customer = new { id = (long)elio["id"] }, shipping_address = elio["default_address"],
+            line_items = new object[] { new { variant_id = (long)more[0]["id"], line2.tax_lines }, line2 }, fulfillments = new[] { new { line_items = new[] { new { line2.variant_id, quantity = 1 } } } },
+            refunds = new[] { new { refund_line_items = new[] { new { quantity = 1, line_item = line2 } } } } } }))["order"]["order_number"];
+        await Task.Delay(1000);
+        Run("IMPORT-ALL");
+        using var shipped = run.Open();
+        Assert.Equal(new[] { ("8000000000103", 1m) }, shipped.Query<Movements>().Where(m => m.CauseId.CauseId == 111 && m.Notes == number.ToString()).ToList().Select(m => (m.StyleId.Code, m.Quantity)));
+        Assert.Equal(new[] { (1, 35m), (-1, 35m) }, shipped.Query<Receipts>().Where(r => r.ReceiptFiscalNumber == number).ToList().Select(r => (r.TransactionSign, r.TotalAmount)).OrderByDescending(r => r.TransactionSign));
     }
 
     [Fact]

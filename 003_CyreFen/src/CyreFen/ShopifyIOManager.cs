@@ -743,8 +743,8 @@ namespace CyreFen
 
                 o.OrderDetailsDto = GetOrderDetailsFromLineItems(sfOrder, sfOrder.LineItems);
 
-                // Each fulfillment carries its own detail rows, numbered from 1 within that
-                // fulfillment.
+                // Each fulfillment carries its own detail rows, numbered as the order rows they
+                // ship.
                 o.FulfillmentsDto = sfOrder.Fulfillments.Select(f => new FulfillmentDto()
                 {
                     FulfillmentId = f.Id.ToString(),
@@ -785,18 +785,19 @@ namespace CyreFen
             return o;
         }
         /// <summary>
-        /// Row numbers start at 1 and are a short. The style comes from the SHPAP-Styles mapping of
-        /// the variant id, so every variant must have been mapped first (see MapStyles).
+        /// The row number is the place (from 1) of the line among the order's lines, found by the
+        /// line id, so a fulfillment's row has the number of the order row it ships. The style comes
+        /// from the SHPAP-Styles mapping of the variant id, so every variant must have been mapped
+        /// first (see MapStyles).
         /// </summary>
         public List<OrderDetailDTO> GetOrderDetailsFromLineItems(Order sfOrder, IEnumerable<LineItem> lineItems)
         {
             List<OrderDetailDTO> OrderDetailsDto = new List<OrderDetailDTO>();
-            short rowNumber = 0;
             foreach (var li in lineItems)
             {
                 OrderDetailDTO od = new OrderDetailDTO();
-                rowNumber++;
-                od.RowNumber = rowNumber;
+                var orderLine = sfOrder.LineItems.First(l => l.Id == li.Id);
+                od.RowNumber = (short)(sfOrder.LineItems.ToList().IndexOf(orderLine) + 1);
                 od.Barcode = null;
                 od.StyleId = GetInternalKey<int>(li.VariantId.ToString(), "SHPAP-Styles");
 
@@ -825,18 +826,20 @@ namespace CyreFen
                     od.VatValue = taxLine.Price ?? 0;
                 }
 
+                // The allocations are the whole order line's, so a fulfillment's row takes each in
+                // the share of the quantity it ships, e.g. 1 of 2 from a line with 10.00 takes 5.00.
                 od.OrderDetailDiscounts = li.DiscountAllocations.
                     Select(da => new OrderDetailDiscountsDTO()
                     {
 
                         DiscountCauseCode = "-4",
-                        DiscountValue = Convert.ToDecimal(da.Amount, CultureInfo.InvariantCulture)
+                        DiscountValue = Math.Round(Convert.ToDecimal(da.Amount, CultureInfo.InvariantCulture) * li.Quantity.Value / orderLine.Quantity.Value, 2)
 
                     }).ToList();
                 od.RowDiscountValue = od.OrderDetailDiscounts.Sum(x => x.DiscountValue);
                 // The net row value is price times quantity, rounded to 2 decimals, minus the
-                // summed discount allocations. For example, 19.99 × 3 = 59.97, and minus a 5.00
-                // allocation gives 54.97.
+                // summed discounts. For example, 19.99 × 3 = 59.97, and minus a 5.00 allocation
+                // gives 54.97.
                 od.NetRowValueVatIncluded = Math.Round(li.Price.Value * li.Quantity.Value, 2) - od.RowDiscountValue;
                 od.Notes = sfOrder.Note;
                 OrderDetailsDto.Add(od);
@@ -847,18 +850,17 @@ namespace CyreFen
 
         /// <summary>
         /// Same mapping as order lines, but the quantity is the refunded quantity and the price,
-        /// tax and discounts come from the original line. A partial refund takes the line discount
-        /// in the share of the refunded quantity. Gift card flags are not set here.
+        /// tax and discounts come from the original line, whose order row number the row takes. A
+        /// partial refund takes the line discount in the share of the refunded quantity. Gift card
+        /// flags are not set here.
         /// </summary>
         public List<OrderDetailDTO> GetOrderDetailsFromRefunds(Order sfOrder, Refund refund)
         {
             List<OrderDetailDTO> OrderDetailsDto = new List<OrderDetailDTO>();
-            short rowNumber = 0;
             foreach (var li in refund.RefundLineItems)
             {
                 OrderDetailDTO od = new OrderDetailDTO();
-                rowNumber++;
-                od.RowNumber = rowNumber;
+                od.RowNumber = (short)(sfOrder.LineItems.ToList().FindIndex(l => l.Id == li.LineItem.Id) + 1);
                 od.Barcode = null;
                 od.StyleId = GetInternalKey<int>(li.LineItem.VariantId.ToString(), "SHPAP-Styles");
 
