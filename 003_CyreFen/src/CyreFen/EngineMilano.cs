@@ -510,7 +510,6 @@ namespace CyreFen
                     FulfillementOrderDetails = new List<OrderDetailDTO>()
                 };
 
-                var id = 0;
                 // The order total stays the order's own: the fulfilment's receipt takes its total
                 // from the rows of this document.
 

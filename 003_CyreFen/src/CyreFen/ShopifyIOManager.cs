@@ -1239,7 +1239,9 @@ namespace CyreFen
 
                     ListResult<InventoryLevel> inventoryLevelList;
                     try
-                    { inventoryLevelList = await GetInvetoryLevel(variant.InventoryItemId.Value, location.Id.Value); }
+                    {
+                        inventoryLevelList = await GetInvetoryLevel(variant.InventoryItemId.Value, location.Id.Value);
+                    }
                     catch (Exception ex)
                     {
                         LogHelper.LogError($"Skipping Style {style.StyleId}: {ex.Message}");
